@@ -1,0 +1,27 @@
+/// <summary>
+/// STATUS_OK through STATUS_DEVELOPER_ERROR take 0 to 7 in order, and the later codes are pinned by
+/// number.
+/// </summary>
+public enum GP_AppStateStatusCodes
+{
+	STATUS_OK,
+	STATUS_INTERNAL_ERROR,
+	STATUS_CLIENT_RECONNECT_REQUIRED,
+	STATUS_NETWORK_ERROR_STALE_DATA,
+	STATUS_NETWORK_ERROR_NO_DATA,
+	STATUS_NETWORK_ERROR_OPERATION_DEFERRED,
+	STATUS_NETWORK_ERROR_OPERATION_FAILED,
+	STATUS_DEVELOPER_ERROR,
+	/// <summary>
+	/// Jumps to 14, and STATUS_TIMEOUT follows as 15.
+	/// </summary>
+	STATUS_INTERRUPTED = 14,
+	STATUS_TIMEOUT,
+	/// <summary>
+	/// The write and key codes form one block from 2000 to 2003.
+	/// </summary>
+	STATUS_WRITE_OUT_OF_DATE_VERSION = 2000,
+	STATUS_WRITE_SIZE_EXCEEDED,
+	STATUS_STATE_KEY_NOT_FOUND,
+	STATUS_STATE_KEY_LIMIT_EXCEEDED
+}

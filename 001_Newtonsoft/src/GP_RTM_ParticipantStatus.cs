@@ -1,0 +1,13 @@
+/// <summary>
+/// Numbered 0 to 6 in declaration order, from STATUS_NOT_INVITED_YET to STATUS_UNRESPONSIVE.
+/// </summary>
+public enum GP_RTM_ParticipantStatus
+{
+	STATUS_NOT_INVITED_YET,
+	STATUS_INVITED,
+	STATUS_JOINED,
+	STATUS_DECLINED,
+	STATUS_LEFT,
+	STATUS_FINISHED,
+	STATUS_UNRESPONSIVE
+}

@@ -1,0 +1,55 @@
+using System.Collections.Generic;
+using UnityEngine;
+
+namespace LampsMiniGame
+{
+    /// <summary>
+    /// Shows the game-over popup and shrinks the GUI when the lamps game ends.
+    /// </summary>
+    public class LampsGUIController : AbstractGameController
+    {
+        [SerializeField] private List<Transform> _GUI;
+        [SerializeField] private GameObject _deadScreen;
+
+        protected override void Init()
+        {
+
+        }
+
+        void Start()
+        {
+            // Subscribes in Start and not in OnEnable, so after a disable and re-enable the
+            // handler is not added back.
+            LampsGameController._instance.OnGameStateChange += ShowDeadWindow;
+        }
+
+        private void OnDisable()
+        {
+			LampsGameController._instance.OnGameStateChange -= ShowDeadWindow;
+        }
+
+        private void ShowDeadWindow(bool state)
+        {
+            if (!state)
+			{
+				PopupManager.ShowPopup(PopupType.GameOver);
+				SceneSoundManager.SoundPlayRandom("Кончились попытки",false);
+				HideGUI();
+			}
+		}
+
+		public void HideGUI()
+		{
+			// Scales every GUI element from 1 down to 0 over 0.4 seconds, leaving z untouched.
+			LeanTween.value(gameObject, 1, 0, 0.4f)
+			         .setEase(LeanTweenType.linear)
+			         .setOnUpdate((float scale) => 
+			         {
+				_GUI.ForEach((a) =>
+				             {
+					a.localScale = new Vector3(scale, scale, a.localScale.z);
+				});
+			});
+		}
+    }
+}

@@ -1,0 +1,38 @@
+using UnityEngine;
+
+[RequireComponent(typeof(tk2dUIItem))]
+public class LevelLoader : MonoBehaviour
+{
+  [SerializeField]
+  private string LevelToLoad;
+
+  [SerializeField]
+  private tk2dUIItem _selfUIItem;
+
+  private void OnEnable()
+  {
+    _selfUIItem.OnClick += LoadLevel;
+    DoorsController.OnDoorsCompleteClose += DoorsCloseHandler;
+  }
+
+  private void OnDisable()
+  {
+    _selfUIItem.OnClick -= LoadLevel;
+    DoorsController.OnDoorsCompleteClose -= DoorsCloseHandler;
+  }
+
+  private void LoadLevel()
+  {
+    // Turning the collider off blocks repeat taps while the doors close.
+    GetComponent<Collider>().enabled = false;
+    DoorsController.CloseGate();
+  }
+
+  /// <summary>
+  /// Runs on any door close while this component is enabled.
+  /// </summary>
+  private void DoorsCloseHandler()
+  {
+    Application.LoadLevel(LevelToLoad);
+  }
+}

@@ -1,0 +1,12 @@
+namespace Newtonsoft.Json.Converters
+{
+	/// <summary>
+	/// GetPrefixOfNamespace maps a namespace URI back to the prefix declared for it.
+	/// </summary>
+	internal interface IXmlElement : IXmlNode
+	{
+		void SetAttributeNode(IXmlNode attribute);
+
+		string GetPrefixOfNamespace(string namespaceURI);
+	}
+}

@@ -1,0 +1,13 @@
+namespace Newtonsoft.Json.Converters
+{
+	/// <summary>
+	/// RoundtripKind keeps each DateTime's own Kind instead of converting it to local time or UTC.
+	/// </summary>
+	public enum JsonDateTimeSerializationMode
+	{
+		Local,
+		Utc,
+		Unspecified,
+		RoundtripKind
+	}
+}

@@ -1,0 +1,7 @@
+namespace Newtonsoft.Json.Utilities
+{
+	/// <summary>
+	/// Invokes a method on target, with the arguments passed as an object array.
+	/// </summary>
+	internal delegate TResult MethodCall<T, TResult>(T target, params object[] args);
+}
