@@ -97,7 +97,7 @@ public class LevelManager : AbstractGameController
     Application.LoadLevel(lvlName);
   }
 
-  public static void LoadLevel(LevelID id, bool isShowAd)
+  public static void LoadLevel(LevelID id, bool isShowAd = false)
   {
     if (instance == null) CreateManagerObject();
 

@@ -4,7 +4,6 @@ using Rooms;
 using LevelChangerFramework;
 using System.Linq;
 using System;
-using UnityEngine.UI;
 
 public class TamaGameManager : AbstractSceneState
 {

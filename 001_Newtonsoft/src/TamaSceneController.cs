@@ -240,7 +240,7 @@ public class TamaSceneController : MonoBehaviour
 
         // This runs even when instance is null, so a missing controller throws here.
         if (Tamagochi.TamaCharacterStateController.instance.GetCurrentState() ==
-            Tamagochi.TamaAbstractPlayerController.TamaStates.lowEnergy)
+            Tamagochi.TamaCharacterStateController.CharacterState.Bolt)
         {
             SceneSoundManager.SoundPlayRandom("Нехватает энергии", 0.2f, false);
         }

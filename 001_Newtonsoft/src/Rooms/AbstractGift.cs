@@ -1,4 +1,3 @@
-using EasyMobile;
 using LevelChangerFramework;
 using UnityEngine;
 

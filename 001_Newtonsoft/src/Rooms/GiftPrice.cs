@@ -1,5 +1,4 @@
 using Assets.Scripts.Com.Services.InApp;
-using EasyMobile;
 using LevelChangerFramework;
 using UnityEngine;
 

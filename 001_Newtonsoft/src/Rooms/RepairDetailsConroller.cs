@@ -22,7 +22,7 @@ namespace Rooms {
         private void Awake() {
             // Relies on BrokenDetail._cachedPart being set before this popup is created.
             _repairedDetail = RoomRepairedDetailDictionary.FindDetailByEnum(BrokenDetail._cachedPart);
-            _buttonPriceLabel.text = _repairedDetail.Price.ToString();
+            _buttonPriceLabel.text = _repairedDetail.RepairPrice.ToString();
             // The price is checked once here, so later changes to the energy amount do not
             // re-enable or disable the button.
             _buttonPrice.Init(GlobalValues.Energy >= _repairedDetail.RepairPrice);

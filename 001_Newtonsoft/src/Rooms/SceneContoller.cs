@@ -1,5 +1,4 @@
 using Rooms;
-using Shared;
 using System;
 using System.Collections;
 using System.Collections.Generic;

@@ -96,7 +96,7 @@ namespace Tamagochi
                 {
                     TamaTutorialManager.TutorialPhaseComplete();
                 }
-                if (TamaTutorialManager.CurrentPhase == TamaTutorialPhase.firstTapOnHead)
+                if (TamaTutorialManager.CurrentPhase == TamaTutorialPhase.phaseNolikBody)
                 {
                     TamaTutorialManager.TutorialPhaseComplete();
                 }

@@ -1,4 +1,3 @@
-using Prototype.English;
 using System;
 using System.Collections;
 using UnityEngine;

@@ -2,7 +2,6 @@ using System;
 using MiniGames.CatchTheObject.Data;
 using MiniGames.CatchTheObject.Views;
 using UnityEngine;
-using UnityEngine.Serialization;
 
 
 namespace MiniGames.CatchTheObject.Controllers

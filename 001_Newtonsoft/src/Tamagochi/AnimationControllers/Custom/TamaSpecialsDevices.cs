@@ -2,6 +2,7 @@ using UnityEngine;
 using System.Collections;
 using System.Collections.Generic;
 using Tamagochi.States;
+using Rooms;
 
 namespace Tamagochi.AnimationControllers.Custom
 {

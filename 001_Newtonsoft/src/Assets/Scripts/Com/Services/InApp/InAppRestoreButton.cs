@@ -1,4 +1,3 @@
-using UI.Buttons;
 
 namespace Assets.Scripts.Com.Services.InApp
 {

@@ -1,0 +1,11 @@
+using System;
+
+namespace Assets.Scripts.Lightning.data
+{
+    [Serializable]
+    public class MinMaxPairFloat
+    {
+        public float Min;
+        public float Max;
+    }
+}
