@@ -118,6 +118,37 @@ namespace UnityEngine
 			foreach (var b in Behaviours().Where(b => b.gameObject.activeInHierarchy).ToList()) Messages.Send(b, "OnLevelWasLoaded", Application.loadedLevel);
 		}
 
+		/// <summary>Sets a serialized field as the engine does from scene data; a dotted path reaches into nested values.</summary>
+		public static void SetField(object target, string path, object value)
+		{
+			var parts = path.Split(new[] { '.' }, 2);
+			var field = FindField(target.GetType(), parts[0]);
+			if (parts.Length > 1)
+			{
+				var inner = field.GetValue(target) ?? Activator.CreateInstance(field.FieldType, true);
+				SetField(inner, parts[1], value);
+				value = inner;
+			}
+			field.SetValue(target, value);
+		}
+
+		/// <summary>Reads a field the way SetField writes it.</summary>
+		public static T GetField<T>(object target, string path)
+		{
+			foreach (var part in path.Split('.')) target = FindField(target.GetType(), part).GetValue(target);
+			return (T)target;
+		}
+
+		private static System.Reflection.FieldInfo FindField(Type type, string name)
+		{
+			for (var t = type; t != null; t = t.BaseType)
+			{
+				var f = t.GetField(name, System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.Public | System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.DeclaredOnly);
+				if (f != null) return f;
+			}
+			throw new MissingFieldException(type.Name, name);
+		}
+
 		#endregion
 
 		#region Frames
