@@ -39,10 +39,6 @@ public static class AlphaExtension
 
     private static void FadeAlpha(GameObject go, float from, float to, float time, Action<float> setAlpha, Action onComplete)
     {
-        LeanTween.value(go, from, to, time).setEase(LeanTweenType.linear).setOnUpdate(setAlpha).setOnComplete(() =>
-        {
-            if (onComplete != null)
-                onComplete();
-        });
+        LeanTween.value(go, from, to, time).setEase(LeanTweenType.linear).setOnUpdate(setAlpha).setOnComplete(onComplete);
     }
 }

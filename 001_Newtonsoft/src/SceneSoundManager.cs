@@ -5,7 +5,7 @@ using UnityEngine;
 
 /// <summary>
 /// The scene's named sound groups. Each group plays a random one of its clips through its own
-/// audio source.
+/// audio source; an overlay plays on a free extra source of the group.
 /// </summary>
 public class SceneSoundManager : MonoBehaviour
 {
@@ -15,7 +15,7 @@ public class SceneSoundManager : MonoBehaviour
         public string Name;
         public List<AudioClip> Clips;
         [HideInInspector]
-        public AudioSource Source;
+        public List<AudioSource> Sources = new List<AudioSource>();
     }
 
     [SerializeField] private List<SoundGroup> _groups;
@@ -25,7 +25,7 @@ public class SceneSoundManager : MonoBehaviour
     private void Awake()
     {
         _instance = this;
-        _groups.ForEach(a => a.Source = gameObject.AddComponent<AudioSource>());
+        _groups.ForEach(a => a.Sources.Add(gameObject.AddComponent<AudioSource>()));
     }
 
     public static AudioSource SoundPlayRandom(string name)
@@ -45,7 +45,7 @@ public class SceneSoundManager : MonoBehaviour
 
     /// <summary>
     /// isOverlay lets the clip play over the group's sound still playing; otherwise the group's
-    /// sound restarts with the new clip. Returns the group's source, or null for an unknown group.
+    /// sound restarts with the new clip. Returns the source played, or null for an unknown group.
     /// </summary>
     public static AudioSource SoundPlayRandom(string name, float delay, bool isOverlay)
     {
@@ -56,16 +56,19 @@ public class SceneSoundManager : MonoBehaviour
             return null;
         }
 
-        AudioClip clip = group.Clips.PeekRandomItem();
+        AudioSource source = group.Sources[0];
         if (isOverlay)
         {
-            group.Source.PlayOneShot(clip);
+            source = group.Sources.Find(a => !a.isPlaying);
+            if (source == null)
+            {
+                source = _instance.gameObject.AddComponent<AudioSource>();
+                group.Sources.Add(source);
+            }
         }
-        else
-        {
-            group.Source.clip = clip;
-            group.Source.PlayDelayed(delay);
-        }
-        return group.Source;
+
+        source.clip = group.Clips.PeekRandomItem();
+        source.PlayDelayed(delay);
+        return source;
     }
 }
