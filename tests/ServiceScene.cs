@@ -1,0 +1,36 @@
+// Builders of the scene objects that the store, ads, feedback and scene-effect tests share.
+using System;
+using UnityEngine;
+
+public static class ServiceScene
+{
+	/// <summary>Registers a scene, loads it and runs its first frame.</summary>
+	public static void Load(string name, Action build)
+	{
+		Host.RegisterScene(name, build);
+		Application.LoadLevel(name);
+		Host.Frame();
+	}
+
+	/// <summary>A scroll-area button (its tk2d item and collider come with it).</summary>
+	public static T Button<T>(string name) where T : Component
+	{
+		return new GameObject(name).AddComponent<T>();
+	}
+
+	/// <summary>A GUI button: its item is a serialized field read on enable, so the object wakes after it is set.</summary>
+	public static T GuiButton<T>(string name, Transform parent = null) where T : AbstractGUIButton
+	{
+		var go = new GameObject(name);
+		go.SetActive(false);
+		go.transform.SetParent(parent);
+		var button = go.AddComponent<T>();
+		Host.SetField(button, "_selfitem", go.GetComponent<tk2dUIItem>());
+		return button;
+	}
+
+	public static tk2dSprite Sprite(string name)
+	{
+		return new GameObject(name).AddComponent<tk2dSprite>();
+	}
+}
