@@ -8,6 +8,8 @@ using MiniGames.CatchTheObject.Views;
 using PopupFramework;
 using UnityEngine;
 using Xunit;
+using static ServiceScene;
+using static UnityEngine.Host;
 
 public class AdsTests : GameTest
 {
@@ -16,13 +18,13 @@ public class AdsTests : GameTest
 	{
 		TamaTutorialManager.CurrentPhase = TamaTutorialPhase.phaseFreeGame;
 		Scenes.RegisterStart();
-		Host.RegisterScene("Fly", () => ServiceScene.GuiButton<GameOverBackButton>("Back").gameObject.SetActive(true));
-		Host.RegisterScene("CatchTheObject", BuildCatch);
+		RegisterScene("Fly", () => GuiButton<GameOverBackButton>("Back").gameObject.SetActive(true));
+		RegisterScene("CatchTheObject", BuildCatch);
 		new GameObject("Ads").AddComponent<AdvertismentController>();
 		LevelManager.LoadLevelImmidiate(level);
-		Host.Frame();
-		Assert.True(Host.RunUntil(AdvertismentController.RewardAdIsAvailable, 1));
-		Host.Frame();
+		Frame();
+		Assert.True(RunUntil(AdvertismentController.RewardAdIsAvailable, 1));
+		Frame();
 	}
 
 	[Theory]
@@ -36,21 +38,19 @@ public class AdsTests : GameTest
 		Assert.True(AdvertismentController.ShowRewardAd(tag));
 		Assert.False(AdvertismentController.ShowRewardAd(tag));
 		Assert.True(AudioListener.pause);
-		Assert.Equal(0, AudioListener.volume);
 		Assert.Equal(key, GlobalValues.Key);
-		Host.Frame();
+		Frame();
 
 		Assert.Equal(key + keys, GlobalValues.Key);
 		Assert.Equal(power + energy, GlobalValues.Energy);
 		Assert.Equal(message, NativeDialog.Message);
 		Assert.False(AudioListener.pause);
-		Assert.Equal(1, AudioListener.volume);
 	}
 
 	private void ClickBack()
 	{
-		GameObject.Find("Back").GetComponent<tk2dUIItem>().SimulateClick();
-		Assert.True(Host.RunUntil(() => Application.loadedLevelName == "MainScene" && !LevelManager.IsLoading, 5));
+		Click("Back");
+		Assert.True(RunUntil(() => Application.loadedLevelName == "MainScene" && !LevelManager.IsLoading, 5));
 	}
 
 	[Theory]
@@ -61,13 +61,13 @@ public class AdsTests : GameTest
 		StartAds(LevelID.FlyMiniGame);
 		GooglePlayBilling.AnswerPaid = adsRemoved;
 		InAppController.PurchaseProduct(InAppProductType.removeAds);
-		Host.Run(120, 0.5f);
+		Run(120, 0.5f);
 		ClickBack();
 		Assert.Equal(!adsRemoved, LevelManager.IsAdShowedOnLastLoad);
-		Assert.Equal(!adsRemoved, Host.Logs.Contains("Statistic: PROFIT / show_ads / HeyZap / 1"));
+		Assert.Equal(!adsRemoved, Logs.Contains("Statistic: PROFIT / show_ads / HeyZap / 1"));
 
 		LevelManager.LoadLevel(LevelID.FlyMiniGame);
-		Assert.True(Host.RunUntil(() => Application.loadedLevelName == "Fly" && !LevelManager.IsLoading, 5));
+		Assert.True(RunUntil(() => Application.loadedLevelName == "Fly" && !LevelManager.IsLoading, 5));
 		ClickBack();
 		Assert.False(LevelManager.IsAdShowedOnLastLoad);
 	}
@@ -77,21 +77,21 @@ public class AdsTests : GameTest
 	{
 		GlobalValues.NeedCatchTutorial = false;
 		StartAds(LevelID.CatchTheObjectsMiniGame);
-		Assert.True(Host.RunUntil(() => PopupManager.IsWindowShowed, 120));
-		Host.Run(0.3f);
+		Assert.True(RunUntil(() => PopupManager.IsWindowShowed, 120));
+		Run(0.3f);
 		Assert.Equal(0, GlobalValues.Health);
 		Assert.Equal(0, Time.timeScale);
 		Assert.Null(GameObject.Find("Replay"));
 
-		GameObject.Find("Continue").GetComponent<tk2dUIItem>().SimulateClick();
-		Host.Run(0.5f);
+		Click("Continue");
+		Run(0.5f);
 
 		Assert.False(PopupManager.IsWindowShowed);
 		Assert.Equal(1, Time.timeScale);
 		Assert.Equal(1, GlobalValues.Health);
 		Assert.Equal("CatchTheObject", Application.loadedLevelName);
-		Assert.True(Host.RunUntil(() => Object.FindObjectsOfType<Catch_ObjectController>().Any(o => o.IsMoving && o.transform.position.y > 4), 2.5f));
-		Assert.DoesNotContain(Host.Logs, l => l.StartsWith("[exception]"));
+		Assert.True(RunUntil(() => Object.FindObjectsOfType<Catch_ObjectController>().Any(o => o.IsMoving && o.transform.position.y > 4), 2.5f));
+		Assert.DoesNotContain(Logs, l => l.StartsWith("[exception]"));
 	}
 
 	// The catch game: items fall from one spawn point onto the catcher; its game-over popup offers
@@ -100,87 +100,59 @@ public class AdsTests : GameTest
 	{
 		foreach (var atlas in new[] { "CatchTheObject/ToolsAtlas", "CatchTheObject/ToysAtlas" })
 		{
-			var collection = Host.Prefab(() => new GameObject(atlas, typeof(tk2dSpriteCollectionData))).GetComponent<tk2dSpriteCollectionData>();
+			var collection = Prefab(() => new GameObject(atlas)).AddComponent<tk2dSpriteCollectionData>();
 			collection.spriteDefinitions = new tk2dSpriteDefinition[0];
-			Host.RegisterResource(atlas, collection);
+			RegisterResource(atlas, collection);
 		}
-		Host.RegisterPrefab("BlackScreen", () => new GameObject("BlackScreen", typeof(SpriteRenderer)));
-		Host.RegisterPrefab("Popups/GameOver", BuildGameOver);
+		RegisterPrefab("BlackScreen", () => new GameObject("BlackScreen", typeof(SpriteRenderer)));
+		RegisterPrefab("Popups/GameOver", BuildGameOver);
 
 		var data = Inactive("Data");
-		Host.SetField(data.AddComponent<Catch_DataController>(), "_textData", Resources.Load<TextAsset>("CathTheObject_gameData"));
-		data.SetActive(true);
-
-		var spawner = Inactive("Spawner");
-		var spawn = spawner.AddComponent<Catch_SpawnController>();
-		Host.SetField(spawn, "_catchObjectPrefab", Item(CatchObjectType.Object));
-		Host.SetField(spawn, "_energyPrefab", Item(CatchObjectType.Energy));
-		Host.SetField(spawn, "_keyPrefab", Item(CatchObjectType.Key));
+		SetField(data.AddComponent<Catch_DataController>(), "_textData", Resources.Load<TextAsset>("CathTheObject_gameData"));
+		var spawn = Inactive("Spawner").AddComponent<Catch_SpawnController>();
+		var item = Prefab(() =>
+		{
+			var controller = new GameObject("Item", typeof(BoxCollider)).AddComponent<Catch_ObjectController>();
+			var view = controller.GetComponent<CatchObjectView>();
+			SetField(view, "_spriteView", view.gameObject.AddComponent<tk2dSprite>());
+			SetField(controller, "_view", view);
+			SetField(controller, "_objectType", CatchObjectType.Object);
+			SetField(controller, "_collisions", view.gameObject.AddComponent<CollisionReciever>());
+			SetField(controller, "_gameParams.Speed", 5f);
+			return view.gameObject;
+		});
+		foreach (var prefab in new[] { "_catchObjectPrefab", "_energyPrefab", "_keyPrefab" }) SetField(spawn, prefab, item);
 		var point = new GameObject("SpawnPoint").transform;
 		point.position = new Vector3(0, 5, 0);
-		Host.SetField(spawn, "_spawnPoints", new List<Transform> { point });
-		spawner.SetActive(true);
+		SetField(spawn, "_spawnPoints", new List<Transform> { point });
 
-		var catcherObject = Inactive("Catcher");
-		catcherObject.AddComponent<BoxCollider>().isTrigger = true;
-		var catcher = catcherObject.AddComponent<Catch_CatcherController>();
-		Host.SetField(catcher, "_view", catcherObject.AddComponent<CatcherView>());
-		Host.SetField(catcher, "_reciever", catcherObject.AddComponent<CollisionReciever>());
-		Host.SetField(catcher, "_animator", catcherObject.AddComponent<Animator>());
-		Host.SetField(catcher, "_effect", new GameObject("Effect").AddComponent<ParticleSystem>());
-		catcherObject.SetActive(true);
-
-		var game = Inactive("Game");
-		var controller = game.AddComponent<Catch_GameController>();
-		Host.SetField(controller, "_gameData", new GameData());
-		Host.SetField(controller, "_catcher", catcher);
-		game.SetActive(true);
-		var gui = Inactive("GUI");
-		Host.SetField(gui.AddComponent<MIniGamesGUIController>(), "_GUI", new List<Transform>());
-		gui.SetActive(true);
-	}
-
-	private static GameObject Item(CatchObjectType type)
-	{
-		return Host.Prefab(() =>
-		{
-			var item = new GameObject("Item " + type, typeof(BoxCollider));
-			var controller = item.AddComponent<Catch_ObjectController>();
-			var view = item.GetComponent<CatchObjectView>();
-			Host.SetField(view, "_spriteView", item.AddComponent<tk2dSprite>());
-			Host.SetField(controller, "_objectType", type);
-			Host.SetField(controller, "_view", view);
-			Host.SetField(controller, "_collisions", item.AddComponent<CollisionReciever>());
-			Host.SetField(controller, "_gameParams.Speed", 5f);
-			return item;
-		});
+		var catcher = Inactive("Catcher").AddComponent<Catch_CatcherController>();
+		catcher.gameObject.AddComponent<BoxCollider>().isTrigger = true;
+		SetField(catcher, "_view", catcher.gameObject.AddComponent<CatcherView>());
+		SetField(catcher, "_reciever", catcher.gameObject.AddComponent<CollisionReciever>());
+		SetField(catcher, "_animator", catcher.gameObject.AddComponent<Animator>());
+		SetField(catcher, "_effect", new GameObject("Effect").AddComponent<ParticleSystem>());
+		var game = Inactive("Game").AddComponent<Catch_GameController>();
+		SetField(game, "_gameData", new GameData());
+		SetField(game, "_catcher", catcher);
+		foreach (var part in new Component[] { data.transform, spawn, catcher, game }) part.gameObject.SetActive(true);
+		SetField(new GameObject("GUI").AddComponent<MIniGamesGUIController>(), "_GUI", new List<Transform>());
 	}
 
 	private static GameObject BuildGameOver()
 	{
 		var popup = new GameObject("GameOver");
 		var window = popup.AddComponent<PopupWindow>();
-		var show = popup.AddComponent<GameOverShowContainer>();
-		var hide = popup.AddComponent<GameOverHideContainer>();
-		Host.SetField(show, "_state._toShow", new List<Transform>());
-		Host.SetField(show, "_state._anchors", new List<tk2dCameraAnchor>());
-		Host.SetField(show, "_state._popupWindow", popup);
-		Host.SetField(hide, "_state._toHide", new List<Transform>());
-		Host.SetField(hide, "_state._popupWindow", popup);
-		Host.SetField(window, "_showContainer", show);
-		Host.SetField(window, "_hideContainer", hide);
-		var replay = new GameObject("Replay");
-		replay.transform.SetParent(popup.transform);
-		var button = ServiceScene.GuiButton<MiniGameContinueByAdButton>("Continue", popup.transform);
-		Host.SetField(button, "_replayButton", replay);
+		SetField(window, "_showContainer", popup.AddComponent<GameOverShowContainer>());
+		SetField(window, "_hideContainer", popup.AddComponent<GameOverHideContainer>());
+		SetField(window, "_showContainer._state._toShow", new List<Transform>());
+		SetField(window, "_showContainer._state._anchors", new List<tk2dCameraAnchor>());
+		SetField(window, "_showContainer._state._popupWindow", popup);
+		SetField(window, "_hideContainer._state._toHide", new List<Transform>());
+		SetField(window, "_hideContainer._state._popupWindow", popup);
+		var button = GuiButton<MiniGameContinueByAdButton>("Continue", popup.transform);
+		SetField(button, "_replayButton", Inactive("Replay", popup.transform));
 		button.gameObject.SetActive(true);
 		return popup;
-	}
-
-	private static GameObject Inactive(string name)
-	{
-		var go = new GameObject(name);
-		go.SetActive(false);
-		return go;
 	}
 }

@@ -18,19 +18,30 @@ public static class ServiceScene
 		return new GameObject(name).AddComponent<T>();
 	}
 
-	/// <summary>A GUI button: its item is a serialized field read on enable, so the object wakes after it is set.</summary>
-	public static T GuiButton<T>(string name, Transform parent = null) where T : AbstractGUIButton
+	/// <summary>An object that wakes when set active, after its serialized fields are set.</summary>
+	public static GameObject Inactive(string name, Transform parent = null)
 	{
 		var go = new GameObject(name);
 		go.SetActive(false);
 		go.transform.SetParent(parent);
-		var button = go.AddComponent<T>();
-		Host.SetField(button, "_selfitem", go.GetComponent<tk2dUIItem>());
+		return go;
+	}
+
+	/// <summary>A GUI button: its item is a serialized field read on enable, so it is left inactive.</summary>
+	public static T GuiButton<T>(string name, Transform parent = null) where T : AbstractGUIButton
+	{
+		var button = Inactive(name, parent).AddComponent<T>();
+		Host.SetField(button, "_selfitem", button.GetComponent<tk2dUIItem>());
 		return button;
 	}
 
 	public static tk2dSprite Sprite(string name)
 	{
 		return new GameObject(name).AddComponent<tk2dSprite>();
+	}
+
+	public static void Click(string name)
+	{
+		GameObject.Find(name).GetComponent<tk2dUIItem>().SimulateClick();
 	}
 }

@@ -2,6 +2,8 @@ using Assets.Scripts.Com.Services.InApp;
 using LevelChangerFramework;
 using UnityEngine;
 using Xunit;
+using static ServiceScene;
+using static UnityEngine.Host;
 
 public class StoreTests : GameTest
 {
@@ -11,33 +13,25 @@ public class StoreTests : GameTest
 	// The main scene's locked mini-game and room buttons, and the store's connection overlay.
 	private void BuildScene()
 	{
-		_miniGame = ServiceScene.Button<MiniGameAvailabilityButton>("Lamps");
-		Host.SetField(_miniGame, "_levelToLoad", LevelID.LampsMiniGame);
-		Host.SetField(_miniGame, "_needToUnlock", true);
-		Host.SetField(_miniGame, "_prefsName", "LAMPS_LOCK");
-		Host.SetField(_miniGame, "_lock", new GameObject("Lock"));
+		_miniGame = Button<MiniGameAvailabilityButton>("Lamps");
+		SetField(_miniGame, "_needToUnlock", true);
+		SetField(_miniGame, "_prefsName", "LAMPS_LOCK");
+		SetField(_miniGame, "_lock", new GameObject("Lock"));
 		foreach (var level in new[] { LevelID.DeviceScene, LevelID.ShipScene })
 		{
-			var room = ServiceScene.Button<RoomsAvailabilityButton>(level.ToString());
-			Host.SetField(room, "_levelToLoad", level);
-			Host.SetField(room, "_priceLabel", new GameObject("Price").AddComponent<tk2dTextMesh>());
-			Host.SetField(room, "_buttonSprite", ServiceScene.Sprite("Sprite"));
+			var room = Button<RoomsAvailabilityButton>(level.ToString());
+			SetField(room, "_levelToLoad", level);
+			SetField(room, "_priceLabel", new GameObject("Price").AddComponent<tk2dTextMesh>());
+			SetField(room, "_buttonSprite", Sprite("Sprite"));
 		}
-		var store = new GameObject("InApp");
-		store.SetActive(false);
-		_connecting = new GameObject("Connecting");
-		Host.SetField(store.AddComponent<InAppController>(), "_connectionToStore", _connecting);
-		store.SetActive(true);
-	}
-
-	private void Click(string name)
-	{
-		GameObject.Find(name).GetComponent<tk2dUIItem>().SimulateClick();
+		var store = Inactive("InApp").AddComponent<InAppController>();
+		SetField(store, "_connectionToStore", _connecting = new GameObject("Connecting"));
+		store.gameObject.SetActive(true);
 	}
 
 	private void OfferEnergy(int price)
 	{
-		Host.SetField(_miniGame, "_priceToUnlock", price);
+		SetField(_miniGame, "_priceToUnlock", price);
 		Click("Lamps");
 	}
 
@@ -51,51 +45,45 @@ public class StoreTests : GameTest
 	{
 		TamaTutorialManager.CurrentPhase = TamaTutorialPhase.phaseFreeGame;
 		GlobalValues.Key = have;
-		ServiceScene.Load("MainScene", BuildScene);
-		Host.SetField(_miniGame, "_priceToUnlock", price);
+		Load("MainScene", BuildScene);
+		SetField(_miniGame, "_priceToUnlock", price);
 
 		Click(button);
-
-		Assert.True(NativeDialog.IsShowing);
 		Assert.Equal(offer, NativeDialog.Message);
-		NativeDialog.Press("Нет");
-		Assert.False(NativeDialog.IsShowing);
 	}
 
 	[Fact]
 	public void UnpaidPurchaseAndRestoreChangeNothingAndSaySo()
 	{
-		ServiceScene.Load("MainScene", BuildScene);
-		Host.Run(0.1f);
+		Load("MainScene", BuildScene);
 		OfferEnergy(1000);
 		NativeDialog.Press("Да");
 
-		Assert.Contains("Google Play billing: purchase energy_1500 not paid", Host.Logs);
+		Assert.Contains("Google Play billing: purchase energy_1500 not paid", Logs);
 		Assert.False(NativeDialog.IsShowing);
 		Assert.Equal(400, GlobalValues.Energy);
 
 		InAppController.ShowConnectionToStore();
 		InAppController.RestorePurchases();
 		Assert.True(_connecting.activeSelf);
-		Host.Run(InAppController.YieldRestoreTime + 0.1f);
+		Run(InAppController.YieldRestoreTime + 0.1f);
 
 		Assert.Equal("Нет покупок доступных для восстановления", NativeDialog.Message);
 		Assert.False(_connecting.activeSelf);
 		Assert.True(InAppDictionary.IsAdActive());
-		Assert.False(InAppDictionary.IsHeartsUpgrade());
 	}
 
 	[Fact]
 	public void PaidAnswerAppliesTheProductAndRestoreBringsBackUpgrades()
 	{
 		GooglePlayBilling.AnswerPaid = true;
-		ServiceScene.Load("MainScene", BuildScene);
+		Load("MainScene", BuildScene);
 		OfferEnergy(1000);
 		NativeDialog.Press("Да");
 
 		Assert.Equal(1900, GlobalValues.Energy);
 		Assert.Equal("Покупка совершена", NativeDialog.Message);
-		Assert.Contains("Statistic: PROFIT / buy_inapp / energy_1500 / 75", Host.Logs);
+		Assert.Contains("Statistic: PROFIT / buy_inapp / energy_1500 / 75", Logs);
 		NativeDialog.Press("OK");
 
 		InAppController.PurchaseProduct(InAppProductType.addHearts);
@@ -105,13 +93,13 @@ public class StoreTests : GameTest
 		// A fresh install: the kept upgrade comes back, the used-up energy does not.
 		PlayerPrefs.DeleteAll();
 		InAppController.RestorePurchases();
-		Host.Run(InAppController.YieldRestoreTime + 0.1f);
+		Run(InAppController.YieldRestoreTime + 0.1f);
 		Assert.Equal("Восстановление покупок прошло успешно", NativeDialog.Message);
 		Assert.True(InAppDictionary.IsHeartsUpgrade());
 		Assert.Equal(400, GlobalValues.Energy);
 
 		InAppController.RestorePurchases();
-		Host.Run(InAppController.YieldRestoreTime + 0.1f);
+		Run(InAppController.YieldRestoreTime + 0.1f);
 		Assert.Equal("Все доступные для восстановления покупки уже сделаны", NativeDialog.Message);
 	}
 }

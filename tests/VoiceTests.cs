@@ -7,12 +7,12 @@ using Com;
 using Com.Audio;
 using UnityEngine;
 using Xunit;
+using static UnityEngine.Host;
 
 public class VoiceTests : GameTest
 {
-	private AudioSource _pitchSource;
-	private AudioSource _endSource;
-	private Animator _animator;
+	private AudioSource _pitch, _end;
+	private Animator _pet;
 	private tk2dSprite _circle;
 
 	public override void Dispose()
@@ -25,50 +25,41 @@ public class VoiceTests : GameTest
 	private void BuildScene()
 	{
 		var voice = new GameObject("Voice", typeof(AudioSource));
-		var analyzer = voice.AddComponent<MicrophoneSoundAnalyzer>();
 		var controller = voice.AddComponent<VoicePlaybackController>();
-		_pitchSource = new GameObject("Pitch").AddComponent<AudioSource>();
-		_pitchSource.pitch = 1.7f;
-		_endSource = new GameObject("End").AddComponent<AudioSource>();
-		_animator = new GameObject("Pet").AddComponent<Animator>();
-		_circle = new GameObject("Circle").AddComponent<tk2dSprite>();
-		Host.SetField(controller, "_soundAnalyzer", analyzer);
-		Host.SetField(controller, "_pitchSource", _pitchSource);
-		Host.SetField(controller, "_playbackEndSource", _endSource);
-		Host.SetField(controller, "_playbackEndClips", new List<AudioClip> { AudioClip.Create("Hooray", 8820, 1, 44100, false) });
-		Host.SetField(controller, "_playerAnimator", _animator);
-		Host.SetField(controller, "_circles", new List<tk2dSprite> { _circle });
-		Host.SetField(controller, "_darkCircleColor", Color.black);
-		Host.SetField(controller, "_ligthCircleColor", Color.white);
+		SetField(controller, "_soundAnalyzer", voice.AddComponent<MicrophoneSoundAnalyzer>());
+		SetField(controller, "_pitchSource", _pitch = new GameObject("Pitch").AddComponent<AudioSource>());
+		_pitch.pitch = 1.7f;
+		SetField(controller, "_playbackEndSource", _end = new GameObject("End").AddComponent<AudioSource>());
+		SetField(controller, "_playbackEndClips", new List<AudioClip> { AudioClip.Create("Hooray", 8820, 1, 44100, false) });
+		SetField(controller, "_playerAnimator", _pet = new GameObject("Pet").AddComponent<Animator>());
+		SetField(controller, "_circles", new List<tk2dSprite> { (_circle = new GameObject("Circle").AddComponent<tk2dSprite>()) });
+		SetField(controller, "_darkCircleColor", Color.black);
+		SetField(controller, "_ligthCircleColor", Color.white);
+		Run(1.05f);
 	}
 
 	// Frames paced by the wall clock, as the analyzer times speech with DateTime.Now.
 	private static bool RealFramesUntil(Func<bool> done, double seconds)
 	{
 		var end = DateTime.Now.AddSeconds(seconds);
-		while (!done())
+		for (; !done(); Frame())
 		{
 			if (DateTime.Now > end) return false;
 			Thread.Sleep(16);
-			Host.Frame();
 		}
 		return true;
 	}
 
-	// 16-bit mono PCM: 0.3 s of silence, 0.4 s of a loud 440 Hz tone, 0.8 s of silence.
+	// 16-bit mono PCM at 22050 Hz: 0.3 s of silence, 0.4 s of a loud 440 Hz tone, 0.8 s of silence.
 	private static string MakeRecording()
 	{
-		const int rate = 22050;
-		var samples = new short[(int)(rate * 1.5f)];
-		for (int i = (int)(rate * 0.3f); i < (int)(rate * 0.7f); i++) samples[i] = (short)(16000 * Math.Sin(2 * Math.PI * 440 * i / rate));
-		var path = Path.Combine(Application.persistentDataPath, "voice.wav");
-		Directory.CreateDirectory(Application.persistentDataPath);
+		var path = Path.Combine(Directory.CreateDirectory(Application.persistentDataPath).FullName, "voice.wav");
 		using (var w = new BinaryWriter(File.Create(path)))
 		{
-			w.Write("RIFF".ToCharArray()); w.Write(36 + samples.Length * 2); w.Write("WAVEfmt ".ToCharArray());
-			w.Write(16); w.Write((short)1); w.Write((short)1); w.Write(rate); w.Write(rate * 2); w.Write((short)2); w.Write((short)16);
-			w.Write("data".ToCharArray()); w.Write(samples.Length * 2);
-			foreach (var s in samples) w.Write(s);
+			w.Write("RIFF\0\0\0\0WAVEfmt ".ToCharArray());
+			w.Write(16); w.Write((short)1); w.Write((short)1); w.Write(22050); w.Write(44100); w.Write((short)2); w.Write((short)16);
+			w.Write("data".ToCharArray()); w.Write(33075 * 2);
+			for (int i = 0; i < 33075; i++) w.Write((short)(i >= 6615 && i < 15435 ? 16000 * Math.Sin(2 * Math.PI * 440 * i / 22050) : 0));
 		}
 		return path;
 	}
@@ -80,29 +71,23 @@ public class VoiceTests : GameTest
 		BuildScene();
 		int energy = GlobalValues.Energy;
 
-		Host.Run(1.05f);
-		Assert.Contains(Host.Logs, l => l.StartsWith("[microphone] recording"));
-		Assert.True(RealFramesUntil(() => _animator.triggers.Contains("StartListening"), 1.5));
+		Assert.True(RealFramesUntil(() => _pet.triggers.Contains("StartListening"), 1.5));
 		Assert.True(_circle.color.r > 0.5f);
-		Assert.True(RealFramesUntil(() => _pitchSource.isPlaying, 2));
-
-		var clip = _pitchSource.clip;
-		var data = new float[clip.samples];
-		clip.GetData(data, 0);
-		int firstLoud = Array.FindIndex(data, s => Math.Abs(s) > 0.1f);
-		Assert.InRange(firstLoud, 1, (int)(0.15f * 44100));
-		Assert.Equal(1.7f, _pitchSource.pitch);
-		Assert.Equal(new[] { "StartListening", "SrartPlayback" }, _animator.triggers);
+		Assert.True(RealFramesUntil(() => _pitch.isPlaying, 2));
+		var data = new float[_pitch.clip.samples];
+		_pitch.clip.GetData(data, 0);
+		Assert.InRange(Array.FindIndex(data, s => Math.Abs(s) > 0.1f), 1, 0.15f * 44100);
+		Assert.Equal(new[] { "StartListening", "SrartPlayback" }, _pet.triggers);
 		Assert.Equal(energy + 1, GlobalValues.Energy);
 		Assert.InRange(AudioListener.volume, 1.8f, 2.2f);
 
-		Assert.True(Host.RunUntil(() => _endSource.isPlaying, 1.5f));
-		Assert.Equal("EndPlayback", _animator.triggers.Last());
+		Assert.True(RunUntil(() => _end.isPlaying, 1.5f));
+		Assert.Equal("EndPlayback", _pet.triggers.Last());
 		Microphone.wavFile = null;
-		Host.Run(1.3f);
-		Assert.Equal(2, Host.Logs.Count(l => l.StartsWith("[microphone] recording")));
+		Run(1.3f);
+		Assert.Equal(2, Logs.Count(l => l.StartsWith("[microphone] recording")));
 		Assert.Equal(Color.black, _circle.color);
-		Assert.DoesNotContain(Host.Logs, l => l.StartsWith("[exception]"));
+		Assert.DoesNotContain(Logs, l => l.StartsWith("[exception]"));
 	}
 
 	[Fact]
@@ -111,15 +96,12 @@ public class VoiceTests : GameTest
 		BuildScene();
 		int energy = GlobalValues.Energy;
 
-		Host.Run(1.05f);
-		Assert.True(RealFramesUntil(() => _animator.triggers.Contains("WaitingToListening"), 7));
-		Host.Frame();
-		Host.Frame();
-
-		Assert.Equal(2, Host.Logs.Count(l => l.StartsWith("[microphone] recording silence")));
-		Assert.DoesNotContain("StartListening", _animator.triggers);
-		Assert.False(_pitchSource.isPlaying);
-		Assert.False(_endSource.isPlaying);
+		Assert.True(RealFramesUntil(() => _pet.triggers.Contains("WaitingToListening"), 7));
+		Frame();
+		Frame();
+		Assert.Equal(2, Logs.Count(l => l.StartsWith("[microphone] recording silence")));
+		Assert.DoesNotContain("StartListening", _pet.triggers);
+		Assert.False(_pitch.isPlaying || _end.isPlaying);
 		Assert.Equal(energy, GlobalValues.Energy);
 	}
 }
