@@ -1,0 +1,108 @@
+using Assets.Scripts.Com.Services.InApp;
+using LevelChangerFramework;
+using UnityEngine;
+using Xunit;
+
+public class UnlockTests : GameTest
+{
+	private RoomsAvailabilityButton _room;
+	private MiniGameAvailabilityButton _game;
+	private GameObject _lock;
+
+	private void Build()
+	{
+		TamaTutorialManager.CurrentPhase = TamaTutorialPhase.phaseFreeGame;
+		PetRoom.Load(() =>
+		{
+			_room = PetRoom.Button<RoomsAvailabilityButton>("Ship", -3, 0, 0, null, "_levelToLoad", LevelID.ShipScene,
+				"_priceLabel", PetRoom.Add<tk2dTextMesh>(PetRoom.Obj("Price")), "_buttonSprite", PetRoom.Add<tk2dSprite>(PetRoom.Obj("Sprite")), "_lockerState", PetRoom.Obj("RoomLock"));
+			_game = PetRoom.Button<MiniGameAvailabilityButton>("Fly", 3, 0, 0, null, "_levelToLoad", LevelID.FlyMiniGame,
+				"_needToUnlock", true, "_prefsName", "FLY_UNLOCK", "_lock", _lock = PetRoom.Obj("GameLock"));
+		});
+	}
+
+	[Fact]
+	public void RoomIsBoughtWithKeysAfterYes()
+	{
+		GlobalValues.Key = 130;
+		Build();
+		Assert.Equal("100", PetRoom.Root.GetComponentInChildren<tk2dTextMesh>().text);
+
+		PetRoom.Click(_room.gameObject);
+		Assert.Equal("Вы действительно хотите открыть новую локацию за 100 ключей?", NativeDialog.Message);
+		NativeDialog.Press("Да");
+
+		Assert.Equal(30, GlobalValues.Key);
+		Assert.True(RoomsAvailabilityDictionary.GetAvailabilityData(LevelID.ShipScene).IsAvailability);
+		Assert.True(Host.RunUntil(() => Application.loadedLevelName == "ShipScene" && !LevelManager.IsLoading, 5));
+		Assert.DoesNotContain(Host.Logs, l => l.StartsWith("[exception]"));
+	}
+
+	[Fact]
+	public void MiniGameIsOpenedForEnergyAfterYesThenLoads()
+	{
+		GlobalValues.Energy = 1500;
+		Build();
+		Assert.True(_lock.activeSelf);
+
+		PetRoom.Click(_game.gameObject);
+		Assert.Equal("Вы действительно хотите открыть новую миниигру за 1000 энергии?", NativeDialog.Message);
+		NativeDialog.Press("Да");
+		Assert.Equal(500, GlobalValues.Energy);
+		Assert.False(_lock.activeSelf);
+
+		PetRoom.Click(_game.gameObject);
+		Assert.False(NativeDialog.IsShowing);
+		Assert.True(Host.RunUntil(() => Application.loadedLevelName == "Fly" && !LevelManager.IsLoading, 5));
+		Assert.Equal(LevelID.MainScene, MiniGameAvailabilityButton.LevelToBack);
+		Assert.Equal(500, GlobalValues.Energy);
+	}
+
+	[Fact]
+	public void OfflineARoomShortOfKeysSaysSoAndThatTheConnectionIsMissing()
+	{
+		bool offline = Application.forceOffline;
+		Application.forceOffline = true;
+		try
+		{
+			Build();
+			PetRoom.Click(_room.gameObject);
+			Assert.True(PetRoom.Played("Мало ключей"));
+			Assert.Equal("Нет подключения к интернету!", NativeDialog.Title);
+			NativeDialog.Press("OK");
+			Assert.False(NativeDialog.IsShowing);
+			Assert.Equal(30, GlobalValues.Key);
+		}
+		finally
+		{
+			Application.forceOffline = offline;
+		}
+	}
+
+	[Theory]
+	[InlineData(true, false, "У вас мало ключей!", "Хотите докупить 100 ключей за 149RUB?", "Мало ключей")]
+	[InlineData(false, false, "У вас мало энергии!", "Хотите докупить 1500 энергии за 75RUB?", "Нехватает энергии")]
+	[InlineData(true, true, "У вас мало ключей!", "Хотите докупить 100 ключей за 149RUB?", "Мало ключей")]
+	public void WhenShortTheStoreOfferIsMadeAndOnlyAPaidAnswerAddsThePack(bool room, bool paid, string title, string offer, string sound)
+	{
+		GooglePlayBilling.AnswerPaid = paid;
+		Build();
+		var button = room ? _room.gameObject : _game.gameObject;
+
+		PetRoom.Click(button);
+		Assert.Equal(title, NativeDialog.Title);
+		Assert.Equal(offer, NativeDialog.Message);
+		NativeDialog.Press("Нет");
+		Assert.True(PetRoom.Played(sound));
+		Assert.False(NativeDialog.IsShowing);
+
+		PetRoom.Click(button);
+		NativeDialog.Press("Да");
+		Assert.Equal(paid ? 130 : 30, GlobalValues.Key);
+		Assert.Equal(400, GlobalValues.Energy);
+		Assert.Equal(paid, NativeDialog.IsShowing && NativeDialog.Message == "Покупка совершена");
+		Assert.False(RoomsAvailabilityDictionary.GetAvailabilityData(LevelID.ShipScene).IsAvailability);
+		Assert.True(_lock.activeSelf);
+		Assert.Equal("MainScene", Application.loadedLevelName);
+	}
+}
