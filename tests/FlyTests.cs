@@ -1,0 +1,109 @@
+using FlyMiniGame;
+using UnityEngine;
+using Xunit;
+
+public class FlyTests : GameTest
+{
+	private static readonly Vector3 LeftButton = new Vector3(-6, -4, 0), RightButton = new Vector3(6, -4, 0);
+
+	private static FlyGamePlayer Load(bool tutorialDone = true, int firstCupGoal = 1000)
+	{
+		if (tutorialDone) GlobalValues.NeedFlyTutorial = false;
+		MiniGameScene.RegisterFly(false, firstCupGoal);
+		Application.LoadLevel("Fly");
+		Host.Frame();
+		return MiniGameScene.Find<FlyGamePlayer>();
+	}
+
+	[Fact]
+	public void ButtonsMoveThePlayerToTheLaneWhereEnergyAndKeysArePickedUp()
+	{
+		var player = Load();
+		Host.Run(3f);
+		Assert.Equal(0f, player.transform.position.x);
+		Assert.Equal(400, GlobalValues.Energy);
+		Assert.Equal(30, GlobalValues.Key);
+
+		MiniGameScene.Tap(LeftButton);
+		Assert.True(Host.RunUntil(() => GlobalValues.Energy > 400 && GlobalValues.Key > 30, 10f));
+		Assert.Equal(-2f, player.transform.position.x, 3);
+		MiniGameScene.Tap(LeftButton);
+		Host.Run(0.5f);
+		Assert.Equal(-2f, player.transform.position.x, 3);
+		Assert.Equal(3, GlobalValues.Health);
+		int meters = FlyGameController.instance.Meters;
+		Assert.InRange(meters, 50, 150);
+		Assert.Equal("Meters:" + meters, GameObject.Find("Meters").GetComponent<tk2dTextMesh>().text);
+		Assert.DoesNotContain(Host.Logs, l => l.StartsWith("[exception]"));
+	}
+
+	[Fact]
+	public void DestructablesCostHeartsUntilTheGameOverPopup()
+	{
+		var player = Load();
+		var hearts = new[] { GameObject.Find("Heart0"), GameObject.Find("Heart1"), GameObject.Find("Heart2") };
+		Host.Run(0.5f);
+		MiniGameScene.Tap(RightButton);
+		Assert.True(Host.RunUntil(() => GlobalValues.Health == 2, 10f));
+		Assert.Equal(2f, player.transform.position.x, 3);
+		Host.Run(0.6f);
+		Assert.Equal(Vector3.zero, hearts[2].transform.localScale);
+		Assert.Equal(Vector3.one, hearts[1].transform.localScale);
+
+		Assert.True(Host.RunUntil(() => GlobalValues.Health == 0, 20f));
+		Host.Run(0.5f);
+		var popup = MiniGameScene.Find<PopupFramework.PopupWindow>();
+		Assert.Equal("GameOver(Clone)", popup.name);
+		Assert.Equal(Vector3.one, popup.transform.Find("Window").localScale);
+		Assert.Equal(GlobalValues.Energy.ToString(), GameObject.Find("Energy").GetComponent<tk2dTextMesh>().text);
+		Assert.Equal(0f, Time.timeScale);
+		Assert.False(FlyGameController.instance.IsGameActive);
+		Assert.Equal(Vector3.zero, hearts[0].transform.localScale);
+		Assert.DoesNotContain(Host.Logs, l => l.StartsWith("[exception]"));
+	}
+
+	[Fact]
+	public void ACupIsAwardedAtItsGoalWithTheCupPopup()
+	{
+		Load(firstCupGoal: 20);
+		Assert.True(Host.RunUntil(() => GlobalValues.CupCount_MainScreen == 1, 5f));
+		Host.Frame();
+		Assert.Equal(1, GlobalValues.CupToReward_MainScreen);
+		Assert.Equal(20, FlyGameController.instance.Meters);
+		Assert.Equal(4f, GameObject.Find("Cup").transform.localPosition.y, 3);
+		Assert.Equal(0f, Time.timeScale);
+		Assert.Equal(0, GameObject.Find("FlyCup(Clone)").GetComponent<tk2dSprite>().spriteId);
+		Assert.DoesNotContain(Host.Logs, l => l.StartsWith("[exception]"));
+	}
+
+	[Fact]
+	public void TheTutorialCompletesOnTheAskedTapsOnly()
+	{
+		var player = Load(tutorialDone: false);
+		var input = GameObject.Find("Input").GetComponent<FlyInputController>();
+		Assert.False(input.enabled);
+		Assert.True(Host.RunUntil(() => Time.timeScale < 0.01f, 5f));
+		MiniGameScene.Tap(new Vector3(4, 0, 0));
+		Host.Run(0.5f);
+		Assert.True(Time.timeScale < 0.01f);
+		Assert.Equal(0f, player.transform.position.x);
+
+		foreach (float x in new[] { -2f, 0f, 2f })
+		{
+			Assert.True(Host.RunUntil(() => Time.timeScale < 0.01f, 5f));
+			MiniGameScene.Tap(new Vector3(x < player.transform.position.x ? -4 : 4, 0, 0));
+			Assert.Equal(1f, Time.timeScale);
+			Host.Run(0.3f);
+			Assert.Equal(x, player.transform.position.x, 3);
+			Assert.Equal(x == 2f, FlyGameController.instance.IsGameActive);
+		}
+		Assert.False(GlobalValues.NeedFlyTutorial);
+		Assert.True(FlyGameController.instance.IsGameActive);
+		Assert.True(input.enabled);
+		Assert.Equal(3, GlobalValues.Health);
+		Assert.Equal(401, GlobalValues.Energy);
+		MiniGameScene.Tap(LeftButton);
+		Host.Run(0.3f);
+		Assert.Equal(0f, player.transform.position.x, 3);
+	}
+}
