@@ -1,4 +1,3 @@
-
 namespace Assets.Scripts.Com.Services.InApp
 {
 	public class InAppRestoreButton : ScrollableAreaButton
