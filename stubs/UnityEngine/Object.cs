@@ -52,7 +52,7 @@ namespace UnityEngine
 			foreach (var go in Host.LiveObjects().Where(g => g.activeInHierarchy))
 			{
 				if (type.IsInstanceOfType(go)) found.Add(go);
-				found.AddRange(go.components.Where(c => type.IsInstanceOfType(c) && (!(c is Behaviour) || ((Behaviour)c).enabled)));
+				found.AddRange(go.components.Where(c => type.IsInstanceOfType(c)));
 			}
 			return found.ToArray();
 		}
