@@ -56,4 +56,18 @@ public class RoomTutorialTests : GameTest
 		Assert.True(PetRoom.Nolik.activeSelf);
 		Assert.DoesNotContain(Host.Logs, l => l.StartsWith("[exception]"));
 	}
+
+	[Fact]
+	public void ALockedItemOpensTheMapOnlyOnceTheTutorialIsOver()
+	{
+		PetRoom.Load(PetRoom.Room);
+		Host.Run(1);
+		PetRoom.Click(PetRoom.Detail);
+		Assert.False(PopupManager.IsWindowShowed);
+
+		TamaTutorialManager.CurrentPhase = TamaTutorialPhase.phaseFreeGame;
+		PetRoom.Click(PetRoom.Detail);
+		Assert.True(PopupManager.IsWindowShowed);
+		Assert.Equal(RoomRepairedDetail.TableBabyMonitor, MapScrollStartManager.CurrentRepairDetail);
+	}
 }
