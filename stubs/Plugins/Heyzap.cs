@@ -12,15 +12,16 @@ namespace Heyzap
 		public delegate void NetworkCallbackListener(string network, string callback);
 
 		internal static NetworkCallbackListener networkListener;
-		static readonly List<Action> later = new List<Action>();
+		static readonly List<(int frame, Action action)> later = new List<(int, Action)>();
 
 		static HeyzapAds()
 		{
 			Host.Ticked += () =>
 			{
-				Action[] now = later.ToArray();
-				later.Clear();
-				foreach (Action a in now) a();
+				// Only what was asked on an earlier frame: a tick handler may run before this one in the same frame.
+				var now = later.FindAll(l => l.frame < Host.frameCount);
+				later.RemoveAll(l => l.frame < Host.frameCount);
+				foreach (var l in now) l.action();
 			};
 			Host.Resetting += later.Clear;
 		}
@@ -28,7 +29,7 @@ namespace Heyzap
 		// Runs on the next frame.
 		internal static void Later(Action a)
 		{
-			later.Add(a);
+			later.Add((Host.frameCount, a));
 		}
 
 		public static void Start(string publisherId, int options)

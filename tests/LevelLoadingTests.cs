@@ -1,0 +1,105 @@
+using System;
+using Assets.Scripts.Com.Services.InApp;
+using LevelChangerFramework;
+using UnityEngine;
+using Xunit;
+
+public class LevelLoadingTests : GameTest
+{
+	public override void Dispose()
+	{
+		base.Dispose();
+		LevelManager.IsAdShowedOnLastLoad = false;
+		MenuScene.SetStatic(typeof(AdvertismentController), "_isAdInitialized", false);
+	}
+
+	private static LevelChangerButton ShipButton(bool showAd)
+	{
+		return MenuScene.Button<LevelChangerButton>("ToShip", Vector3.zero, ("_levelToLoad", LevelID.ShipScene), ("_isShowAdOnLoad", showAd));
+	}
+
+	[Fact]
+	public void LevelButtonClosesTheDoorsThenLoadsItsLevel()
+	{
+		LevelChangerButton toShip = null, toLamps = null;
+		Assert.True(MenuScene.StartGame(() =>
+		{
+			MenuScene.Camera();
+			toShip = ShipButton(false);
+			toLamps = MenuScene.Button<LevelChangerButton>("ToLamps", new Vector3(3, 0, 0), ("_levelToLoad", LevelID.LampsMiniGame));
+		}));
+
+		MenuScene.Click(toShip);
+		Assert.True(LevelManager.IsLoading);
+		MenuScene.Click(toLamps);
+		Assert.True(Host.RunUntil(() => DoorsController.IsClosed, 2f));
+		Assert.Equal("MainScene", Application.loadedLevelName);
+		Assert.True(Host.RunUntil(() => Application.loadedLevelName == "ShipScene", 1f));
+		Assert.False(LevelManager.IsLoading);
+		Assert.Equal(LevelID.ShipScene, LevelManager.CurrentLevel);
+		Assert.False(LevelManager.IsAdShowedOnLastLoad);
+		Assert.True(Host.RunUntil(() => !DoorsController.IsClosed, 2f));
+		Assert.DoesNotContain(Host.Logs, l => l.StartsWith("[exception]") || l.StartsWith("[error]"));
+	}
+
+	// The ads start on a scene load once the tutorial is done (this needs the machine's network).
+	private static void StartWithAds(bool showAd)
+	{
+		MenuScene.SetStatic(typeof(AdvertismentController), "_isAdInitialized", false);
+		MenuScene.SetStatic(typeof(AdvertismentController), "_isRequestStarted", false);
+		TamaTutorialManager.CurrentPhase = TamaTutorialPhase.phaseFreeGame;
+		Assert.True(MenuScene.StartGame(() =>
+		{
+			MenuScene.Camera();
+			new GameObject("Ads", typeof(AdvertismentController));
+			ShipButton(showAd);
+		}));
+		Assert.Contains(Host.Logs, l => l.StartsWith("HeyzapAds.Start"));
+	}
+
+	[Fact]
+	public void LoadingWaitsForADueAdToClose()
+	{
+		StartWithAds(true);
+		string sceneAtAdClose = null;
+		bool loadingAtAdClose = false;
+		Action closed = () =>
+		{
+			if (sceneAtAdClose != null) return;
+			sceneAtAdClose = Application.loadedLevelName;
+			loadingAtAdClose = LevelManager.IsLoading;
+		};
+		AdvertismentController.onFullScreenAdClosed += closed;
+		try
+		{
+			MenuScene.Click(UnityEngine.Object.FindObjectOfType<LevelChangerButton>());
+			Assert.True(Host.RunUntil(() => Application.loadedLevelName == "ShipScene" && !LevelManager.IsLoading, 3f));
+		}
+		finally
+		{
+			AdvertismentController.onFullScreenAdClosed -= closed;
+		}
+		Assert.Equal("MainScene", sceneAtAdClose);
+		Assert.True(loadingAtAdClose);
+		Assert.True(LevelManager.IsAdShowedOnLastLoad);
+		Assert.Contains("Statistic: PROFIT / show_ads / HeyZap / 1", Host.Logs);
+		Assert.False(AudioListener.pause);
+		Assert.Equal(1f, AudioListener.volume);
+	}
+
+	[Theory]
+	[InlineData("not asked")]
+	[InlineData("not due")]
+	[InlineData("ads bought off")]
+	public void WithoutADueAdTheLevelLoadsAtOnce(string why)
+	{
+		StartWithAds(why != "not asked");
+		if (why == "not due") AdvertismentController.CurrentAdTimer = 0f;
+		if (why == "ads bought off") InAppDictionary.GetInAppDataByEnum(InAppProductType.removeAds).OnPurchaseAction();
+
+		MenuScene.Click(UnityEngine.Object.FindObjectOfType<LevelChangerButton>());
+		Assert.True(Host.RunUntil(() => Application.loadedLevelName == "ShipScene" && !LevelManager.IsLoading, 2f));
+		Assert.False(LevelManager.IsAdShowedOnLastLoad);
+		Assert.DoesNotContain(Host.Logs, l => l.Contains("show_ads"));
+	}
+}
