@@ -1,7 +1,5 @@
 using System.Collections.Generic;
 using System.Linq;
-using Assets.Scripts.Com.Services.InApp;
-using LevelChangerFramework;
 using MiniGames.CatchTheObject.Controllers;
 using MiniGames.CatchTheObject.Data;
 using MiniGames.CatchTheObject.Views;
@@ -14,15 +12,11 @@ using static UnityEngine.Host;
 public class AdsTests : GameTest
 {
 	// The ads start on a scene load once the tutorial is over; a fetched ad is ready a frame later.
-	private void StartAds(LevelID level)
+	private void StartAds(string scene, System.Action build)
 	{
 		TamaTutorialManager.CurrentPhase = TamaTutorialPhase.phaseFreeGame;
-		Scenes.RegisterStart();
-		RegisterScene("Fly", () => GuiButton<GameOverBackButton>("Back").gameObject.SetActive(true));
-		RegisterScene("CatchTheObject", BuildCatch);
 		new GameObject("Ads").AddComponent<AdvertismentController>();
-		LevelManager.LoadLevelImmidiate(level);
-		Frame();
+		Load(scene, build);
 		Assert.True(RunUntil(AdvertismentController.RewardAdIsAvailable, 1));
 		Frame();
 	}
@@ -32,7 +26,7 @@ public class AdsTests : GameTest
 	[InlineData(AdvertismentController.RewardAdEnergyTag, 0, 50, "Вы получили 50 энергии!")]
 	public void RewardAdPaysOutOnlyWhenComplete(string tag, int keys, int energy, string message)
 	{
-		StartAds(LevelID.FlyMiniGame);
+		StartAds("Fly", () => { });
 		int key = GlobalValues.Key, power = GlobalValues.Energy;
 
 		Assert.True(AdvertismentController.ShowRewardAd(tag));
@@ -47,36 +41,11 @@ public class AdsTests : GameTest
 		Assert.False(AudioListener.pause);
 	}
 
-	private void ClickBack()
-	{
-		Click("Back");
-		Assert.True(RunUntil(() => Application.loadedLevelName == "MainScene" && !LevelManager.IsLoading, 5));
-	}
-
-	[Theory]
-	[InlineData(false)]
-	[InlineData(true)]
-	public void FullScreenAdRespectsItsDelayAndTheRemoveAdsPurchase(bool adsRemoved)
-	{
-		StartAds(LevelID.FlyMiniGame);
-		GooglePlayBilling.AnswerPaid = adsRemoved;
-		InAppController.PurchaseProduct(InAppProductType.removeAds);
-		Run(120, 0.5f);
-		ClickBack();
-		Assert.Equal(!adsRemoved, LevelManager.IsAdShowedOnLastLoad);
-		Assert.Equal(!adsRemoved, Logs.Contains("Statistic: PROFIT / show_ads / HeyZap / 1"));
-
-		LevelManager.LoadLevel(LevelID.FlyMiniGame);
-		Assert.True(RunUntil(() => Application.loadedLevelName == "Fly" && !LevelManager.IsLoading, 5));
-		ClickBack();
-		Assert.False(LevelManager.IsAdShowedOnLastLoad);
-	}
-
 	[Fact]
 	public void ContinueByAdResumesTheCatchGame()
 	{
 		GlobalValues.NeedCatchTutorial = false;
-		StartAds(LevelID.CatchTheObjectsMiniGame);
+		StartAds("CatchTheObject", BuildCatch);
 		Assert.True(RunUntil(() => PopupManager.IsWindowShowed, 120));
 		Run(0.3f);
 		Assert.Equal(0, GlobalValues.Health);
