@@ -11,6 +11,14 @@ public class GlobalValuesTests : GameTest
 		MenuScene.Reload(typeof(GlobalValues));
 	}
 
+	// The other tests run in the game's first session, as a new process starts it.
+	public override void Dispose()
+	{
+		PlayerPrefs.DeleteAll();
+		MenuScene.Reload(typeof(GlobalValues));
+		base.Dispose();
+	}
+
 	[Fact]
 	public void PlayerValuesSurviveARestart()
 	{

@@ -61,22 +61,14 @@ public class UnlockTests : GameTest
 	[Fact]
 	public void OfflineARoomShortOfKeysSaysSoAndThatTheConnectionIsMissing()
 	{
-		bool offline = Application.forceOffline;
-		Application.forceOffline = true;
-		try
-		{
-			Build();
-			PetRoom.Click(_room.gameObject);
-			Assert.True(PetRoom.Played("Мало ключей"));
-			Assert.Equal("Нет подключения к интернету!", NativeDialog.Title);
-			NativeDialog.Press("OK");
-			Assert.False(NativeDialog.IsShowing);
-			Assert.Equal(30, GlobalValues.Key);
-		}
-		finally
-		{
-			Application.forceOffline = offline;
-		}
+		Application.reachability = NetworkReachability.NotReachable;
+		Build();
+		PetRoom.Click(_room.gameObject);
+		Assert.True(PetRoom.Played("Мало ключей"));
+		Assert.Equal("Нет подключения к интернету!", NativeDialog.Title);
+		NativeDialog.Press("OK");
+		Assert.False(NativeDialog.IsShowing);
+		Assert.Equal(30, GlobalValues.Key);
 	}
 
 	[Theory]

@@ -51,8 +51,8 @@ namespace UnityEngine
 		/// <summary>Where saved data lives: the GAME_DATA_PATH setting, else a folder in the user's data.</summary>
 		public static string persistentDataPath = Environment.GetEnvironmentVariable("GAME_DATA_PATH")
 			?? Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.LocalApplicationData), "stand-in-player");
-		/// <summary>The OFFLINE setting (or the host) forces the network off.</summary>
-		public static bool forceOffline = Environment.GetEnvironmentVariable("OFFLINE") == "1";
+		/// <summary>The network state the game sees: the machine's, unless the OFFLINE=1 setting or the host sets one.</summary>
+		public static NetworkReachability? reachability = Environment.GetEnvironmentVariable("OFFLINE") == "1" ? NetworkReachability.NotReachable : (NetworkReachability?)null;
 		public static RuntimePlatform platform { get { return RuntimePlatform.LinuxPlayer; } }
 		public static bool isEditor { get { return false; } }
 		public static int targetFrameRate { get; set; }
@@ -64,8 +64,8 @@ namespace UnityEngine
 		{
 			get
 			{
-				return !forceOffline && System.Net.NetworkInformation.NetworkInterface.GetIsNetworkAvailable()
-					? NetworkReachability.ReachableViaLocalAreaNetwork : NetworkReachability.NotReachable;
+				return reachability ?? (System.Net.NetworkInformation.NetworkInterface.GetIsNetworkAvailable()
+					? NetworkReachability.ReachableViaLocalAreaNetwork : NetworkReachability.NotReachable);
 			}
 		}
 
