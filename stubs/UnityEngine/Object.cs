@@ -337,6 +337,12 @@ namespace UnityEngine
 				result = list;
 				return true;
 			}
+			if (valueType.IsValueType && valueType.IsDefined(typeof(SerializableAttribute), false) && !IsStandIn(valueType))
+			{
+				result = Activator.CreateInstance(valueType);
+				CopyFields(value, result, map);
+				return true;
+			}
 			if (valueType.IsValueType && valueType.IsDefined(typeof(SerializableAttribute), false) || valueType.IsValueType && standIn) return true;
 			if (valueType.IsDefined(typeof(SerializableAttribute), false) && !valueType.IsValueType)
 			{

@@ -1,0 +1,135 @@
+using System;
+using System.Collections.Generic;
+using Assets.Scripts.Com;
+using LevelChangerFramework;
+using PopupFramework;
+using Rooms;
+using UnityEngine;
+using Xunit;
+using static RoomScene;
+using static Rooms.RoomRepairedDetail;
+
+public class GiftAndMapTests : GameTest
+{
+	static readonly RoomRepairedDetail[] Slots = { TableBabyMonitor, TablePendulum, TableFan };
+
+	[Theory]
+	[InlineData(true, 30, 400, 20, 400)]
+	[InlineData(false, 30, 400, 30, 300)]
+	[InlineData(true, 9, 400, 9, 400)]
+	[InlineData(false, 30, 99, 30, 99)]
+	public void GiftIsBoughtWithKeysOrEnergyOnlyWhenThereAreEnough(bool withKeys, int keys, int energy, int keysAfter, int energyAfter)
+	{
+		Launch(true, true, DateTime.Now);
+		GlobalValues.Key = keys;
+		GlobalValues.Energy = energy;
+		Host.RegisterPrefab(RoomRepairedDetailDictionary.Items[0].GiftResourcesPath, () => new GameObject("BabyMonitor"));
+		Host.RegisterPrefab("Popups/RepairItems/Gift", BuildGiftPopup);
+		Enter();
+		PopupManager.ShowPopup(PopupType.Gift);
+		Host.Run(0.3f);
+		var popup = UnityEngine.Object.FindObjectOfType<GiftPopupController>();
+		Assert.Equal("10", Host.GetField<tk2dTextMesh>(popup, "_keyPrice").text);
+		Assert.Equal("100", Host.GetField<tk2dTextMesh>(popup, "_energyPrice").text);
+		Assert.Equal("BabyMonitor(Clone)", Host.GetField<GameObject>(popup, "_itemGO").transform.GetChild(0).name);
+
+		Click(Host.GetField<tk2dUIItem>(popup, withKeys ? "_keyButton" : "_energyButton"));
+		Assert.Equal(keysAfter, GlobalValues.Key);
+		Assert.Equal(energyAfter, GlobalValues.Energy);
+		bool bought = keysAfter != keys || energyAfter != energy;
+		Assert.Equal(bought, GiftPopupController.IsBought);
+		if (!bought) Assert.Contains("SceneSoundManager: no sound group " + (withKeys ? "Мало ключей" : "Нехватает энергии"), Host.Logs);
+		Host.Run(1f);
+		Assert.Equal(bought ? Vector3.one : Vector3.zero, Host.GetField<GameObject>(popup, "_itemGO").transform.localScale);
+		Assert.Equal(bought, Host.RunUntil(() => !PopupManager.IsWindowShowed, 3f));
+		PopupManager.HidePopup();
+		Assert.True(Host.RunUntil(() => !PopupManager.IsWindowShowed, 1f));
+		AssertClean();
+	}
+
+	[Fact]
+	public void LockedItemOpensTheMapAtItsSlotWhereEnergyUnlocksIt()
+	{
+		Launch(true, true, DateTime.Now);
+		Host.RegisterPrefab("Popups/Map", BuildMap);
+		var room = Enter();
+		var pendulum = room.Details[TablePendulum];
+		Host.Run(0.5f);
+		Click(pendulum);
+		Host.Run(1.5f);
+		var map = UnityEngine.Object.FindObjectOfType<MapScrollStartManager>();
+		var slot = Host.GetField<List<MapPopupButton>>(map, "_gifts")[1];
+		Assert.Equal(5f, slot.transform.parent.localPosition.y, 3);
+
+		Click(slot);
+		Assert.Equal(200, GlobalValues.Energy);
+		Assert.True(Data(TablePendulum).Unlocked);
+		Assert.True(Host.GetField<GameObject>(pendulum, "_item").activeSelf);
+		Assert.True(Host.RunUntil(() => !PopupManager.IsWindowShowed, 1f));
+		Assert.Equal(3f, room.World.transform.position.x, 3);
+		Assert.False(room.Fixik.activeSelf);
+		Assert.True(GiftController.IsBought);
+		Host.Run(2.5f);
+		Assert.NotNull(pendulum.transform.Find("Firework(Clone)"));
+		AssertClean();
+	}
+
+	[Theory]
+	[InlineData(LevelID.ShipScene, 27f)]
+	[InlineData(LevelID.DeviceScene, 10.8f)]
+	public void MapScrollsToTheRequestedRoom(LevelID level, float y)
+	{
+		Launch(true, true, DateTime.Now);
+		Host.RegisterPrefab("Popups/Map", BuildMap);
+		Enter();
+		TamaSceneController.OpenMapOnMiniGameChoose(level);
+		Host.Run(2.7f);
+		var map = UnityEngine.Object.FindObjectOfType<MapScrollStartManager>();
+		var content = Host.GetField<Transform>(Host.GetField<ScrollableArea>(map, "_scrollableArea"), "_scrollContainer");
+		Assert.Equal(y, content.localPosition.y, 3);
+		var star = Host.GetField<GameObject>(map, "_roomStarAnim");
+		Assert.True(star.activeSelf);
+		Assert.Equal(Host.GetField<Transform>(map, level == LevelID.ShipScene ? "_ship" : "_device").position, star.transform.position);
+		Assert.Equal(LevelID.Logo, MapScrollStartManager.LevelToScroll);
+		AssertClean();
+	}
+
+	static GameObject BuildGiftPopup()
+	{
+		GameObject frame;
+		var root = Popup<GiftShowContainer, GiftHideContainer>("Gift", out frame);
+		var item = Node(frame, "Item", 0, 2);
+		var tydysh = Node(frame, "Tydysh", 0, 2);
+		item.transform.localScale = tydysh.transform.localScale = Vector3.zero;
+		Set(root.AddComponent<GiftPopupController>(), "_keyPrice", Node(frame, "KeyPrice", 0).AddComponent<tk2dTextMesh>(),
+			"_energyPrice", Node(frame, "EnergyPrice", 0).AddComponent<tk2dTextMesh>(), "_keyButton", UIItem(frame, -2), "_energyButton", UIItem(frame, 2),
+			"_giftGO", Node(frame, "Gift", 0), "_itemGO", item, "_tydyshGO", tydysh);
+		return root;
+	}
+
+	static tk2dUIItem UIItem(GameObject parent, float x)
+	{
+		return Node(parent, "Button", x, -3).AddComponent<BoxCollider>().gameObject.AddComponent<tk2dUIItem>();
+	}
+
+	static GameObject BuildMap()
+	{
+		GameObject frame;
+		var root = Popup<MapShowContainer, MapHideContainer>("Map", out frame);
+		var content = Node(frame, "Content", 0);
+		var slots = new List<MapPopupButton>();
+		for (int i = 0; i < Slots.Length; i++)
+		{
+			var slot = Node(content, "Slot" + i, 0, i * -8f);
+			slots.Add(Set(slot.AddComponent<MapPopupButton>(), "ItemType", Slots[i], "_giftGO", Node(slot, "Gift", 0), "_itemGO", Node(slot, "Item", 0),
+				"_repairIconGO", Node(slot, "Repair", 0), "_priceGO", Node(slot, "Price", 0), "_energyPrice", slot.AddComponent<tk2dTextMesh>()));
+		}
+		var area = Set(Node(frame, "Area", 0).AddComponent<ScrollableArea>(), "_scrollContainer", content.transform,
+			"_scrollBorderY", 30f, "_buttons", new List<ScrollableAreaButton>(slots));
+		var star = Node(frame, "RoomStar", 0);
+		star.SetActive(false);
+		Set(root.AddComponent<MapScrollStartManager>(), "_gifts", slots, "_scrollableArea", area, "_blackLine", star, "_roomStarAnim", star,
+			"_ship", Node(content, "Ship", 1, -27).transform, "_device", Node(content, "Device", -1, -10.8f).transform);
+		return root;
+	}
+}

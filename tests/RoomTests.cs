@@ -1,0 +1,85 @@
+using System;
+using System.Linq;
+using Rooms;
+using UnityEngine;
+using Xunit;
+using static RoomScene;
+using static Rooms.RoomRepairedDetail;
+
+public class RoomTests : GameTest
+{
+	static GameObject Part(Component detail, string field) { return Host.GetField<GameObject>(detail, field); }
+
+	[Fact]
+	public void FirstVisitPlaysTheTourThenShowsTheGift()
+	{
+		Launch(false, false);
+		var room = Enter();
+		var gift = room.Details[TableBabyMonitor];
+		Host.Frame();
+
+		Assert.True(Part(gift, "_item").activeSelf);
+		Assert.False(Part(gift, "_contour").activeSelf);
+		Assert.False(room.Fixik.activeSelf);
+		Assert.Equal(Vector3.zero, room.GiftButton.transform.localScale);
+		Host.Run(6.5f);
+		Assert.Equal(-8f, room.World.transform.position.x, 3);
+		Assert.True(Host.RunUntil(() => room.Fixik.activeSelf, 4f));
+		Assert.Equal(TableBabyMonitor, GiftController.ItemData.Detail);
+		Assert.False(Part(gift, "_item").activeSelf);
+		Assert.True(Part(gift, "_contour").activeSelf);
+		Assert.Equal("100", Host.GetField<tk2dTextMesh>(gift, "_price").text);
+		Assert.Contains("JumpDown", room.Fixik.GetComponent<Animator>().triggers);
+		Host.Run(2.5f);
+		Assert.Equal(Vector3.one, room.GiftButton.transform.localScale);
+		Assert.False(PopupManager.IsWindowShowed);
+
+		room = Enter();
+		Host.Frame();
+		Assert.True(room.Fixik.activeSelf);
+		Assert.Equal(0f, room.World.transform.position.x);
+		AssertClean();
+	}
+
+	[Theory]
+	[InlineData(true, 25, true)]
+	[InlineData(true, 23, false)]
+	[InlineData(false, 48, false)]
+	public void DailyBonusComesADayAfterTheLastOneAndBreaksHalfTheItems(bool appStartedBefore, int hoursAgo, bool bonus)
+	{
+		var last = DateTime.Now.AddHours(-hoursAgo);
+		Launch(appStartedBefore, true, last);
+		RegisterDailyBonus(DailyBonus.keys);
+		Unlock(false, TableBabyMonitor, TablePendulum, TableFan, ShipMap);
+		Enter();
+		Host.Run(0.5f);
+
+		Assert.Equal(bonus, PopupManager.IsWindowShowed && UnityEngine.Object.FindObjectOfType<DailyBonusButton>() != null);
+		Assert.Equal(bonus ? 2 : 0, RoomRepairedDetailDictionary.Items.Count(a => a.Broken && a.Unlocked));
+		var saved = DateTime.FromBinary(long.Parse(PlayerPrefs.GetString("BONUSTIME")));
+		Assert.Equal(bonus, saved > last);
+		AssertClean();
+	}
+
+	[Fact]
+	public void OlderRoomControllerMovesToThePendingCupAndGivesTheDailyBonus()
+	{
+		Launch(true, true, DateTime.Now.AddDays(-3));
+		RegisterDailyBonus(DailyBonus.keys);
+		Unlock(false, TablePendulum, TableFan);
+		GlobalValues.CupToReward_MainScreen = 2;
+		int rewarded = -1;
+		Action<int> listener = c => rewarded = c;
+		SceneContoller.OnRewardCup += listener;
+		var room = Enter(true);
+		Assert.Equal(room.CupWps[2].position, room.World.transform.position);
+		Assert.Equal(0, GlobalValues.CupToReward_MainScreen);
+		Assert.Equal(TableBabyMonitor, SceneContoller.ItemData.Detail);
+		Host.Run(1.5f);
+		SceneContoller.OnRewardCup -= listener;
+		Assert.Equal(2, rewarded);
+		Assert.True(PopupManager.IsWindowShowed);
+		Assert.Equal(1, RoomRepairedDetailDictionary.Items.Count(a => a.Broken && a.Unlocked));
+		AssertClean();
+	}
+}
