@@ -26,8 +26,8 @@ public class BrokenItemTests : GameTest
 		room = Enter();
 		var pendulum = room.Details[TablePendulum];
 		Assert.Equal(new[] { TablePendulum }, RoomRepairedDetailDictionary.Items.Where(a => a.Unlocked && a.Broken).Select(a => a.Detail));
-		Assert.True(Host.GetField<GameObject>(pendulum, "_repairIcon").activeSelf);
-		Assert.False(Host.GetField<GameObject>(room.Details[TableFan], "_repairIcon").activeSelf);
+		Assert.True(Go(pendulum, "_repairIcon").activeSelf);
+		Assert.False(Go(room.Details[TableFan], "_repairIcon").activeSelf);
 		Assert.True(room.GoToRepair.gameObject.activeSelf);
 
 		Click(room.Details[TableFan]);
@@ -79,10 +79,10 @@ public class BrokenItemTests : GameTest
 		BrokenDetail._cachedPart = TablePendulum;
 		PopupManager.ShowPopup(PopupType.RepairWindow);
 		Host.Run(0.5f);
-		var popup = UnityEngine.Object.FindObjectOfType<RepairDetailsConroller>();
-		Assert.Equal("50", Host.GetField<tk2dTextMesh>(popup, "_buttonPriceLabel").text);
+		var popup = Find<RepairDetailsConroller>();
+		Assert.Equal("50", Get<tk2dTextMesh>(popup, "_buttonPriceLabel").text);
 
-		Click(Host.GetField<RepairDetailsButton>(popup, "_buttonPrice"));
+		Click(Get<RepairDetailsButton>(popup, "_buttonPrice"));
 		Assert.Equal(energyAfter, GlobalValues.Energy);
 		Assert.Equal(broken, Data(TablePendulum).Broken);
 		Assert.Equal(!broken, Host.RunUntil(() => !PopupManager.IsWindowShowed, 2.5f));

@@ -16,10 +16,10 @@ public class DailyBonusTests : GameTest
 		RegisterDailyBonus(zone);
 		Enter();
 		DailyBonusButton wheel = null;
-		Assert.True(Host.RunUntil(() => (wheel = UnityEngine.Object.FindObjectOfType<DailyBonusButton>()) != null && !PopupManager.IsAnimating, 2f));
-		var arrow = Host.GetField<GameObject>(wheel, "_drumArrow").transform;
-		var zoneData = Host.GetField<IList>(wheel, "_bonusZones")[(int)zone];
-		var icons = Host.GetField<GameObject>(zoneData, "Icons");
+		Assert.True(Host.RunUntil(() => (wheel = Find<DailyBonusButton>()) != null && !PopupManager.IsAnimating, 2f));
+		var arrow = Go(wheel, "_drumArrow").transform;
+		var zoneData = Get<IList>(wheel, "_bonusZones")[(int)zone];
+		var icons = Go(zoneData, "Icons");
 
 		Click(wheel);
 		Click(wheel);
@@ -28,10 +28,10 @@ public class DailyBonusTests : GameTest
 		Assert.Equal(keys, GlobalValues.Key);
 		Assert.Equal(energy, GlobalValues.Energy);
 		Assert.True(icons.activeSelf);
-		Assert.Equal(shown, Host.GetField<tk2dTextMesh>(zoneData, "BonusCount").text);
-		Assert.Equal(Vector3.one, Host.GetField<GameObject>(wheel, "_bonus").transform.localScale);
+		Assert.Equal(shown, Get<tk2dTextMesh>(zoneData, "BonusCount").text);
+		Assert.Equal(Vector3.one, Go(wheel, "_bonus").transform.localScale);
 		Assert.True(Host.RunUntil(() => !PopupManager.IsWindowShowed, 3f));
-		Assert.Null(UnityEngine.Object.FindObjectOfType<DailyBonusButton>());
+		Assert.Null(Find<DailyBonusButton>());
 		AssertClean();
 	}
 }

@@ -28,19 +28,19 @@ public class GiftAndMapTests : GameTest
 		Enter();
 		PopupManager.ShowPopup(PopupType.Gift);
 		Host.Run(0.3f);
-		var popup = UnityEngine.Object.FindObjectOfType<GiftPopupController>();
-		Assert.Equal("10", Host.GetField<tk2dTextMesh>(popup, "_keyPrice").text);
-		Assert.Equal("100", Host.GetField<tk2dTextMesh>(popup, "_energyPrice").text);
-		Assert.Equal("BabyMonitor(Clone)", Host.GetField<GameObject>(popup, "_itemGO").transform.GetChild(0).name);
+		var popup = Find<GiftPopupController>();
+		Assert.Equal("10", Get<tk2dTextMesh>(popup, "_keyPrice").text);
+		Assert.Equal("100", Get<tk2dTextMesh>(popup, "_energyPrice").text);
+		Assert.Equal("BabyMonitor(Clone)", Go(popup, "_itemGO").transform.GetChild(0).name);
 
-		Click(Host.GetField<tk2dUIItem>(popup, withKeys ? "_keyButton" : "_energyButton"));
+		Click(Get<tk2dUIItem>(popup, withKeys ? "_keyButton" : "_energyButton"));
 		Assert.Equal(keysAfter, GlobalValues.Key);
 		Assert.Equal(energyAfter, GlobalValues.Energy);
 		bool bought = keysAfter != keys || energyAfter != energy;
 		Assert.Equal(bought, GiftPopupController.IsBought);
 		if (!bought) Assert.Contains("SceneSoundManager: no sound group " + (withKeys ? "Мало ключей" : "Нехватает энергии"), Host.Logs);
 		Host.Run(1f);
-		Assert.Equal(bought ? Vector3.one : Vector3.zero, Host.GetField<GameObject>(popup, "_itemGO").transform.localScale);
+		Assert.Equal(bought ? Vector3.one : Vector3.zero, Go(popup, "_itemGO").transform.localScale);
 		Assert.Equal(bought, Host.RunUntil(() => !PopupManager.IsWindowShowed, 3f));
 		PopupManager.HidePopup();
 		Assert.True(Host.RunUntil(() => !PopupManager.IsWindowShowed, 1f));
@@ -57,14 +57,14 @@ public class GiftAndMapTests : GameTest
 		Host.Run(0.5f);
 		Click(pendulum);
 		Host.Run(1.5f);
-		var map = UnityEngine.Object.FindObjectOfType<MapScrollStartManager>();
-		var slot = Host.GetField<List<MapPopupButton>>(map, "_gifts")[1];
+		var map = Find<MapScrollStartManager>();
+		var slot = Get<List<MapPopupButton>>(map, "_gifts")[1];
 		Assert.Equal(5f, slot.transform.parent.localPosition.y, 3);
 
 		Click(slot);
 		Assert.Equal(200, GlobalValues.Energy);
 		Assert.True(Data(TablePendulum).Unlocked);
-		Assert.True(Host.GetField<GameObject>(pendulum, "_item").activeSelf);
+		Assert.True(Go(pendulum, "_item").activeSelf);
 		Assert.True(Host.RunUntil(() => !PopupManager.IsWindowShowed, 1f));
 		Assert.Equal(3f, room.World.transform.position.x, 3);
 		Assert.False(room.Fixik.activeSelf);
@@ -84,12 +84,12 @@ public class GiftAndMapTests : GameTest
 		Enter();
 		TamaSceneController.OpenMapOnMiniGameChoose(level);
 		Host.Run(2.7f);
-		var map = UnityEngine.Object.FindObjectOfType<MapScrollStartManager>();
-		var content = Host.GetField<Transform>(Host.GetField<ScrollableArea>(map, "_scrollableArea"), "_scrollContainer");
+		var map = Find<MapScrollStartManager>();
+		var content = Get<Transform>(Get<ScrollableArea>(map, "_scrollableArea"), "_scrollContainer");
 		Assert.Equal(y, content.localPosition.y, 3);
-		var star = Host.GetField<GameObject>(map, "_roomStarAnim");
+		var star = Go(map, "_roomStarAnim");
 		Assert.True(star.activeSelf);
-		Assert.Equal(Host.GetField<Transform>(map, level == LevelID.ShipScene ? "_ship" : "_device").position, star.transform.position);
+		Assert.Equal(Get<Transform>(map, level == LevelID.ShipScene ? "_ship" : "_device").position, star.transform.position);
 		Assert.Equal(LevelID.Logo, MapScrollStartManager.LevelToScroll);
 		AssertClean();
 	}

@@ -2,47 +2,60 @@
 using System;
 using System.Collections;
 using System.Collections.Generic;
+using System.Linq;
 using System.Reflection;
 using LevelChangerFramework;
 using PopupFramework;
 using Rooms;
 using Tamagochi;
+using Tamagochi.CharacterStates;
 using UnityEngine;
+using static Rooms.RoomRepairedDetail;
+using static Tamagochi.TamaCharacterStateController;
 
 public class RoomScene
 {
-	public static RoomScene Current;
 	public GameObject World, Fixik;
 	public Dictionary<RoomRepairedDetail, BrokenDetail> Details = new Dictionary<RoomRepairedDetail, BrokenDetail>();
 	public List<Transform> CupWps = new List<Transform>();
 	public GoToRepairItemButton GoToRepair;
 	public GameObject GiftButton;
 
-	static readonly RoomRepairedDetail[] Parts = { RoomRepairedDetail.TableBabyMonitor, RoomRepairedDetail.TablePendulum, RoomRepairedDetail.TableFan };
+	static readonly RoomRepairedDetail[] Parts = { TableBabyMonitor, TablePendulum, TableFan };
 
-	/// <summary>The saved data an earlier session left (none on a fresh install), and the statics a launch of the app starts with.</summary>
+	// Statics a launch of the app starts afresh; each reset gives back what they held before, for other tests.
+	static readonly FieldInfo[] Statics = { typeof(GlobalValues).GetField("State", BindingFlags.NonPublic | BindingFlags.Static),
+		typeof(BrokeItemController).GetField("_miniGameStartCounter", BindingFlags.NonPublic | BindingFlags.Static), typeof(TamaGameManager).GetField("ItemToRepair") };
+	static object[] _saved;
+
+	/// <summary>The saved data an earlier session left (none on a fresh install), and the statics the launch starts with.</summary>
 	public static void Launch(bool appStartedBefore, bool roomVisited, DateTime? lastBonus = null)
 	{
 		PlayerPrefs.SetInt("TAMA_TUTOR_PHASE", (int)TamaTutorialPhase.phaseFreeGame);
 		if (appStartedBefore) PlayerPrefs.SetInt("IS_APP_FIRST_START", 1);
 		if (roomVisited) PlayerPrefs.SetInt("MainScene_SCENE_IS_FIRST_START", 1);
 		if (lastBonus != null) PlayerPrefs.SetString("BONUSTIME", lastBonus.Value.ToBinary().ToString());
-		var flags = BindingFlags.NonPublic | BindingFlags.Static;
-		typeof(GlobalValues).GetField("State", flags).SetValue(null, PlayerPrefs.GetInt("IS_APP_FIRST_START", 0));
-		typeof(BrokeItemController).GetField("_miniGameStartCounter", flags).SetValue(null, 0);
-		TamaGameManager.ItemToRepair = RoomRepairedDetail.none;
+		if (_saved == null)
+		{
+			_saved = Statics.Select(f => f.GetValue(null)).ToArray();
+			Host.Resetting += () => { for (int i = 0; i < Statics.Length; i++) Statics[i].SetValue(null, _saved[i]); };
+		}
+		Statics[0].SetValue(null, PlayerPrefs.GetInt("IS_APP_FIRST_START", 0));
+		Statics[1].SetValue(null, 0);
+		TamaGameManager.ItemToRepair = none;
 		MapScrollStartManager.LevelToScroll = LevelID.Logo;
 		Host.RegisterPrefab("BlackScreen", () => new GameObject("BlackScreen", typeof(SpriteRenderer)));
 		Host.RegisterPrefab("Com/GateCamera", Scenes.BuildGate);
 	}
 
-	/// <summary>Registers MainScene as a room run by TamaSceneController, or by the older SceneContoller, and loads it.</summary>
+	/// <summary>Loads MainScene as a room run by TamaSceneController, or by the older SceneContoller.</summary>
 	public static RoomScene Enter(bool oldController = false)
 	{
-		Host.RegisterScene("MainScene", () => Current = new RoomScene(oldController));
+		RoomScene room = null;
+		Host.RegisterScene("MainScene", () => room = new RoomScene(oldController));
 		Application.LoadLevel("MainScene");
 		Host.Frame();
-		return Current;
+		return room;
 	}
 
 	RoomScene(bool oldController)
@@ -64,12 +77,12 @@ public class RoomScene
 		Fixik = Node(null, "FixikModel", 0);
 		var fixik = Fixik.AddComponent<Animator>();
 		var pet = Node(null, "Pet", 0, 0, 0, false);
-		var state = Set(pet.AddComponent<TamaCharacterStateController>(), "_boltState", new Tamagochi.CharacterStates.BoltState(),
-			"_boredState", new Tamagochi.CharacterStates.BoredState(), "_defaultState", new Tamagochi.CharacterStates.DefaultState());
-		Add(state, "_energyParams", "MinEnergy", 0, "MaxEnergy", 49, "CharState", TamaCharacterStateController.CharacterState.Bolt);
-		Add(state, "_energyParams", "MinEnergy", 50, "MaxEnergy", 999999, "CharState", TamaCharacterStateController.CharacterState.Default);
-		Add(state, "_charList", "CharacterType", TamaCharacterStateController.AvailableCharacters.Nolik, "_char", Node(pet, "Nolik", 0));
-		Add(state, "_charList", "CharacterType", TamaCharacterStateController.AvailableCharacters.Bolt, "_char", Node(pet, "Bolt", 0));
+		var state = Set(pet.AddComponent<TamaCharacterStateController>(), "_boltState", new BoltState(),
+			"_boredState", new BoredState(), "_defaultState", new DefaultState());
+		Add(state, "_energyParams", "MinEnergy", 0, "MaxEnergy", 49, "CharState", CharacterState.Bolt);
+		Add(state, "_energyParams", "MinEnergy", 50, "MaxEnergy", 999999, "CharState", CharacterState.Default);
+		Add(state, "_charList", "CharacterType", AvailableCharacters.Nolik, "_char", Node(pet, "Nolik", 0));
+		Add(state, "_charList", "CharacterType", AvailableCharacters.Bolt, "_char", Node(pet, "Bolt", 0));
 		pet.SetActive(true);
 
 		var gui = Node(null, "GUI", 0, 0, 0, false);
@@ -193,6 +206,10 @@ public class RoomScene
 			Data(p).Broken = broken;
 		}
 	}
+
+	public static T Get<T>(object target, string field) { return Host.GetField<T>(target, field); }
+	public static GameObject Go(object target, string field) { return Host.GetField<GameObject>(target, field); }
+	public static T Find<T>() where T : UnityEngine.Object { return UnityEngine.Object.FindObjectOfType<T>(); }
 
 	public static void AssertClean()
 	{

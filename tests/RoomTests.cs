@@ -8,8 +8,6 @@ using static Rooms.RoomRepairedDetail;
 
 public class RoomTests : GameTest
 {
-	static GameObject Part(Component detail, string field) { return Host.GetField<GameObject>(detail, field); }
-
 	[Fact]
 	public void FirstVisitPlaysTheTourThenShowsTheGift()
 	{
@@ -18,17 +16,17 @@ public class RoomTests : GameTest
 		var gift = room.Details[TableBabyMonitor];
 		Host.Frame();
 
-		Assert.True(Part(gift, "_item").activeSelf);
-		Assert.False(Part(gift, "_contour").activeSelf);
+		Assert.True(Go(gift, "_item").activeSelf);
+		Assert.False(Go(gift, "_contour").activeSelf);
 		Assert.False(room.Fixik.activeSelf);
 		Assert.Equal(Vector3.zero, room.GiftButton.transform.localScale);
 		Host.Run(6.5f);
 		Assert.Equal(-8f, room.World.transform.position.x, 3);
 		Assert.True(Host.RunUntil(() => room.Fixik.activeSelf, 4f));
 		Assert.Equal(TableBabyMonitor, GiftController.ItemData.Detail);
-		Assert.False(Part(gift, "_item").activeSelf);
-		Assert.True(Part(gift, "_contour").activeSelf);
-		Assert.Equal("100", Host.GetField<tk2dTextMesh>(gift, "_price").text);
+		Assert.False(Go(gift, "_item").activeSelf);
+		Assert.True(Go(gift, "_contour").activeSelf);
+		Assert.Equal("100", Get<tk2dTextMesh>(gift, "_price").text);
 		Assert.Contains("JumpDown", room.Fixik.GetComponent<Animator>().triggers);
 		Host.Run(2.5f);
 		Assert.Equal(Vector3.one, room.GiftButton.transform.localScale);
@@ -54,7 +52,7 @@ public class RoomTests : GameTest
 		Enter();
 		Host.Run(0.5f);
 
-		Assert.Equal(bonus, PopupManager.IsWindowShowed && UnityEngine.Object.FindObjectOfType<DailyBonusButton>() != null);
+		Assert.Equal(bonus, PopupManager.IsWindowShowed && Find<DailyBonusButton>() != null);
 		Assert.Equal(bonus ? 2 : 0, RoomRepairedDetailDictionary.Items.Count(a => a.Broken && a.Unlocked));
 		var saved = DateTime.FromBinary(long.Parse(PlayerPrefs.GetString("BONUSTIME")));
 		Assert.Equal(bonus, saved > last);
