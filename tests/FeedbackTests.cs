@@ -8,12 +8,6 @@ using static UnityEngine.Host;
 
 public class FeedbackTests : GameTest
 {
-	public override void Dispose()
-	{
-		Application.forceOffline = false;
-		base.Dispose();
-	}
-
 	private static void Open<T>() where T : Component
 	{
 		Load("MainScene", () => Button<T>("Button"));
@@ -49,7 +43,7 @@ public class FeedbackTests : GameTest
 		Assert.Contains("[OpenURL] https://play.google.com/store/apps/dev?id=0000000000000000000&hl=ru", Logs);
 		Assert.Contains("Statistic: MOREAPPS / show_moreapps /  / 0", Logs);
 
-		Application.forceOffline = true;
+		Application.reachability = NetworkReachability.NotReachable;
 		Click("Button");
 		NativeDialog.Press(GateAnswer());
 		Assert.Equal("Для перехода необходимо подключение к интернету", NativeDialog.Message);
