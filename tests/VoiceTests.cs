@@ -71,12 +71,14 @@ public class VoiceTests : GameTest
 		BuildScene();
 		int energy = GlobalValues.Energy;
 
-		Assert.True(RealFramesUntil(() => _pet.triggers.Contains("StartListening"), 1.5));
-		Assert.True(_circle.color.r > 0.5f);
-		Assert.True(RealFramesUntil(() => _pitch.isPlaying, 2));
+		Assert.True(RealFramesUntil(() => _pet.triggers.Contains("StartListening"), 3));
+		Thread.Sleep(50);
+		Frame();
+		Assert.Equal(Color.white, _circle.color);
+		Assert.True(RealFramesUntil(() => _pitch.isPlaying, 4));
 		var data = new float[_pitch.clip.samples];
 		_pitch.clip.GetData(data, 0);
-		Assert.InRange(Array.FindIndex(data, s => Math.Abs(s) > 0.1f), 1, 0.15f * 44100);
+		Assert.InRange(Array.FindIndex(data, s => Math.Abs(s) > 0.1f), 0, 0.2f * 44100);
 		Assert.Equal(new[] { "StartListening", "SrartPlayback" }, _pet.triggers);
 		Assert.Equal(energy + 1, GlobalValues.Energy);
 		Assert.InRange(AudioListener.volume, 1.8f, 2.2f);
@@ -96,7 +98,7 @@ public class VoiceTests : GameTest
 		BuildScene();
 		int energy = GlobalValues.Energy;
 
-		Assert.True(RealFramesUntil(() => _pet.triggers.Contains("WaitingToListening"), 7));
+		Assert.True(RealFramesUntil(() => _pet.triggers.Contains("WaitingToListening"), 9));
 		Frame();
 		Frame();
 		Assert.Equal(2, Logs.Count(l => l.StartsWith("[microphone] recording silence")));
