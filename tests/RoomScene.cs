@@ -31,15 +31,15 @@ public class RoomScene
 	/// <summary>The saved data an earlier session left (none on a fresh install), and the statics the launch starts with.</summary>
 	public static void Launch(bool appStartedBefore, bool roomVisited, DateTime? lastBonus = null)
 	{
-		PlayerPrefs.SetInt("TAMA_TUTOR_PHASE", (int)TamaTutorialPhase.phaseFreeGame);
-		if (appStartedBefore) PlayerPrefs.SetInt("IS_APP_FIRST_START", 1);
-		if (roomVisited) PlayerPrefs.SetInt("MainScene_SCENE_IS_FIRST_START", 1);
-		if (lastBonus != null) PlayerPrefs.SetString("BONUSTIME", lastBonus.Value.ToBinary().ToString());
 		if (_saved == null)
 		{
 			_saved = Statics.Select(f => f.GetValue(null)).ToArray();
 			Host.Resetting += () => { for (int i = 0; i < Statics.Length; i++) Statics[i].SetValue(null, _saved[i]); };
 		}
+		PlayerPrefs.SetInt("TAMA_TUTOR_PHASE", (int)TamaTutorialPhase.phaseFreeGame);
+		if (appStartedBefore) PlayerPrefs.SetInt("IS_APP_FIRST_START", 1);
+		if (roomVisited) PlayerPrefs.SetInt("MainScene_SCENE_IS_FIRST_START", 1);
+		if (lastBonus != null) PlayerPrefs.SetString("BONUSTIME", lastBonus.Value.ToBinary().ToString());
 		Statics[0].SetValue(null, PlayerPrefs.GetInt("IS_APP_FIRST_START", 0));
 		Statics[1].SetValue(null, 0);
 		TamaGameManager.ItemToRepair = none;
