@@ -52,7 +52,7 @@ namespace UnityEngine
 			foreach (var go in Host.LiveObjects().Where(g => g.activeInHierarchy))
 			{
 				if (type.IsInstanceOfType(go)) found.Add(go);
-				found.AddRange(go.components.Where(c => type.IsInstanceOfType(c) && (!(c is Behaviour) || ((Behaviour)c).enabled)));
+				found.AddRange(go.components.Where(c => type.IsInstanceOfType(c)));
 			}
 			return found.ToArray();
 		}
@@ -335,6 +335,12 @@ namespace UnityEngine
 					list.Add(Copy(element, valueType.GetGenericArguments()[0], standIn, map, out item) ? item : null);
 				}
 				result = list;
+				return true;
+			}
+			if (valueType.IsValueType && valueType.IsDefined(typeof(SerializableAttribute), false) && !IsStandIn(valueType))
+			{
+				result = Activator.CreateInstance(valueType);
+				CopyFields(value, result, map);
 				return true;
 			}
 			if (valueType.IsValueType && valueType.IsDefined(typeof(SerializableAttribute), false) || valueType.IsValueType && standIn) return true;
