@@ -5,6 +5,7 @@ using MiniGames.CatchTheObject.Data;
 using UnityEngine;
 using Object = UnityEngine.Object;
 using Xunit;
+using static MiniGameScenes;
 
 public class CatchTests : GameTest
 {
@@ -17,7 +18,7 @@ public class CatchTests : GameTest
 		{
 			var next = Object.FindObjectsOfType<Catch_ObjectController>().Where(o => o.transform.position.y > catcher.position.y - 1.5f)
 				.OrderBy(o => o.transform.position.y).FirstOrDefault();
-			MiniGameScenes.Touch(new Vector3(next != null && wanted(next) ? 0 : 4, 0, 0), TouchPhase.Moved);
+			Touch(new Vector3(next != null && wanted(next) ? 0 : 4, 0, 0), TouchPhase.Moved);
 		}
 		return done();
 	}
@@ -31,7 +32,7 @@ public class CatchTests : GameTest
 	public void CaughtItemsAreMarkedWrongOnesCostHealthAndAFullListGivesAReward()
 	{
 		GlobalValues.NeedCatchTutorial = false;
-		var game = MiniGameScenes.Catch();
+		var game = Catch();
 		Host.Frame();
 		var list = game.ItemsToCatch;
 		var slots = Enumerable.Range(0, 2).Select(i => GameObject.Find("Slot" + i).GetComponent<Catch_ObjectGUIController>()).ToList();
@@ -57,13 +58,13 @@ public class CatchTests : GameTest
 		Assert.True(PlayUntil(o => Listed(game, o), () => game.ItemsToCatch != list));
 		Assert.True(GlobalValues.Key == keys + 1 ^ GlobalValues.Energy == energy + 10);
 		Assert.All(slots, s => Assert.False(s.transform.Find("Caught").gameObject.activeSelf));
-		Assert.DoesNotContain(Host.Logs, l => l.StartsWith("[exception]"));
+		NoExceptions();
 	}
 
 	[Fact]
 	public void CatchTutorialCompletes()
 	{
-		var game = MiniGameScenes.Catch();
+		var game = Catch();
 		var input = Object.FindObjectOfType<Catch_InputController>();
 		var catcher = Object.FindObjectOfType<Catch_CatcherController>().transform;
 
@@ -73,16 +74,16 @@ public class CatchTests : GameTest
 		Assert.True(Host.RunUntil(() => input.IsControllable, 3));
 		var wrong = Object.FindObjectOfType<Catch_ObjectController>();
 		Assert.False(Listed(game, wrong));
-		MiniGameScenes.Touch(new Vector3(-3, 0, 0), TouchPhase.Moved);
+		Touch(new Vector3(-3, 0, 0), TouchPhase.Moved);
 		Assert.True(Host.RunUntil(() => !input.IsControllable, 1));
 
 		// A listed item falls and stops to the right: the player moves under it and it falls in.
 		Assert.True(Host.RunUntil(() => input.IsControllable, 3));
-		MiniGameScenes.Touch(new Vector3(3, 0, 0), TouchPhase.Moved);
+		Touch(new Vector3(3, 0, 0), TouchPhase.Moved);
 		Assert.True(Host.RunUntil(() => !GlobalValues.NeedCatchTutorial, 1));
 		Assert.True(Host.RunUntil(() => game.ItemsToCatch.Any(i => i.IsCatched), 3));
 		Assert.Equal(3, GlobalValues.Health);
 		Assert.Contains(Host.Logs, l => l == "correct catch");
-		Assert.DoesNotContain(Host.Logs, l => l.StartsWith("[exception]"));
+		NoExceptions();
 	}
 }

@@ -2,6 +2,7 @@ using System.Linq;
 using LampsMiniGame;
 using UnityEngine;
 using Xunit;
+using static MiniGameScenes;
 
 public class LampsTests : GameTest
 {
@@ -17,12 +18,12 @@ public class LampsTests : GameTest
 	public void TappedLampsLightAndCountUntilTheCupGoal()
 	{
 		GlobalValues.NeedLampsTutorial = false;
-		var game = MiniGameScenes.Lamps();
+		var game = Lamps();
 		var bar = GameObject.Find("Target").transform;
 
 		var lamp = NextLamp();
 		var light = lamp.GetComponentsInChildren<tk2dSprite>().First(s => s.name == "lampOnSprite");
-		MiniGameScenes.Tap(lamp.transform.position);
+		Tap(lamp.transform.position);
 		Assert.Equal(1, game.SwitchedLampCount);
 		Assert.Equal(2f, bar.localPosition.y, 3);
 		Host.Run(0.2f);
@@ -31,26 +32,26 @@ public class LampsTests : GameTest
 		Assert.Equal(0, GlobalValues.CupCount_Devices);
 		Assert.False(PopupManager.IsWindowShowed);
 
-		MiniGameScenes.Tap(NextLamp().transform.position);
+		Tap(NextLamp().transform.position);
 		Assert.Equal(2, game.SwitchedLampCount);
 		Assert.Equal(1, GlobalValues.CupCount_Devices);
 		Assert.NotNull(GameObject.Find("Cup(Clone)"));
 		Assert.Equal(0f, Time.timeScale);
-		Assert.DoesNotContain(Host.Logs, l => l.StartsWith("[exception]"));
+		NoExceptions();
 	}
 
 	[Fact]
 	public void FallenLampsAndTappedBombsCostLivesUntilTheGameIsOver()
 	{
 		GlobalValues.NeedLampsTutorial = false;
-		var game = MiniGameScenes.Lamps();
+		var game = Lamps();
 		Assert.Equal(3, GlobalValues.Health);
 		Assert.True(Host.RunUntil(() => GlobalValues.Health == 2, 5));
 
 		var bomb = Object.FindObjectOfType<BombObject>();
 		Assert.True(Host.RunUntil(() => bomb.GetComponent<Collider>().enabled && bomb.transform.position.y > -2, 10));
 		int lives = GlobalValues.Health;
-		MiniGameScenes.Tap(bomb.transform.position);
+		Tap(bomb.transform.position);
 		Assert.Equal(lives - 1, GlobalValues.Health);
 		Assert.NotNull(GameObject.Find("Explosion(Clone)"));
 		Assert.False(bomb.GetComponent<Renderer>().enabled);
@@ -58,7 +59,7 @@ public class LampsTests : GameTest
 		Assert.True(Host.RunUntil(() => GlobalValues.Health == 0, 10));
 		Assert.False(game.IsGameActive);
 		Assert.NotNull(GameObject.Find("GameOver(Clone)"));
-		Assert.DoesNotContain(Host.Logs, l => l.StartsWith("[exception]"));
+		NoExceptions();
 	}
 
 	[Fact]
@@ -66,13 +67,13 @@ public class LampsTests : GameTest
 	{
 		GlobalValues.NeedLampsTutorial = false;
 		GlobalValues.CupCount_Devices = 3;
-		var game = MiniGameScenes.Lamps();
+		var game = Lamps();
 		var tesla = Object.FindObjectOfType<LampTesla>().GetComponent<Collider>();
 		// The player saves the lamps low on their way down until the tesla shows.
 		while (!tesla.enabled && Time.unscaledTime < 40)
 		{
 			var low = Object.FindObjectsOfType<LampObject>().FirstOrDefault(l => l.GetComponent<Collider>().enabled && l.transform.position.y < -4 && l.GetComponent<Rigidbody>().velocity.y < 0);
-			if (low != null) MiniGameScenes.Tap(low.transform.position);
+			if (low != null) Tap(low.transform.position);
 			else Host.Frame();
 		}
 		Assert.True(game.IsGameActive && tesla.enabled);
@@ -80,7 +81,7 @@ public class LampsTests : GameTest
 		var inAir = Object.FindObjectsOfType<LampObject>().Where(l => l.GetComponent<Collider>().enabled).ToList();
 		Assert.NotEmpty(inAir);
 		int lit = game.SwitchedLampCount;
-		MiniGameScenes.Tap(tesla.transform.position);
+		Tap(tesla.transform.position);
 		Assert.Equal(lit + inAir.Count, game.SwitchedLampCount);
 		Assert.All(inAir, l => Assert.False(l.GetComponent<Collider>().enabled));
 		Assert.False(tesla.enabled);
@@ -89,7 +90,7 @@ public class LampsTests : GameTest
 	[Fact]
 	public void LampsTutorialCompletes()
 	{
-		var game = MiniGameScenes.Lamps();
+		var game = Lamps();
 		var input = GameObject.Find("Input").GetComponent<LampsInputController>();
 		var tesla = Object.FindObjectOfType<LampTesla>().GetComponent<Collider>();
 		Assert.False(game.IsGameActive);
@@ -97,22 +98,22 @@ public class LampsTests : GameTest
 		// A lamp flies up and time all but stops: the player taps it.
 		Assert.True(Host.RunUntil(() => input.enabled, 3));
 		Assert.Equal(0.001f, Time.timeScale);
-		MiniGameScenes.Tap(Object.FindObjectOfType<LampObject>().transform.position);
+		Tap(Object.FindObjectOfType<LampObject>().transform.position);
 		Assert.Equal(1f, Time.timeScale);
 
 		// An energy bonus crosses the screen: the player taps it.
 		Assert.True(Host.RunUntil(() => input.enabled, 5));
 		int energy = GlobalValues.Energy;
-		MiniGameScenes.Tap(GameObject.Find("Energy(Clone)").transform.position);
+		Tap(GameObject.Find("Energy(Clone)").transform.position);
 		Assert.Equal(energy + 5, GlobalValues.Energy);
 
 		// Six lamps fly up and the tesla slides in: the player taps it.
 		Assert.True(Host.RunUntil(() => input.enabled && tesla.enabled, 5));
-		MiniGameScenes.Tap(tesla.transform.position);
+		Tap(tesla.transform.position);
 		Assert.Equal(7, game.SwitchedLampCount);
 		Assert.False(GlobalValues.NeedLampsTutorial);
 		Assert.True(game.IsGameActive);
 		Assert.Equal(1f, Time.timeScale);
-		Assert.DoesNotContain(Host.Logs, l => l.StartsWith("[exception]"));
+		NoExceptions();
 	}
 }

@@ -2,23 +2,24 @@ using Assets.Scripts.Com.Game;
 using Rooms;
 using UnityEngine;
 using Xunit;
+using static MiniGameScenes;
 
 public class RepairGameTests : GameTest
 {
 	// The player picks a tool up, moves it over a point and holds it there for the given time before letting go.
 	static void Drag(GameObject tool, GameObject target, float hold = 0)
 	{
-		MiniGameScenes.Touch(tool.transform.position, TouchPhase.Began);
-		MiniGameScenes.Touch(target.transform.position, TouchPhase.Moved);
+		Touch(tool.transform.position, TouchPhase.Began);
+		Touch(target.transform.position, TouchPhase.Moved);
 		Host.Run(hold);
-		MiniGameScenes.Touch(target.transform.position, TouchPhase.Ended);
+		Touch(target.transform.position, TouchPhase.Ended);
 		Host.SetTouches();
 	}
 
 	[Fact]
 	public void TheRightToolsMendTheItemAddItsEnergyAndShowTheEndPopup()
 	{
-		MiniGameScenes.Repair();
+		Repair();
 		Host.Frame();
 		var fan = RoomRepairedDetailDictionary.FindDetailByEnum(RoomRepairedDetail.TableFan);
 		int energy = GlobalValues.Energy;
@@ -40,13 +41,13 @@ public class RepairGameTests : GameTest
 		Assert.False(fan.Broken);
 		Assert.Equal(energy + 50, GlobalValues.Energy);
 		Assert.Equal("50", GameObject.Find("RepairMiniGameEnd(Clone)").GetComponentInChildren<tk2dTextMesh>().text);
-		Assert.DoesNotContain(Host.Logs, l => l.StartsWith("[exception]"));
+		NoExceptions();
 	}
 
 	[Fact]
 	public void AWrongToolGoesBack()
 	{
-		MiniGameScenes.Repair();
+		Repair();
 		Host.Frame();
 		var tool2 = GameObject.Find("Tool2");
 		var start = tool2.transform.position;
