@@ -52,7 +52,7 @@ public class AdsTests : GameTest
 		Assert.Equal(0, Time.timeScale);
 		Assert.Null(GameObject.Find("Replay"));
 
-		Click("Continue");
+		ServiceScene.Click("Continue");
 		Run(0.5f);
 
 		Assert.False(PopupManager.IsWindowShowed);

@@ -35,7 +35,7 @@ public class BrokenItemTests : GameTest
 		Assert.True(Host.RunUntil(() => Application.loadedLevelName == "RepairMiniGame", 5f));
 		Assert.Equal(TablePendulum, RepairMiniGameController.Item);
 		Assert.Equal(LevelID.MainScene, RepairMiniGameController.LevelToBack);
-		AssertClean();
+		AssertNoExceptions();
 	}
 
 	[Theory]
@@ -89,7 +89,7 @@ public class BrokenItemTests : GameTest
 		Assert.Equal(broken, popup != null);
 		PopupManager.HidePopup();
 		Assert.True(Host.RunUntil(() => !PopupManager.IsWindowShowed, 1f));
-		AssertClean();
+		AssertNoExceptions();
 	}
 
 	static GameObject BuildRepairPopup()

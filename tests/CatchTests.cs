@@ -58,7 +58,7 @@ public class CatchTests : GameTest
 		Assert.True(PlayUntil(o => Listed(game, o), () => game.ItemsToCatch != list));
 		Assert.True(GlobalValues.Key == keys + 1 ^ GlobalValues.Energy == energy + 10);
 		Assert.All(slots, s => Assert.False(s.transform.Find("Caught").gameObject.activeSelf));
-		NoExceptions();
+		AssertNoExceptions();
 	}
 
 	[Fact]
@@ -84,6 +84,6 @@ public class CatchTests : GameTest
 		Assert.True(Host.RunUntil(() => game.ItemsToCatch.Any(i => i.IsCatched), 3));
 		Assert.Equal(3, GlobalValues.Health);
 		Assert.Contains(Host.Logs, l => l == "correct catch");
-		NoExceptions();
+		AssertNoExceptions();
 	}
 }

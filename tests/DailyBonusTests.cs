@@ -32,6 +32,6 @@ public class DailyBonusTests : GameTest
 		Assert.Equal(Vector3.one, Go(wheel, "_bonus").transform.localScale);
 		Assert.True(Host.RunUntil(() => !PopupManager.IsWindowShowed, 3f));
 		Assert.Null(Find<DailyBonusButton>());
-		AssertClean();
+		AssertNoExceptions();
 	}
 }

@@ -24,17 +24,17 @@ public class FlyTests : GameTest
 		Assert.Equal(400, GlobalValues.Energy);
 		Assert.Equal(30, GlobalValues.Key);
 
-		MiniGameScene.Tap(LeftButton);
+		Click(LeftButton);
 		Assert.True(Host.RunUntil(() => GlobalValues.Energy > 400 && GlobalValues.Key > 30, 10f));
 		Assert.Equal(-2f, player.transform.position.x, 3);
-		MiniGameScene.Tap(LeftButton);
+		Click(LeftButton);
 		Host.Run(0.5f);
 		Assert.Equal(-2f, player.transform.position.x, 3);
 		Assert.Equal(3, GlobalValues.Health);
 		int meters = FlyGameController.instance.Meters;
 		Assert.InRange(meters, 50, 150);
 		Assert.Equal("Meters:" + meters, GameObject.Find("Meters").GetComponent<tk2dTextMesh>().text);
-		Assert.DoesNotContain(Host.Logs, l => l.StartsWith("[exception]"));
+		AssertNoExceptions();
 	}
 
 	[Fact]
@@ -43,7 +43,7 @@ public class FlyTests : GameTest
 		var player = Load();
 		var hearts = new[] { GameObject.Find("Heart0"), GameObject.Find("Heart1"), GameObject.Find("Heart2") };
 		Host.Run(0.5f);
-		MiniGameScene.Tap(RightButton);
+		Click(RightButton);
 		Assert.True(Host.RunUntil(() => GlobalValues.Health == 2, 10f));
 		Assert.Equal(2f, player.transform.position.x, 3);
 		Host.Run(0.6f);
@@ -59,7 +59,7 @@ public class FlyTests : GameTest
 		Assert.Equal(0f, Time.timeScale);
 		Assert.False(FlyGameController.instance.IsGameActive);
 		Assert.Equal(Vector3.zero, hearts[0].transform.localScale);
-		Assert.DoesNotContain(Host.Logs, l => l.StartsWith("[exception]"));
+		AssertNoExceptions();
 	}
 
 	[Fact]
@@ -73,7 +73,7 @@ public class FlyTests : GameTest
 		Assert.Equal(4f, GameObject.Find("Cup").transform.localPosition.y, 3);
 		Assert.Equal(0f, Time.timeScale);
 		Assert.Equal(0, GameObject.Find("FlyCup(Clone)").GetComponent<tk2dSprite>().spriteId);
-		Assert.DoesNotContain(Host.Logs, l => l.StartsWith("[exception]"));
+		AssertNoExceptions();
 	}
 
 	[Fact]
@@ -83,7 +83,7 @@ public class FlyTests : GameTest
 		var input = GameObject.Find("Input").GetComponent<FlyInputController>();
 		Assert.False(input.enabled);
 		Assert.True(Host.RunUntil(() => Time.timeScale < 0.01f, 5f));
-		MiniGameScene.Tap(new Vector3(4, 0, 0));
+		Click(new Vector3(4, 0, 0));
 		Host.Run(0.5f);
 		Assert.True(Time.timeScale < 0.01f);
 		Assert.Equal(0f, player.transform.position.x);
@@ -91,7 +91,7 @@ public class FlyTests : GameTest
 		foreach (float x in new[] { -2f, 0f, 2f })
 		{
 			Assert.True(Host.RunUntil(() => Time.timeScale < 0.01f, 5f));
-			MiniGameScene.Tap(new Vector3(x < player.transform.position.x ? -4 : 4, 0, 0));
+			Click(new Vector3(x < player.transform.position.x ? -4 : 4, 0, 0));
 			Assert.Equal(1f, Time.timeScale);
 			Host.Run(0.3f);
 			Assert.Equal(x, player.transform.position.x, 3);
@@ -102,7 +102,7 @@ public class FlyTests : GameTest
 		Assert.True(input.enabled);
 		Assert.Equal(3, GlobalValues.Health);
 		Assert.Equal(401, GlobalValues.Energy);
-		MiniGameScene.Tap(LeftButton);
+		Click(LeftButton);
 		Host.Run(0.3f);
 		Assert.Equal(0f, player.transform.position.x, 3);
 	}

@@ -16,6 +16,20 @@ public abstract class GameTest : IDisposable
 		UnityEngine.Random.InitState(1);
 	}
 
+	/// <summary>A mouse press and release over a world point through the main camera, a frame each.</summary>
+	public static void Click(Vector3 world)
+	{
+		Vector2 screen = Camera.main.WorldToScreenPoint(world);
+		Host.MouseDown(screen);
+		Host.Frame();
+		Host.MouseUp(screen);
+		Host.Frame();
+	}
+
+	public static void Click(Component target) { Click(target.transform.position); }
+
+	public static void AssertNoExceptions() { Assert.DoesNotContain(Host.Logs, l => l.StartsWith("[exception]")); }
+
 	public virtual void Dispose()
 	{
 		Host.Reset();

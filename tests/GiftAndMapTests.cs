@@ -44,7 +44,7 @@ public class GiftAndMapTests : GameTest
 		Assert.Equal(bought, Host.RunUntil(() => !PopupManager.IsWindowShowed, 3f));
 		PopupManager.HidePopup();
 		Assert.True(Host.RunUntil(() => !PopupManager.IsWindowShowed, 1f));
-		AssertClean();
+		AssertNoExceptions();
 	}
 
 	[Fact]
@@ -71,7 +71,7 @@ public class GiftAndMapTests : GameTest
 		Assert.True(GiftController.IsBought);
 		Host.Run(2.5f);
 		Assert.NotNull(pendulum.transform.Find("Firework(Clone)"));
-		AssertClean();
+		AssertNoExceptions();
 	}
 
 	[Theory]
@@ -91,7 +91,7 @@ public class GiftAndMapTests : GameTest
 		Assert.True(star.activeSelf);
 		Assert.Equal(Get<Transform>(map, level == LevelID.ShipScene ? "_ship" : "_device").position, star.transform.position);
 		Assert.Equal(LevelID.Logo, MapScrollStartManager.LevelToScroll);
-		AssertClean();
+		AssertNoExceptions();
 	}
 
 	static GameObject BuildGiftPopup()

@@ -37,7 +37,7 @@ public class LampsTests : GameTest
 		Assert.Equal(1, GlobalValues.CupCount_Devices);
 		Assert.NotNull(GameObject.Find("Cup(Clone)"));
 		Assert.Equal(0f, Time.timeScale);
-		NoExceptions();
+		AssertNoExceptions();
 	}
 
 	[Fact]
@@ -59,7 +59,7 @@ public class LampsTests : GameTest
 		Assert.True(Host.RunUntil(() => GlobalValues.Health == 0, 10));
 		Assert.False(game.IsGameActive);
 		Assert.NotNull(GameObject.Find("GameOver(Clone)"));
-		NoExceptions();
+		AssertNoExceptions();
 	}
 
 	[Fact]
@@ -114,6 +114,6 @@ public class LampsTests : GameTest
 		Assert.False(GlobalValues.NeedLampsTutorial);
 		Assert.True(game.IsGameActive);
 		Assert.Equal(1f, Time.timeScale);
-		NoExceptions();
+		AssertNoExceptions();
 	}
 }

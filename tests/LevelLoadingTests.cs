@@ -29,9 +29,9 @@ public class LevelLoadingTests : GameTest
 			toLamps = MenuScene.Button<LevelChangerButton>("ToLamps", new Vector3(3, 0, 0), ("_levelToLoad", LevelID.LampsMiniGame));
 		}));
 
-		MenuScene.Click(toShip);
+		Click(toShip);
 		Assert.True(LevelManager.IsLoading);
-		MenuScene.Click(toLamps);
+		Click(toLamps);
 		Assert.True(Host.RunUntil(() => DoorsController.IsClosed, 2f));
 		Assert.Equal("MainScene", Application.loadedLevelName);
 		Assert.True(Host.RunUntil(() => Application.loadedLevelName == "ShipScene", 1f));
@@ -72,7 +72,7 @@ public class LevelLoadingTests : GameTest
 		AdvertismentController.onFullScreenAdClosed += closed;
 		try
 		{
-			MenuScene.Click(UnityEngine.Object.FindObjectOfType<LevelChangerButton>());
+			Click(UnityEngine.Object.FindObjectOfType<LevelChangerButton>());
 			Assert.True(Host.RunUntil(() => Application.loadedLevelName == "ShipScene" && !LevelManager.IsLoading, 3f));
 		}
 		finally
@@ -97,7 +97,7 @@ public class LevelLoadingTests : GameTest
 		if (why == "not due") AdvertismentController.CurrentAdTimer = 0f;
 		if (why == "ads bought off") InAppDictionary.GetInAppDataByEnum(InAppProductType.removeAds).OnPurchaseAction();
 
-		MenuScene.Click(UnityEngine.Object.FindObjectOfType<LevelChangerButton>());
+		Click(UnityEngine.Object.FindObjectOfType<LevelChangerButton>());
 		Assert.True(Host.RunUntil(() => Application.loadedLevelName == "ShipScene" && !LevelManager.IsLoading, 2f));
 		Assert.False(LevelManager.IsAdShowedOnLastLoad);
 		Assert.DoesNotContain(Host.Logs, l => l.Contains("show_ads"));

@@ -68,16 +68,6 @@ public static class MenuScene
 		});
 	}
 
-	/// <summary>A mouse press and release over the object, through the main camera.</summary>
-	public static void Click(Component target)
-	{
-		Vector2 at = UnityEngine.Camera.main.WorldToScreenPoint(target.transform.position);
-		Host.MouseDown(at);
-		Host.Frame();
-		Host.MouseUp(at);
-		Host.Frame();
-	}
-
 	/// <summary>The device's back key, pressed and let go.</summary>
 	public static void Back()
 	{

@@ -88,7 +88,6 @@ public static class MiniGameScenes
 		Host.Frame();
 	}
 
-	public static void NoExceptions() { Assert.DoesNotContain(Host.Logs, l => l.StartsWith("[exception]")); }
 
 	static GameObject Gesture() { return Host.Prefab(() => new GameObject("Gesture", typeof(TapGesture))); }
 

@@ -31,16 +31,6 @@ public static class MiniGameScene
 		RegisterPopups();
 	}
 
-	/// <summary>A press and release over a world point, through the main camera.</summary>
-	public static void Tap(Vector3 world)
-	{
-		Vector2 screen = Camera.main.WorldToScreenPoint(world);
-		Host.MouseDown(screen);
-		Host.Frame();
-		Host.MouseUp(screen);
-		Host.Frame();
-	}
-
 	public static T Find<T>() where T : Object
 	{
 		return Object.FindObjectOfType<T>();

@@ -96,7 +96,6 @@ public static class PetRoom
 	public static Vector2 ScreenOf(GameObject go) { return Camera.main.WorldToScreenPoint(go.transform.position); }
 	public static void Down(GameObject go) { Host.MouseDown(ScreenOf(go)); Host.Frame(); }
 	public static void Up(GameObject go) { Host.MouseUp(ScreenOf(go)); Host.Frame(); }
-	public static void Click(GameObject go) { Down(go); Up(go); }
 
 	/// <summary>A press on the pet dragged by dy pixels, then released.</summary>
 	public static void Swipe(float dy)

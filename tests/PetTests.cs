@@ -16,15 +16,15 @@ public class PetTests : GameTest
 	public void TapsOnHeadBodyAndLegsAndSwipesPlayTheirAnimations()
 	{
 		Build();
-		PetRoom.Click(PetRoom.Head);
-		PetRoom.Click(PetRoom.Head);
-		PetRoom.Click(PetRoom.LeftLeg);
+		Click(PetRoom.Head.transform);
+		Click(PetRoom.Head.transform);
+		Click(PetRoom.LeftLeg.transform);
 		PetRoom.Swipe(60);
 		PetRoom.Swipe(-60);
-		PetRoom.Click(PetRoom.Torso);
+		Click(PetRoom.Torso.transform);
 
 		Assert.Equal(new[] { "HeadTap0", "HeadTap1", "LeftLeg0", "Jump0", "Crouch0", "Stomach0" }, PetRoom.Pet.triggers);
-		Assert.DoesNotContain(Host.Logs, l => l.StartsWith("[exception]"));
+		AssertNoExceptions();
 	}
 
 	[Fact]
@@ -32,16 +32,16 @@ public class PetTests : GameTest
 	{
 		Build();
 		var right = PetRoom.Right.GetComponent<tk2dUIItem>();
-		PetRoom.Click(PetRoom.Torso);
-		PetRoom.Click(PetRoom.Head);
+		Click(PetRoom.Torso.transform);
+		Click(PetRoom.Head.transform);
 		Assert.Equal(new[] { "Stomach0" }, PetRoom.Pet.triggers);
 		Host.Run(1);
-		PetRoom.Click(PetRoom.Head);
+		Click(PetRoom.Head.transform);
 
 		right.SimulateDown();
-		PetRoom.Click(PetRoom.Head);
+		Click(PetRoom.Head.transform);
 		right.SimulateRelease();
-		PetRoom.Click(PetRoom.Head);
+		Click(PetRoom.Head.transform);
 		Assert.Equal(new[] { "Stomach0", "HeadTap0", "MoveRight0", "StopMove0", "HeadTap1" }, PetRoom.Pet.triggers);
 	}
 

@@ -39,7 +39,7 @@ public class PopupTests : GameTest
 		Host.Frame();
 		var showButton = Object.FindObjectOfType<PopupShowButton>();
 
-		MenuScene.Click(showButton);
+		Click(showButton);
 		var popup = Object.FindObjectOfType<PopupWindow>();
 		var goods = popup.transform.Find("Goods");
 		Assert.True(PopupManager.IsWindowShowed);

@@ -41,7 +41,7 @@ public class RepairGameTests : GameTest
 		Assert.False(fan.Broken);
 		Assert.Equal(energy + 50, GlobalValues.Energy);
 		Assert.Equal("50", GameObject.Find("RepairMiniGameEnd(Clone)").GetComponentInChildren<tk2dTextMesh>().text);
-		NoExceptions();
+		AssertNoExceptions();
 	}
 
 	[Fact]

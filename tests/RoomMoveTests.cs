@@ -32,7 +32,7 @@ public class RoomMoveTests : GameTest
 		Host.Run(0.5f);
 		PetRoom.Up(PetRoom.Left);
 		Assert.Equal(0, X, 3);
-		Assert.DoesNotContain(Host.Logs, l => l.StartsWith("[exception]"));
+		AssertNoExceptions();
 	}
 
 	[Fact]

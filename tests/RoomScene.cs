@@ -211,18 +211,5 @@ public class RoomScene
 	public static GameObject Go(object target, string field) { return Host.GetField<GameObject>(target, field); }
 	public static T Find<T>() where T : UnityEngine.Object { return UnityEngine.Object.FindObjectOfType<T>(); }
 
-	public static void AssertClean()
-	{
-		Xunit.Assert.DoesNotContain(Host.Logs, l => l.StartsWith("[exception]"));
-	}
 
-	/// <summary>Presses and releases the mouse over an object through the main camera.</summary>
-	public static void Click(Component target)
-	{
-		var screen = Camera.main.WorldToScreenPoint(target.transform.position);
-		Host.MouseDown(new Vector2(screen.x, screen.y));
-		Host.Frame();
-		Host.MouseUp(new Vector2(screen.x, screen.y));
-		Host.Frame();
-	}
 }

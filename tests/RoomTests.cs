@@ -36,7 +36,7 @@ public class RoomTests : GameTest
 		Host.Frame();
 		Assert.True(room.Fixik.activeSelf);
 		Assert.Equal(0f, room.World.transform.position.x);
-		AssertClean();
+		AssertNoExceptions();
 	}
 
 	[Theory]
@@ -56,7 +56,7 @@ public class RoomTests : GameTest
 		Assert.Equal(bonus ? 2 : 0, RoomRepairedDetailDictionary.Items.Count(a => a.Broken && a.Unlocked));
 		var saved = DateTime.FromBinary(long.Parse(PlayerPrefs.GetString("BONUSTIME")));
 		Assert.Equal(bonus, saved > last);
-		AssertClean();
+		AssertNoExceptions();
 	}
 
 	[Fact]
@@ -78,6 +78,6 @@ public class RoomTests : GameTest
 		Assert.Equal(2, rewarded);
 		Assert.True(PopupManager.IsWindowShowed);
 		Assert.Equal(1, RoomRepairedDetailDictionary.Items.Count(a => a.Broken && a.Unlocked));
-		AssertClean();
+		AssertNoExceptions();
 	}
 }

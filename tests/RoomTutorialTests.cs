@@ -17,44 +17,44 @@ public class RoomTutorialTests : GameTest
 		Assert.True(PetRoom.Gesture.activeSelf);
 		Assert.Equal(PetRoom.Torso.transform.position, PetRoom.Gesture.transform.position);
 
-		PetRoom.Click(PetRoom.Torso);
+		Click(PetRoom.Torso.transform);
 		Assert.Equal(TamaTutorialPhase.phaseNolikHead, Phase);
 		Assert.False(PetRoom.Gesture.activeSelf);
-		PetRoom.Click(PetRoom.Head);
+		Click(PetRoom.Head.transform);
 		Assert.Equal(TamaTutorialPhase.phaseMoveLeft, Phase);
 
-		PetRoom.Click(PetRoom.Left);
+		Click(PetRoom.Left.transform);
 		Assert.Equal(TamaTutorialPhase.phaseMoveLeft, Phase);
 		Host.Run(2);
-		PetRoom.Click(PetRoom.Left);
+		Click(PetRoom.Left.transform);
 		Assert.Equal(TamaTutorialPhase.phaseMoveRight, Phase);
 		Host.Run(2);
-		PetRoom.Click(PetRoom.Right);
+		Click(PetRoom.Right.transform);
 		Assert.Equal(TamaTutorialPhase.phaseGift, Phase);
 		Host.Run(2);
-		PetRoom.Click(PetRoom.Gift);
+		Click(PetRoom.Gift.transform);
 		Assert.Equal(TamaTutorialPhase.phaseUnlockGift, Phase);
 
 		Host.Run(1);
-		PetRoom.Click(GameObject.Find("MonitorSlot"));
+		Click(GameObject.Find("MonitorSlot").transform);
 		Assert.Equal(TamaTutorialPhase.phaseGoToItem, Phase);
 		Assert.Equal(300, GlobalValues.Energy);
 		Assert.True(RoomRepairedDetailDictionary.FindDetailByEnum(RoomRepairedDetail.TableBabyMonitor).Unlocked);
 		Host.Run(1);
 		Assert.False(PopupManager.IsWindowShowed);
 
-		PetRoom.Click(PetRoom.Detail);
+		Click(PetRoom.Detail.transform);
 		Assert.True(Host.RunUntil(() => Application.loadedLevelName == "RepairMiniGame" && !LevelManager.IsLoading, 5));
 		Assert.Equal(TamaTutorialPhase.phaseGoToItem, Phase);
 
-		PetRoom.Click(GameObject.Find("Back"));
+		Click(GameObject.Find("Back").transform);
 		Assert.True(Host.RunUntil(() => Application.loadedLevelName == "MainScene" && !LevelManager.IsLoading, 5));
 		Assert.True(TamaTutorialManager.IsTutorialComplete);
 		Host.Run(2.5f);
 		Assert.Equal(1, PetRoom.Gift.transform.localScale.x, 3);
 		Assert.Equal(1, PetRoom.Left.transform.localScale.x, 3);
 		Assert.True(PetRoom.Nolik.activeSelf);
-		Assert.DoesNotContain(Host.Logs, l => l.StartsWith("[exception]"));
+		AssertNoExceptions();
 	}
 
 	[Fact]
@@ -62,11 +62,11 @@ public class RoomTutorialTests : GameTest
 	{
 		PetRoom.Load(PetRoom.Room);
 		Host.Run(1);
-		PetRoom.Click(PetRoom.Detail);
+		Click(PetRoom.Detail.transform);
 		Assert.False(PopupManager.IsWindowShowed);
 
 		TamaTutorialManager.CurrentPhase = TamaTutorialPhase.phaseFreeGame;
-		PetRoom.Click(PetRoom.Detail);
+		Click(PetRoom.Detail.transform);
 		Assert.True(PopupManager.IsWindowShowed);
 		Assert.Equal(RoomRepairedDetail.TableBabyMonitor, MapScrollStartManager.CurrentRepairDetail);
 	}

@@ -19,7 +19,7 @@ public class RopeTests : GameTest
 
 	private static void Step(ItemSide side)
 	{
-		MiniGameScene.Tap(new Vector3(side == ItemSide.Left ? -4 : 4, 0, 0));
+		Click(new Vector3(side == ItemSide.Left ? -4 : 4, 0, 0));
 		Host.Run(MiniGameScene.ClimbTime);
 	}
 
@@ -48,7 +48,7 @@ public class RopeTests : GameTest
 		Assert.False(wallSide.IsFree);
 		Assert.Equal(wallSide.iSide == ItemSide.Right ? -1f : 1f, GameObject.Find("Body").transform.localScale.x);
 		Assert.True(game.IsGameStarted);
-		Assert.DoesNotContain(Host.Logs, l => l.StartsWith("[exception]"));
+		AssertNoExceptions();
 	}
 
 	[Fact]
@@ -94,7 +94,7 @@ public class RopeTests : GameTest
 		{
 			Assert.True(Host.RunUntil(() => Time.timeScale < 0.01f, 5f));
 			Assert.False(game.IsGameActive);
-			MiniGameScene.Tap(new Vector3(x, 0, 0));
+			Click(new Vector3(x, 0, 0));
 			Assert.Equal(1f, Time.timeScale);
 		}
 		Assert.False(GlobalValues.NeedRopeTutorial);
@@ -107,6 +107,6 @@ public class RopeTests : GameTest
 		Assert.Equal(1, GlobalValues.CupToReward_Ship);
 		Assert.Equal(0, GlobalValues.CupCount_MainScreen);
 		Assert.Equal(0, GameObject.Find("ShipCup(Clone)").GetComponent<tk2dSprite>().spriteId);
-		Assert.DoesNotContain(Host.Logs, l => l.StartsWith("[exception]"));
+		AssertNoExceptions();
 	}
 }

@@ -234,7 +234,7 @@ public class SceneEffectsTests : GameTest
 
 		Assert.Equal(new[] { true, true, false }, cups.ConvertAll(c => c.activeSelf));
 		Assert.Null(GameObject.Find("Cap1"));
-		Click("SetAll");
+		ServiceScene.Click("SetAll");
 		Application.LoadLevel("ShipScene");
 		Frame();
 		Assert.Equal(new[] { true, true, true }, cups.ConvertAll(c => c.activeSelf));

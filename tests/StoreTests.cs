@@ -36,7 +36,7 @@ public class StoreTests : GameTest
 		Load("MainScene", BuildScene);
 		SetField(Object.FindObjectOfType<MiniGameAvailabilityButton>(), "_priceToUnlock", price);
 
-		Click(button);
+		ServiceScene.Click(button);
 		Assert.Equal(offer, NativeDialog.Message);
 	}
 

@@ -28,14 +28,14 @@ public class UnlockTests : GameTest
 		Build();
 		Assert.Equal("100", PetRoom.Root.GetComponentInChildren<tk2dTextMesh>().text);
 
-		PetRoom.Click(_room.gameObject);
+		Click(_room.gameObject.transform);
 		Assert.Equal("Вы действительно хотите открыть новую локацию за 100 ключей?", NativeDialog.Message);
 		NativeDialog.Press("Да");
 
 		Assert.Equal(30, GlobalValues.Key);
 		Assert.True(RoomsAvailabilityDictionary.GetAvailabilityData(LevelID.ShipScene).IsAvailability);
 		Assert.True(Host.RunUntil(() => Application.loadedLevelName == "ShipScene" && !LevelManager.IsLoading, 5));
-		Assert.DoesNotContain(Host.Logs, l => l.StartsWith("[exception]"));
+		AssertNoExceptions();
 	}
 
 	[Fact]
@@ -45,13 +45,13 @@ public class UnlockTests : GameTest
 		Build();
 		Assert.True(_lock.activeSelf);
 
-		PetRoom.Click(_game.gameObject);
+		Click(_game.gameObject.transform);
 		Assert.Equal("Вы действительно хотите открыть новую миниигру за 1000 энергии?", NativeDialog.Message);
 		NativeDialog.Press("Да");
 		Assert.Equal(500, GlobalValues.Energy);
 		Assert.False(_lock.activeSelf);
 
-		PetRoom.Click(_game.gameObject);
+		Click(_game.gameObject.transform);
 		Assert.False(NativeDialog.IsShowing);
 		Assert.True(Host.RunUntil(() => Application.loadedLevelName == "Fly" && !LevelManager.IsLoading, 5));
 		Assert.Equal(LevelID.MainScene, MiniGameAvailabilityButton.LevelToBack);
@@ -63,7 +63,7 @@ public class UnlockTests : GameTest
 	{
 		Application.reachability = NetworkReachability.NotReachable;
 		Build();
-		PetRoom.Click(_room.gameObject);
+		Click(_room.gameObject.transform);
 		Assert.True(PetRoom.Played("Мало ключей"));
 		Assert.Equal("Нет подключения к интернету!", NativeDialog.Title);
 		NativeDialog.Press("OK");
@@ -81,14 +81,14 @@ public class UnlockTests : GameTest
 		Build();
 		var button = room ? _room.gameObject : _game.gameObject;
 
-		PetRoom.Click(button);
+		Click(button.transform);
 		Assert.Equal(title, NativeDialog.Title);
 		Assert.Equal(offer, NativeDialog.Message);
 		NativeDialog.Press("Нет");
 		Assert.True(PetRoom.Played(sound));
 		Assert.False(NativeDialog.IsShowing);
 
-		PetRoom.Click(button);
+		Click(button.transform);
 		NativeDialog.Press("Да");
 		Assert.Equal(paid ? 130 : 30, GlobalValues.Key);
 		Assert.Equal(400, GlobalValues.Energy);
