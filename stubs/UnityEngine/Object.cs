@@ -105,7 +105,6 @@ namespace UnityEngine
 
 		public bool CompareTag(string value) { return tag == value; }
 		public static GameObject FindGameObjectWithTag(string tag) { return Host.LiveObjects().FirstOrDefault(g => g.activeInHierarchy && g.tag == tag); }
-		public static GameObject FindWithTag(string tag) { return FindGameObjectWithTag(tag); }
 		public static GameObject Find(string name) { return Host.LiveObjects().FirstOrDefault(g => g.activeInHierarchy && g.name == name); }
 
 		public T AddComponent<T>() where T : Component { return (T)AddComponent(typeof(T)); }
@@ -337,25 +336,17 @@ namespace UnityEngine
 				result = list;
 				return true;
 			}
-			if (valueType.IsValueType && valueType.IsDefined(typeof(SerializableAttribute), false) && !IsStandIn(valueType))
-			{
-				result = Activator.CreateInstance(valueType);
-				CopyFields(value, result, map);
-				return true;
-			}
-			if (valueType.IsValueType && valueType.IsDefined(typeof(SerializableAttribute), false) || valueType.IsValueType && standIn) return true;
-			if (valueType.IsDefined(typeof(SerializableAttribute), false) && !valueType.IsValueType)
-			{
-				object copy;
-				if (map.TryGetValue(value, out copy)) { result = copy; return true; }
-				copy = valueType.GetConstructor(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic, Type.EmptyTypes) != null
-					? Activator.CreateInstance(valueType, true) : System.Runtime.CompilerServices.RuntimeHelpers.GetUninitializedObject(valueType);
-				map[value] = copy;
-				CopyFields(value, copy, map);
-				result = copy;
-				return true;
-			}
-			return standIn;
+			bool serializable = valueType.IsDefined(typeof(SerializableAttribute), false);
+			if (valueType.IsValueType && (IsStandIn(valueType) || !serializable)) return serializable || standIn;
+			if (!serializable) return standIn;
+			object copy;
+			if (map.TryGetValue(value, out copy)) { result = copy; return true; }
+			copy = valueType.IsValueType || valueType.GetConstructor(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic, Type.EmptyTypes) != null
+				? Activator.CreateInstance(valueType, true) : System.Runtime.CompilerServices.RuntimeHelpers.GetUninitializedObject(valueType);
+			map[value] = copy;
+			CopyFields(value, copy, map);
+			result = copy;
+			return true;
 		}
 	}
 }

@@ -54,7 +54,6 @@ namespace UnityEngine
 		/// <summary>The network state the game sees: the machine's, unless the OFFLINE=1 setting or the host sets one.</summary>
 		public static NetworkReachability? reachability = Environment.GetEnvironmentVariable("OFFLINE") == "1" ? NetworkReachability.NotReachable : (NetworkReachability?)null;
 		public static RuntimePlatform platform { get { return RuntimePlatform.LinuxPlayer; } }
-		public static bool isEditor { get { return false; } }
 		public static int targetFrameRate { get; set; }
 		public static SystemLanguage systemLanguage { get { return SystemLanguage.English; } }
 		public static string loadedLevelName { get; internal set; }
@@ -85,7 +84,6 @@ namespace UnityEngine
 	{
 		public TextAsset(string text) { this.text = text; }
 		public string text { get; private set; }
-		public byte[] bytes { get { return System.Text.Encoding.UTF8.GetBytes(text); } }
 	}
 
 	public class ScriptableObject : Object
@@ -153,7 +151,7 @@ namespace UnityEngine
 		static PlayerPrefs() { Load(); }
 	}
 
-	public enum KeyCode { None, Space, Escape, A, D, LeftArrow, RightArrow, UpArrow, DownArrow }
+	public enum KeyCode { None, Space, Escape, A, D, LeftArrow, RightArrow }
 	public enum TouchPhase { Began, Moved, Stationary, Ended, Canceled }
 
 	public struct Touch
@@ -237,7 +235,6 @@ namespace UnityEngine
 	public static class SleepTimeout
 	{
 		public const int NeverSleep = -1;
-		public const int SystemSetting = -2;
 	}
 
 	public static class Screen
@@ -249,7 +246,6 @@ namespace UnityEngine
 
 	public class Camera : Behaviour
 	{
-		public bool orthographic = true;
 		public float orthographicSize = 5;
 
 		public static Camera main
@@ -279,7 +275,6 @@ namespace UnityEngine
 		public Vector3 origin;
 		public Vector3 direction;
 		public Ray(Vector3 origin, Vector3 direction) { this.origin = origin; this.direction = direction.normalized; }
-		public Vector3 GetPoint(float distance) { return origin + direction * distance; }
 	}
 
 	public static class Debug
@@ -288,8 +283,6 @@ namespace UnityEngine
 		public static void LogWarning(object message) { Host.Note("[warning] " + message); }
 		public static void LogError(object message) { Host.Note("[error] " + message); }
 		public static void LogException(Exception exception) { Host.Note("[exception] " + exception); }
-		public static void DrawLine(Vector3 start, Vector3 end, Color color) { }
-		public static void DrawRay(Vector3 start, Vector3 dir, Color color) { }
 	}
 
 	public static class SystemInfo
