@@ -87,6 +87,8 @@ public class GiftPopupController : MonoBehaviour {
             TamaTutorialManager.TutorialPhaseComplete();
         }
 
+        GiftController.UnlockGift(GiftController.ItemData, GiftController.ItemData.Level == LevelManager.CurrentLevel);
+
         _keyButton.GetComponent<Collider>().enabled = false;
         _energyButton.GetComponent<Collider>().enabled = false;
 

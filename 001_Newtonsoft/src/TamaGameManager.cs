@@ -21,8 +21,8 @@ public class TamaGameManager : AbstractSceneState
     int _cupToReward = 0;
 
     /// <summary>
-    /// Repair return, daily bonus and rich-media ad are mutually exclusive on each load; the ad is
-    /// skipped when one was already shown on the last load.
+    /// Repair return, cup reward, daily bonus and rich-media ad are mutually exclusive on each load;
+    /// the ad is skipped when one was already shown on the last load.
     /// </summary>
     public override void Init()
     {
@@ -44,6 +44,10 @@ public class TamaGameManager : AbstractSceneState
             {
                 CytaVanSdkBinding.Instance.AMRichMediaShow(string.Empty);
             }
+        }
+        else if (CheckCup())
+        {
+            RewardCup();
         }
         else
         {

@@ -1,11 +1,20 @@
 using UnityEngine;
 
 /// <summary>
-/// Pauses and resumes game time through Time.timeScale.
+/// Pauses and resumes game time through Time.timeScale. Time paused under a popup comes back when
+/// the popup is hidden.
 /// </summary>
 public static class TimeService
 {
     public static bool IsPaused { get; private set; }
+
+    static TimeService()
+    {
+        PopupManager.OnPopupHide += _ =>
+        {
+            if (IsPaused) DefaultTime();
+        };
+    }
 
     public static void PauseGame()
     {

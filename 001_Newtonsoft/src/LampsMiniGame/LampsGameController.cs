@@ -287,6 +287,7 @@ namespace LampsMiniGame
 					SceneSoundManager.SoundPlayRandom("Тыдыщь",false);
 					_currentCup++;
 					UpdateCupGlobalValue(_currentCup);
+					UpdateCupGoal();
 					PopupManager.ShowPopup(PopupType.Cup);
 				}
 			}

@@ -103,6 +103,7 @@ namespace Rooms {
 
         private void Awake() {
             _instance = this;
+            _items = FindObjectsOfType<BrokenDetail>().ToList();
             // Button handlers are attached only after the opening animation, so early touches are
             // ignored.
             Invoke("EnableControls", _startSceneAnimTime);
@@ -273,7 +274,6 @@ namespace Rooms {
         }
 
         public static bool IsExistBrokeItem() {
-            // Checks the _items list, which is declared here but never filled in the code shown.
             return _instance._items.Where(a => a.RepairedDetail.Broken).Count() > 0;
         }
         #endregion

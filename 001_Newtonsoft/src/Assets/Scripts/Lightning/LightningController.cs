@@ -62,6 +62,7 @@ namespace Assets.Scripts.Lightning
             public int Count;
 
             public LineRenderer LineRenderer;
+            public Vector3[] Segments;
             public Vector2 Width;
 
             public Color Tint;
@@ -147,12 +148,11 @@ namespace Assets.Scripts.Lightning
 
 
                     // Straightens the points onto the current From–To line so the bolt follows
-                    // moving ends. _segments is shared by all bolts and sized by the most recent
-                    // BuildBolt.
-                    UpdateBoltsPositions(_segments, bolt.From, bolt.To, _zigZagValue);
-                    for (int i = 0; i < _segments.Length; i++)
+                    // moving ends.
+                    UpdateBoltsPositions(bolt.Segments, bolt.From, bolt.To, _zigZagValue);
+                    for (int i = 0; i < bolt.Segments.Length; i++)
                     {
-                        bolt.LineRenderer.SetPosition(i, _segments[i]);
+                        bolt.LineRenderer.SetPosition(i, bolt.Segments[i]);
                     }
                 }
             }
@@ -234,6 +234,7 @@ namespace Assets.Scripts.Lightning
             // to 3..32, so distance 0 still gives 3.
             _segmentCount = (int)Mathf.Clamp(Vector3.Distance(bolt.From.position, bolt.To.position) / _stepLength + 1f, 3, 32);
             _segments = new Vector3[_segmentCount];
+            bolt.Segments = _segments;
 
             GetBoltsPositions(_segments, bolt.From, bolt.To, _zigZagValue);
             bolt.LineRenderer.SetVertexCount(_segments.Length);
