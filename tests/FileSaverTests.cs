@@ -10,8 +10,7 @@ public class FileSaverTests : GameTest
 {
 	public FileSaverTests()
 	{
-		// The device's data folder exists, and the game reads its path once per run.
-		Directory.CreateDirectory(Application.persistentDataPath);
+		// The game reads the data folder's path once per run.
 		MenuScene.Reload(typeof(FileSaver));
 	}
 

@@ -14,6 +14,8 @@ public abstract class GameTest : IDisposable
 		Application.reachability = NetworkReachability.ReachableViaLocalAreaNetwork;
 		Host.Reset();
 		UnityEngine.Random.InitState(1);
+		// A cup won in an earlier test would wait for this test's room, as it does after a mini-game.
+		GlobalValues.CupToReward_MainScreen = GlobalValues.CupToReward_Ship = GlobalValues.CupToReward_Devices = 0;
 	}
 
 	/// <summary>A mouse press and release over a world point through the main camera, a frame each.</summary>

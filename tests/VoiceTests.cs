@@ -53,7 +53,7 @@ public class VoiceTests : GameTest
 	// 16-bit mono PCM at 22050 Hz: 0.3 s of silence, 0.4 s of a loud 440 Hz tone, 0.8 s of silence.
 	private static string MakeRecording()
 	{
-		var path = Path.Combine(Directory.CreateDirectory(Application.persistentDataPath).FullName, "voice.wav");
+		var path = Path.Combine(Application.persistentDataPath, "voice.wav");
 		using (var w = new BinaryWriter(File.Create(path)))
 		{
 			w.Write("RIFF\0\0\0\0WAVEfmt ".ToCharArray());

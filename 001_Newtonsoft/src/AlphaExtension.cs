@@ -32,11 +32,6 @@ public static class AlphaExtension
         FadeAlpha(sprite.gameObject, sprite.color.a, 1f, time, a => sprite.SetAlpha(a), onComplete);
     }
 
-    public static void ShowFromAlpha(this tk2dTextMesh label, float time, Action onComplete = null)
-    {
-        FadeAlpha(label.gameObject, label.color.a, 1f, time, a => label.SetAlpha(a), onComplete);
-    }
-
     private static void FadeAlpha(GameObject go, float from, float to, float time, Action<float> setAlpha, Action onComplete)
     {
         LeanTween.value(go, from, to, time).setEase(LeanTweenType.linear).setOnUpdate(setAlpha).setOnComplete(onComplete);

@@ -14,9 +14,9 @@ public static class InternetConnection
         restore
     }
 
-    private static NativeWindowLabels TransitionLost = new NativeWindowLabels("Нет подключения к интернету!",
+    private static NativeWindowLabels _transitionLost = new NativeWindowLabels("Нет подключения к интернету!",
         "Для перехода необходимо подключение к интернету", new[] { "OK" });
-    private static NativeWindowLabels RestoreLost = new NativeWindowLabels("Нет подключения к интернету!",
+    private static NativeWindowLabels _restoreLost = new NativeWindowLabels("Нет подключения к интернету!",
         "Для восстановления покупок необходимо подключение к интернету", new[] { "OK" });
 
     public static bool IsInternetExists
@@ -37,8 +37,8 @@ public static class InternetConnection
             onFailed();
 
         if (message == ConnectionLostMessage.transition)
-            TransitionLost.Show();
+            _transitionLost.Show();
         else if (message == ConnectionLostMessage.restore)
-            RestoreLost.Show();
+            _restoreLost.Show();
     }
 }

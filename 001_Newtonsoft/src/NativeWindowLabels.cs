@@ -1,6 +1,5 @@
 /// <summary>
-/// A message shown as the device's native alert; its buttons only close it. The message is
-/// formatted with the arguments given to Show.
+/// A message shown as the device's native alert; its buttons only close it.
 /// </summary>
 public class NativeWindowLabels
 {
@@ -15,8 +14,8 @@ public class NativeWindowLabels
         _buttons = buttons;
     }
 
-    public void Show(params string[] args)
+    public void Show()
     {
-        NativeDialog.Show(_title, string.Format(_message, args), _buttons, null);
+        NativeDialog.Show(_title, _message, _buttons, null);
     }
 }

@@ -171,7 +171,15 @@ namespace UnityEngine
 			foreach (var b in Live(b => b.started)) Messages.Send(b, "Update", null);
 			foreach (var b in Behaviours().ToList()) { if (b.gameObject.activeInHierarchy) b.RunInvokes(); }
 			foreach (var b in Behaviours().ToList()) b.StepCoroutines(false);
-			if (Ticked != null) Ticked();
+			if (Ticked != null)
+			{
+				// The plug-ins' callbacks run here: the engine logs what one throws and goes on with the frame.
+				foreach (Action tick in Ticked.GetInvocationList())
+				{
+					try { tick(); }
+					catch (Exception e) { Debug.LogException(e); }
+				}
+			}
 			foreach (var b in Live(b => b.started)) Messages.Send(b, "LateUpdate", null);
 			foreach (var b in Behaviours().ToList()) b.StepCoroutines(true);
 			foreach (var d in _pendingDestroy.Where(d => d.at <= Time.time).ToList())

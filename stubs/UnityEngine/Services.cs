@@ -13,10 +13,8 @@ namespace UnityEngine
 		public static float unscaledTime { get; private set; }
 		public static float deltaTime { get; private set; }
 		public static float unscaledDeltaTime { get; private set; }
-		public static float realtimeSinceStartup { get { return unscaledTime; } }
 		public static float timeScale { get; set; }
 		public static float fixedDeltaTime { get; set; }
-		public static int frameCount { get { return Host.frameCount; } }
 
 		internal static void Reset()
 		{
@@ -43,14 +41,19 @@ namespace UnityEngine
 	public sealed class AsyncOperation : YieldInstruction
 	{
 		public bool isDone { get; internal set; }
-		public float progress { get { return isDone ? 1 : 0; } }
 	}
 
 	public static class Application
 	{
-		/// <summary>Where saved data lives: the GAME_DATA_PATH setting, else a folder in the user's data.</summary>
-		public static string persistentDataPath = Environment.GetEnvironmentVariable("GAME_DATA_PATH")
+		private static string _dataPath = Environment.GetEnvironmentVariable("GAME_DATA_PATH")
 			?? Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.LocalApplicationData), "stand-in-player");
+
+		/// <summary>Where saved data lives: the GAME_DATA_PATH setting, else a folder in the user's data. It exists, as on a device.</summary>
+		public static string persistentDataPath
+		{
+			get { Directory.CreateDirectory(_dataPath); return _dataPath; }
+			set { _dataPath = value; }
+		}
 		/// <summary>The network state the game sees: the machine's, unless the OFFLINE=1 setting or the host sets one.</summary>
 		public static NetworkReachability? reachability = Environment.GetEnvironmentVariable("OFFLINE") == "1" ? NetworkReachability.NotReachable : (NetworkReachability?)null;
 		public static RuntimePlatform platform { get { return RuntimePlatform.LinuxPlayer; } }
@@ -105,7 +108,6 @@ namespace UnityEngine
 				.FirstOrDefault(f => Path.ChangeExtension(Path.GetRelativePath(folder, f), null).Replace('\\', '/') == path) : null;
 			return file == null ? null : new TextAsset(File.ReadAllText(file)) { name = Path.GetFileNameWithoutExtension(file) };
 		}
-		public static Object Load(string path, Type type) { var asset = Load(path); return type.IsInstanceOfType(asset) ? asset : null; }
 		public static T Load<T>(string path) where T : Object { return Load(path) as T; }
 	}
 
@@ -124,7 +126,6 @@ namespace UnityEngine
 
 		public static void Save()
 		{
-			Directory.CreateDirectory(Application.persistentDataPath);
 			File.WriteAllText(FilePath, System.Text.Json.JsonSerializer.Serialize(_values));
 		}
 
@@ -132,16 +133,9 @@ namespace UnityEngine
 		private static string Get(string key) { string v; return _values.TryGetValue(key, out v) ? v : null; }
 
 		public static void SetInt(string key, int value) { Set(key, value.ToString()); }
-		public static void SetFloat(string key, float value) { Set(key, value.ToString("R", System.Globalization.CultureInfo.InvariantCulture)); }
 		public static void SetString(string key, string value) { Set(key, value); }
 		public static int GetInt(string key) { return GetInt(key, 0); }
 		public static int GetInt(string key, int defaultValue) { int v; return int.TryParse(Get(key), out v) ? v : defaultValue; }
-		public static float GetFloat(string key) { return GetFloat(key, 0); }
-		public static float GetFloat(string key, float defaultValue)
-		{
-			float v;
-			return float.TryParse(Get(key), System.Globalization.NumberStyles.Float, System.Globalization.CultureInfo.InvariantCulture, out v) ? v : defaultValue;
-		}
 		public static string GetString(string key) { return GetString(key, ""); }
 		public static string GetString(string key, string defaultValue) { return Get(key) ?? defaultValue; }
 		public static bool HasKey(string key) { return _values.ContainsKey(key); }
@@ -171,7 +165,7 @@ namespace UnityEngine
 	public static class Input
 	{
 		private static readonly List<Action> _queue = new List<Action>();
-		private static readonly HashSet<KeyCode> _held = new HashSet<KeyCode>(), _down = new HashSet<KeyCode>(), _up = new HashSet<KeyCode>();
+		private static readonly HashSet<KeyCode> _held = new HashSet<KeyCode>(), _up = new HashSet<KeyCode>();
 		private static bool _mouseHeld, _mouseDown, _mouseUp;
 		private static Touch[] _touches = new Touch[0];
 
@@ -181,7 +175,6 @@ namespace UnityEngine
 		public static Touch GetTouch(int index) { return _touches[index]; }
 
 		public static bool GetKey(KeyCode key) { return _held.Contains(key); }
-		public static bool GetKeyDown(KeyCode key) { return _down.Contains(key); }
 		public static bool GetKeyUp(KeyCode key) { return _up.Contains(key); }
 		public static bool GetMouseButton(int button) { return button == 0 && _mouseHeld; }
 		public static bool GetMouseButtonDown(int button) { return button == 0 && _mouseDown; }
@@ -191,7 +184,6 @@ namespace UnityEngine
 
 		internal static void NextFrame()
 		{
-			_down.Clear();
 			_up.Clear();
 			_mouseDown = _mouseUp = false;
 			foreach (var change in _queue.ToList()) change();
@@ -200,7 +192,7 @@ namespace UnityEngine
 
 		internal static void SetKey(KeyCode key, bool held)
 		{
-			if (held && _held.Add(key)) _down.Add(key);
+			if (held) _held.Add(key);
 			if (!held && _held.Remove(key)) _up.Add(key);
 		}
 
@@ -280,7 +272,6 @@ namespace UnityEngine
 	public static class Debug
 	{
 		public static void Log(object message) { Host.Note(Convert.ToString(message)); }
-		public static void LogWarning(object message) { Host.Note("[warning] " + message); }
 		public static void LogError(object message) { Host.Note("[error] " + message); }
 		public static void LogException(Exception exception) { Host.Note("[exception] " + exception); }
 	}
@@ -306,9 +297,8 @@ namespace UnityEngine
 	[AttributeUsage(AttributeTargets.Class, AllowMultiple = true)]
 	public sealed class RequireComponent : Attribute
 	{
-		public Type m_Type0, m_Type1, m_Type2;
+		public Type m_Type0, m_Type1;
 		public RequireComponent(Type requiredComponent) { m_Type0 = requiredComponent; }
 		public RequireComponent(Type requiredComponent, Type requiredComponent2) { m_Type0 = requiredComponent; m_Type1 = requiredComponent2; }
-		public RequireComponent(Type requiredComponent, Type requiredComponent2, Type requiredComponent3) : this(requiredComponent, requiredComponent2) { m_Type2 = requiredComponent3; }
 	}
 }
