@@ -14,9 +14,11 @@ public class LightningTests : GameTest
 		go.SetActive(false);
 		var lightning = go.AddComponent<LightningController>();
 		var from = new GameObject("From").transform;
-		var targets = new List<Transform> { new GameObject("A").transform, new GameObject("B").transform };
+		// 5, 2 and 10 units away: bolts of 6, 3 and 11 points.
+		var targets = new List<Transform> { new GameObject("A").transform, new GameObject("B").transform, new GameObject("C").transform };
 		targets[0].position = new Vector3(-3, 4, 0);
-		targets[1].position = new Vector3(3, 4, 0);
+		targets[1].position = new Vector3(0, 2, 0);
+		targets[2].position = new Vector3(6, 8, 0);
 		Host.SetField(lightning, "_lightningBoltPrefab", Host.Prefab(() => new GameObject("Bolt", typeof(LineRenderer))));
 		Host.SetField(lightning, "_lightningBoltMaterial", new Material());
 		Host.SetField(lightning, "_from", from);
@@ -30,12 +32,14 @@ public class LightningTests : GameTest
 		Assert.All(bolts, b => Assert.False(b.enabled));
 		Host.Run(2.9f);
 		Assert.All(bolts, b => Assert.False(b.enabled));
-		Assert.True(Host.RunUntil(() => bolts.Count(b => b.enabled) == 2, 0.2f));
-		foreach (var target in targets)
+		Assert.True(Host.RunUntil(() => bolts.Count(b => b.enabled) == 3, 0.2f));
+		Host.Run(0.05f);
+		foreach (var (target, points) in targets.Zip(new[] { 6, 3, 11 }))
 		{
 			var bolt = bolts.Single(b => b.enabled && b.positions.Last() == target.position);
-			Assert.Equal(6, bolt.positions.Length);
+			Assert.Equal(points, bolt.positions.Length);
 			Assert.Equal(from.position, bolt.positions[0]);
+			Assert.Equal(1f / (points - 1), Vector3.Distance(from.position, bolt.positions[1]) / Vector3.Distance(from.position, target.position), 3);
 		}
 		var line = bolts.First(b => b.enabled);
 		float tint = line.material.GetColor("_TintColor").r;
