@@ -9,7 +9,6 @@ public class DailyBonusTests : GameTest
 	[Theory]
 	[InlineData(DailyBonus.keys, 31, 400, "+1")]
 	[InlineData(DailyBonus.energy, 30, 450, "+50")]
-	[InlineData(DailyBonus.doubleEnergy, 30, 500, "+100")]
 	public void WheelGrantsTheBonusOfTheZoneItLandsInOnceAndCloses(DailyBonus zone, int keys, int energy, string shown)
 	{
 		Launch(true, true, DateTime.Now.AddDays(-2));

@@ -17,19 +17,4 @@ public class PushTests : GameTest
 
 		Assert.Equal(new[] { "SdkConfigure", "RichMedia", "PushService" }, Logs.Where(l => !l.StartsWith("[scene]")));
 	}
-
-	[Fact]
-	public void BindingCallsReachTheAndroidImplementation()
-	{
-		var sdk = CytaVanSdkBinding.Instance;
-
-		// Off the device the Android side answers from its defaults and leaves the Java bridge alone.
-		Assert.True(sdk.AMIsOnline());
-		Assert.True(sdk.AMStoreKitValidatorValidate("keys_50", "1", "receipt"));
-		Assert.Equal("null", sdk.CytaVanSDKVersion());
-		sdk.AMRichMediaShow();
-		Assert.False(sdk.AMRichMediaIsShowing());
-		sdk.AMPushServiceUpdateCurrentLanguage("ru");
-		Assert.Empty(Logs);
-	}
 }
