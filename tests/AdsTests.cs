@@ -6,7 +6,6 @@ using MiniGames.CatchTheObject.Views;
 using PopupFramework;
 using UnityEngine;
 using Xunit;
-using static ServiceScene;
 using static UnityEngine.Host;
 
 public class AdsTests : GameTest
@@ -52,7 +51,7 @@ public class AdsTests : GameTest
 		Assert.Equal(0, Time.timeScale);
 		Assert.Null(GameObject.Find("Replay"));
 
-		ServiceScene.Click("Continue");
+		Click("Continue");
 		Run(0.5f);
 
 		Assert.False(PopupManager.IsWindowShowed);
@@ -73,7 +72,7 @@ public class AdsTests : GameTest
 			collection.spriteDefinitions = new tk2dSpriteDefinition[0];
 			RegisterResource(atlas, collection);
 		}
-		RegisterPrefab("BlackScreen", () => new GameObject("BlackScreen", typeof(SpriteRenderer)));
+		Popups();
 		RegisterPrefab("Popups/GameOver", BuildGameOver);
 
 		var data = Inactive("Data");
@@ -110,18 +109,9 @@ public class AdsTests : GameTest
 
 	private static GameObject BuildGameOver()
 	{
-		var popup = new GameObject("GameOver");
-		var window = popup.AddComponent<PopupWindow>();
-		SetField(window, "_showContainer", popup.AddComponent<GameOverShowContainer>());
-		SetField(window, "_hideContainer", popup.AddComponent<GameOverHideContainer>());
-		SetField(window, "_showContainer._state._toShow", new List<Transform>());
-		SetField(window, "_showContainer._state._anchors", new List<tk2dCameraAnchor>());
-		SetField(window, "_showContainer._state._popupWindow", popup);
-		SetField(window, "_hideContainer._state._toHide", new List<Transform>());
-		SetField(window, "_hideContainer._state._popupWindow", popup);
-		var button = GuiButton<MiniGameContinueByAdButton>("Continue", popup.transform);
-		SetField(button, "_replayButton", Inactive("Replay", popup.transform));
-		button.gameObject.SetActive(true);
+		GameObject frame;
+		var popup = Popup<GameOverShowContainer, GameOverHideContainer>("GameOver", out frame);
+		Button<MiniGameContinueByAdButton>("Continue", 0, 0, frame, "_replayButton", Inactive("Replay", 0, 0, frame));
 		return popup;
 	}
 }

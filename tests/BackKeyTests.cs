@@ -6,7 +6,7 @@ public class BackKeyTests : GameTest
 {
 	public override void Dispose()
 	{
-		MenuScene.SetStatic(typeof(CloseAppButton), "_isShowed", false);
+		SetStatic(typeof(CloseAppButton), "_isShowed", false);
 		base.Dispose();
 	}
 
@@ -17,11 +17,8 @@ public class BackKeyTests : GameTest
 		Assert.True(MenuScene.StartGame(() =>
 		{
 			new GameObject("BackKey", typeof(AndroidBackButton));
-			var toShip = MenuScene.Button<LevelChangerButton>("ToShip", Vector3.zero, ("_levelToLoad", LevelID.ShipScene));
-			var back = new GameObject("Back");
-			back.SetActive(false);
-			Host.SetField(back.AddComponent<BackLoadButton>(), "_button", toShip);
-			back.SetActive(true);
+			var toShip = Button<LevelChangerButton>("ToShip", 0, 0, null, "_levelToLoad", LevelID.ShipScene);
+			Add<BackLoadButton>(Inactive("Back"), "_button", toShip).gameObject.SetActive(true);
 		}));
 		PopupManager.ShowPopup(PopupType.Store);
 		Assert.True(Host.RunUntil(() => !PopupManager.IsAnimating, 1f));
@@ -39,13 +36,11 @@ public class BackKeyTests : GameTest
 	[Fact]
 	public void QuitDialogAsksOnce()
 	{
-		Host.RegisterScene("MainScene", () =>
+		Load("MainScene", () =>
 		{
 			new GameObject("BackKey", typeof(AndroidBackButton));
 			new GameObject("Quit", typeof(CloseAppButton));
 		});
-		Application.LoadLevel("MainScene");
-		Host.Frame();
 
 		MenuScene.Back();
 		MenuScene.Back();

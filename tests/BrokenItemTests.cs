@@ -2,7 +2,6 @@ using System;
 using System.Linq;
 using Assets.Scripts.Com.Game;
 using LevelChangerFramework;
-using PopupFramework;
 using Rooms;
 using UnityEngine;
 using Xunit;
@@ -16,7 +15,6 @@ public class BrokenItemTests : GameTest
 	{
 		Launch(true, true, DateTime.Now);
 		Unlock(false, TablePendulum, TableFan, ShipMap);
-		Host.RegisterScene("RepairMiniGame", () => new GameObject("RepairMiniGame"));
 		BrokeItemController.StartMiniGame();
 		var room = Enter();
 		Assert.DoesNotContain(RoomRepairedDetailDictionary.Items, a => a.Unlocked && a.Broken);
@@ -97,9 +95,9 @@ public class BrokenItemTests : GameTest
 		GameObject frame;
 		var root = Popup<RepairWindowShowContainer, RepairWindowHideContainer>("Repairing", out frame);
 		var controller = root.AddComponent<RepairDetailsConroller>();
-		var button = Set(Button<RepairDetailsButton>(Node(frame, "Repair", 0)), "_windowController", controller, "_tydysh", frame);
-		Set(controller, "_buttonPrice", button, "_buttonPriceLabel", Node(frame, "Price", 0).AddComponent<tk2dTextMesh>(),
-			"_repairedDetailParent", frame.transform, "_closePopupButton", Node(frame, "Close", 3).AddComponent<BoxCollider>());
+		var button = Button<RepairDetailsButton>("Repair", 0, 0, frame, "_windowController", controller, "_tydysh", frame);
+		Set(controller, "_buttonPrice", button, "_buttonPriceLabel", Add<tk2dTextMesh>(Node("Price", 0, 0, frame)),
+			"_repairedDetailParent", frame.transform, "_closePopupButton", Add<BoxCollider>(Node("Close", 3, 0, frame)));
 		return root;
 	}
 }

@@ -3,7 +3,6 @@ using System.Text.RegularExpressions;
 using Assets.Scripts.Com.Services.Feedback;
 using UnityEngine;
 using Xunit;
-using static ServiceScene;
 using static UnityEngine.Host;
 
 public class FeedbackTests : GameTest
@@ -11,7 +10,7 @@ public class FeedbackTests : GameTest
 	private static void Open<T>() where T : Component
 	{
 		Load("MainScene", () => Button<T>("Button"));
-		ServiceScene.Click("Button");
+		Click("Button");
 	}
 
 	// The parental gate's right answer, worked out from its question.
@@ -38,13 +37,13 @@ public class FeedbackTests : GameTest
 		Assert.Equal("Только для родителей", NativeDialog.Title);
 		NativeDialog.Press(NativeDialog.Buttons.First(b => b != GateAnswer()));
 		Assert.False(NativeDialog.IsShowing);
-		ServiceScene.Click("Button");
+		Click("Button");
 		NativeDialog.Press(GateAnswer());
 		Assert.Contains("[OpenURL] https://play.google.com/store/apps/dev?id=0000000000000000000&hl=ru", Logs);
 		Assert.Contains("Statistic: MOREAPPS / show_moreapps /  / 0", Logs);
 
 		Application.reachability = NetworkReachability.NotReachable;
-		ServiceScene.Click("Button");
+		Click("Button");
 		NativeDialog.Press(GateAnswer());
 		Assert.Equal("Для перехода необходимо подключение к интернету", NativeDialog.Message);
 		Assert.Single(Logs, l => l.StartsWith("[OpenURL]"));

@@ -12,7 +12,7 @@ public class FileSaverTests : GameTest
 	{
 		// The device's data folder exists, and the game reads its path once per run.
 		Directory.CreateDirectory(Application.persistentDataPath);
-		MenuScene.Reload(typeof(FileSaver));
+		Reload(typeof(FileSaver));
 	}
 
 	[Theory]

@@ -9,10 +9,8 @@ public class FlyTests : GameTest
 	private static FlyGamePlayer Load(bool tutorialDone = true, int firstCupGoal = 1000)
 	{
 		if (tutorialDone) GlobalValues.NeedFlyTutorial = false;
-		MiniGameScene.RegisterFly(false, firstCupGoal);
-		Application.LoadLevel("Fly");
-		Host.Frame();
-		return MiniGameScene.Find<FlyGamePlayer>();
+		MiniGameScene.LoadFly(false, firstCupGoal);
+		return Find<FlyGamePlayer>();
 	}
 
 	[Fact]
@@ -52,7 +50,7 @@ public class FlyTests : GameTest
 
 		Assert.True(Host.RunUntil(() => GlobalValues.Health == 0, 20f));
 		Host.Run(0.5f);
-		var popup = MiniGameScene.Find<PopupFramework.PopupWindow>();
+		var popup = Find<PopupFramework.PopupWindow>();
 		Assert.Equal("GameOver(Clone)", popup.name);
 		Assert.Equal(Vector3.one, popup.transform.Find("Window").localScale);
 		Assert.Equal(GlobalValues.Energy.ToString(), GameObject.Find("Energy").GetComponent<tk2dTextMesh>().text);

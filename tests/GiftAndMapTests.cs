@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using Assets.Scripts.Com;
 using LevelChangerFramework;
-using PopupFramework;
 using Rooms;
 using UnityEngine;
 using Xunit;
@@ -11,8 +10,6 @@ using static Rooms.RoomRepairedDetail;
 
 public class GiftAndMapTests : GameTest
 {
-	static readonly RoomRepairedDetail[] Slots = { TableBabyMonitor, TablePendulum, TableFan };
-
 	[Theory]
 	[InlineData(true, 30, 400, 20, 400)]
 	[InlineData(false, 30, 400, 30, 300)]
@@ -50,7 +47,6 @@ public class GiftAndMapTests : GameTest
 	public void LockedItemOpensTheMapAtItsSlotWhereEnergyUnlocksIt()
 	{
 		Launch(true, true, DateTime.Now);
-		Host.RegisterPrefab("Popups/Map", BuildMap);
 		var room = Enter();
 		var pendulum = room.Details[TablePendulum];
 		Host.Run(0.5f);
@@ -66,7 +62,7 @@ public class GiftAndMapTests : GameTest
 		Assert.True(Go(pendulum, "_item").activeSelf);
 		Assert.True(Host.RunUntil(() => !PopupManager.IsWindowShowed, 1f));
 		Assert.Equal(3f, room.World.transform.position.x, 3);
-		Assert.False(room.Fixik.activeSelf);
+		Assert.False(room.Pet.gameObject.activeSelf);
 		Assert.True(GiftController.IsBought);
 		Host.Run(2.5f);
 		Assert.NotNull(pendulum.transform.Find("Firework(Clone)"));
@@ -79,7 +75,6 @@ public class GiftAndMapTests : GameTest
 	public void MapScrollsToTheRequestedRoom(LevelID level, float y)
 	{
 		Launch(true, true, DateTime.Now);
-		Host.RegisterPrefab("Popups/Map", BuildMap);
 		Enter();
 		TamaSceneController.OpenMapOnMiniGameChoose(level);
 		Host.Run(2.7f);
@@ -97,38 +92,12 @@ public class GiftAndMapTests : GameTest
 	{
 		GameObject frame;
 		var root = Popup<GiftShowContainer, GiftHideContainer>("Gift", out frame);
-		var item = Node(frame, "Item", 0, 2);
-		var tydysh = Node(frame, "Tydysh", 0, 2);
+		var item = Node("Item", 0, 2, frame);
+		var tydysh = Node("Tydysh", 0, 2, frame);
 		item.transform.localScale = tydysh.transform.localScale = Vector3.zero;
-		Set(root.AddComponent<GiftPopupController>(), "_keyPrice", Node(frame, "KeyPrice", 0).AddComponent<tk2dTextMesh>(),
-			"_energyPrice", Node(frame, "EnergyPrice", 0).AddComponent<tk2dTextMesh>(), "_keyButton", UIItem(frame, -2), "_energyButton", UIItem(frame, 2),
-			"_giftGO", Node(frame, "Gift", 0), "_itemGO", item, "_tydyshGO", tydysh);
-		return root;
-	}
-
-	static tk2dUIItem UIItem(GameObject parent, float x)
-	{
-		return Node(parent, "Button", x, -3).AddComponent<BoxCollider>().gameObject.AddComponent<tk2dUIItem>();
-	}
-
-	static GameObject BuildMap()
-	{
-		GameObject frame;
-		var root = Popup<MapShowContainer, MapHideContainer>("Map", out frame);
-		var content = Node(frame, "Content", 0);
-		var slots = new List<MapPopupButton>();
-		for (int i = 0; i < Slots.Length; i++)
-		{
-			var slot = Node(content, "Slot" + i, 0, i * -8f);
-			slots.Add(Set(slot.AddComponent<MapPopupButton>(), "ItemType", Slots[i], "_giftGO", Node(slot, "Gift", 0), "_itemGO", Node(slot, "Item", 0),
-				"_repairIconGO", Node(slot, "Repair", 0), "_priceGO", Node(slot, "Price", 0), "_energyPrice", slot.AddComponent<tk2dTextMesh>()));
-		}
-		var area = Set(Node(frame, "Area", 0).AddComponent<ScrollableArea>(), "_scrollContainer", content.transform,
-			"_scrollBorderY", 30f, "_buttons", new List<ScrollableAreaButton>(slots));
-		var star = Node(frame, "RoomStar", 0);
-		star.SetActive(false);
-		Set(root.AddComponent<MapScrollStartManager>(), "_gifts", slots, "_scrollableArea", area, "_blackLine", star, "_roomStarAnim", star,
-			"_ship", Node(content, "Ship", 1, -27).transform, "_device", Node(content, "Device", -1, -10.8f).transform);
+		Set(root.AddComponent<GiftPopupController>(), "_keyPrice", Add<tk2dTextMesh>(Node("KeyPrice", 0, 0, frame)),
+			"_energyPrice", Add<tk2dTextMesh>(Node("EnergyPrice", 0, 0, frame)), "_keyButton", Button<tk2dUIItem>("Button", -2, -3, frame),
+			"_energyButton", Button<tk2dUIItem>("Button", 2, -3, frame), "_giftGO", Node("Gift", 0, 0, frame), "_itemGO", item, "_tydyshGO", tydysh);
 		return root;
 	}
 }

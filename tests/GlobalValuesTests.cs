@@ -8,14 +8,14 @@ public class GlobalValuesTests : GameTest
 	private static void Restart()
 	{
 		Host.Reset();
-		MenuScene.Reload(typeof(GlobalValues));
+		Reload(typeof(GlobalValues));
 	}
 
 	// The other tests run in the game's first session, as a new process starts it.
 	public override void Dispose()
 	{
 		PlayerPrefs.DeleteAll();
-		MenuScene.Reload(typeof(GlobalValues));
+		Reload(typeof(GlobalValues));
 		base.Dispose();
 	}
 

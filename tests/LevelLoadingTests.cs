@@ -10,12 +10,12 @@ public class LevelLoadingTests : GameTest
 	{
 		base.Dispose();
 		LevelManager.IsAdShowedOnLastLoad = false;
-		MenuScene.SetStatic(typeof(AdvertismentController), "_isAdInitialized", false);
+		SetStatic(typeof(AdvertismentController), "_isAdInitialized", false);
 	}
 
 	private static LevelChangerButton ShipButton(bool showAd)
 	{
-		return MenuScene.Button<LevelChangerButton>("ToShip", Vector3.zero, ("_levelToLoad", LevelID.ShipScene), ("_isShowAdOnLoad", showAd));
+		return Button<LevelChangerButton>("ToShip", 0, 0, null, "_levelToLoad", LevelID.ShipScene, "_isShowAdOnLoad", showAd);
 	}
 
 	[Fact]
@@ -24,9 +24,9 @@ public class LevelLoadingTests : GameTest
 		LevelChangerButton toShip = null, toLamps = null;
 		Assert.True(MenuScene.StartGame(() =>
 		{
-			MenuScene.Camera();
+			MainCamera();
 			toShip = ShipButton(false);
-			toLamps = MenuScene.Button<LevelChangerButton>("ToLamps", new Vector3(3, 0, 0), ("_levelToLoad", LevelID.LampsMiniGame));
+			toLamps = Button<LevelChangerButton>("ToLamps", 3, 0, null, "_levelToLoad", LevelID.LampsMiniGame);
 		}));
 
 		Click(toShip);
@@ -45,12 +45,12 @@ public class LevelLoadingTests : GameTest
 	// The ads start on a scene load once the tutorial is done (this needs the machine's network).
 	private static void StartWithAds(bool showAd)
 	{
-		MenuScene.SetStatic(typeof(AdvertismentController), "_isAdInitialized", false);
-		MenuScene.SetStatic(typeof(AdvertismentController), "_isRequestStarted", false);
+		SetStatic(typeof(AdvertismentController), "_isAdInitialized", false);
+		SetStatic(typeof(AdvertismentController), "_isRequestStarted", false);
 		TamaTutorialManager.CurrentPhase = TamaTutorialPhase.phaseFreeGame;
 		Assert.True(MenuScene.StartGame(() =>
 		{
-			MenuScene.Camera();
+			MainCamera();
 			new GameObject("Ads", typeof(AdvertismentController));
 			ShipButton(showAd);
 		}));

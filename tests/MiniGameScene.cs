@@ -1,9 +1,8 @@
 // The objects the fly scene (and its rope variant), the rope climb scene and their popups hold, as
 // the scenes and prefabs would; each scene is built under an inactive root, then woken in order.
-using System;
-using System.Collections;
 using System.Collections.Generic;
 using FlyMiniGame;
+using PopupFramework;
 using ProgressBarFramework;
 using RopeMiniGame;
 using ScriptableObjects.Cup;
@@ -11,107 +10,81 @@ using TutorialFramework.FlyMiniGame;
 using TutorialFramework.Gestures;
 using TutorialFramework.RopeMiniGame;
 using UnityEngine;
-using Object = UnityEngine.Object;
+using static GameTest;
 
 public static class MiniGameScene
 {
 	public const float ClimbTime = 0.5f;
-	private static readonly Type GroupingType = typeof(RopeBlockManager).GetNestedType("Grouping", System.Reflection.BindingFlags.NonPublic);
 
-	/// <summary>Registers "Fly" (or its rope variant as "RopeMiniGame"), the popups and the cups.</summary>
-	public static void RegisterFly(bool ropeVariant = false, int firstCupGoal = 1000)
+	/// <summary>Loads "Fly" (or its rope variant as "RopeMiniGame") with the popups and the cups.</summary>
+	public static void LoadFly(bool ropeVariant = false, int firstCupGoal = 1000)
 	{
-		Host.RegisterScene(ropeVariant ? "RopeMiniGame" : "Fly", () => BuildFly(ropeVariant, firstCupGoal));
 		RegisterPopups();
+		Load(ropeVariant ? "RopeMiniGame" : "Fly", () => BuildFly(ropeVariant, firstCupGoal));
 	}
 
-	public static void RegisterRope()
+	public static void LoadRope()
 	{
-		Host.RegisterScene("RopeMiniGame", BuildRope);
 		RegisterPopups();
-	}
-
-	public static T Find<T>() where T : Object
-	{
-		return Object.FindObjectOfType<T>();
+		Load("RopeMiniGame", BuildRope);
 	}
 
 	private static void BuildFly(bool ropeVariant, int firstCupGoal)
 	{
-		var root = Root();
+		MainCamera();
+		var root = Inactive("Scene");
 		var lines = new FlyGameController.RunnerLine[3];
 		for (int i = 0; i < 3; i++)
 		{
-			lines[i].initLinePoint = Child(root, "Init" + i, new Vector3(2 * i - 2, 8, 0)).transform;
-			lines[i].endLinePoint = Child(root, "End" + i, new Vector3(2 * i - 2, -6, 0)).transform;
+			lines[i].initLinePoint = Node("Init" + i, 2 * i - 2, 8, root).transform;
+			lines[i].endLinePoint = Node("End" + i, 2 * i - 2, -6, root).transform;
 		}
 		GameObject energy = Obstacle(FlyObjectType.Energy), key = Obstacle(FlyObjectType.Key), wall = Obstacle(FlyObjectType.Destructable);
 
-		var game = Child(root, "Game", Vector3.zero);
+		var game = Node("Game", 0, 0, root);
 		var controller = ropeVariant ? game.AddComponent<RopeGameControllerNew>() : game.AddComponent<FlyGameController>();
-		var player = Child(root, "Player", Vector3.zero, typeof(BoxCollider2D), typeof(Animator));
-		var flyer = player.AddComponent<FlyGamePlayer>();
-		Host.SetField(flyer, "_playerObj", Child(player, "Body", Vector3.zero));
-		Host.SetField(flyer, "_hitParticle", Host.Prefab(() => new GameObject("Hit")));
-		Host.SetField(flyer, "_slideState._playerAnimator", player.GetComponent<Animator>());
-		Host.SetField(flyer, "_jumpState._playerAnimator", player.GetComponent<Animator>());
-		var playerController = Child(root, "PlayerController", Vector3.zero).AddComponent<FlyPlayerController>();
-		Host.SetField(playerController, "_player", flyer);
-		var input = Child(root, "Input", Vector3.zero).AddComponent<FlyInputController>();
-		Host.SetField(input, "_left", Child(root, "Left", new Vector3(-6, -4, 0), typeof(BoxCollider), typeof(tk2dUIItem)).GetComponent<tk2dUIItem>());
-		Host.SetField(input, "_rigth", Child(root, "Right", new Vector3(6, -4, 0), typeof(BoxCollider), typeof(tk2dUIItem)).GetComponent<tk2dUIItem>());
+		var player = Node("Player", 0, 0, root, typeof(BoxCollider2D), typeof(Animator));
+		var animator = player.GetComponent<Animator>();
+		var flyer = Add<FlyGamePlayer>(player, "_playerObj", Node("Body", 0, 0, player), "_hitParticle", Host.Prefab(() => new GameObject("Hit")),
+			"_slideState._playerAnimator", animator, "_jumpState._playerAnimator", animator);
+		var playerController = Add<FlyPlayerController>(Node("PlayerController", 0, 0, root), "_player", flyer);
+		var input = Add<FlyInputController>(Node("Input", 0, 0, root), "_left", Button<tk2dUIItem>("Left", -6, -4, root), "_rigth", Button<tk2dUIItem>("Right", 6, -4, root));
 
-		var gui = Child(root, "GUI", new Vector3(0, 4, 0));
-		Host.SetField(gui.AddComponent<MIniGamesGUIController>(), "_GUI", new List<Transform> { gui.transform });
-		var hearts = gui.AddComponent<FlyMiniGame_heartIndicator>();
-		Host.SetField(hearts, "_hearts", new[] { Child(gui, "Heart0", Vector3.zero), Child(gui, "Heart1", Vector3.zero), Child(gui, "Heart2", Vector3.zero) });
-		var meters = gui.AddComponent<FlyMiniGame.GUI.FlyMeterLabel>();
-		Host.SetField(meters, "_valueMesh", Child(gui, "Meters", Vector3.zero, typeof(tk2dTextMesh)).GetComponent<tk2dTextMesh>());
-		Host.SetField(meters, "_shadowMesh", Child(gui, "MetersShadow", Vector3.zero, typeof(tk2dTextMesh)).GetComponent<tk2dTextMesh>());
-		var bar = Child(gui, "CupBar", Vector3.zero).AddComponent<MiniGameProgressBar>();
-		Host.SetField(bar, "_progressTarget", Child(bar.gameObject, "Cup", Vector3.zero).transform);
-		Host.SetField(bar, "_start", Child(bar.gameObject, "Start", Vector3.zero).transform);
-		Host.SetField(bar, "_end", Child(bar.gameObject, "End", new Vector3(0, 4, 0)).transform);
+		var gui = Node("GUI", 0, 4, root);
+		Add<MIniGamesGUIController>(gui, "_GUI", new List<Transform> { gui.transform });
+		Add<FlyMiniGame_heartIndicator>(gui, "_hearts", new[] { Node("Heart0", 0, 0, gui), Node("Heart1", 0, 0, gui), Node("Heart2", 0, 0, gui) });
+		Add<FlyMiniGame.GUI.FlyMeterLabel>(gui, "_valueMesh", Add<tk2dTextMesh>(Node("Meters", 0, 0, gui)), "_shadowMesh", Add<tk2dTextMesh>(Node("MetersShadow", 0, 0, gui)));
+		var cupBar = Node("CupBar", 0, 0, gui);
+		var bar = Add<MiniGameProgressBar>(cupBar, "_progressTarget", Node("Cup", 0, 0, cupBar).transform, "_start", Node("Start", 0, 0, cupBar).transform,
+			"_end", Node("End", 0, 4, cupBar).transform);
 
-		var spawner = Child(root, "Spawner", Vector3.zero).AddComponent<ObstacleSpawner>();
-		Host.SetField(spawner, "_defaultBuilders", new[] { Builder(new DefaultPresetBuilder(), energy, lines[0]), Builder(new DefaultPresetBuilder(), wall, lines[2]) });
-		var keys = Builder(new KeyPresetBuilder(), key, lines[0]);
-		Host.SetField(keys, "_tickTable", new[] { new KeyPresetBuilder.SpawnTickTable { KeyCountMin = 0, KeyCountMax = 1000, SpawnTick = 0.1f } });
-		Host.SetField(spawner, "_keyBuilder", keys);
+		var spawner = Add<ObstacleSpawner>(Node("Spawner", 0, 0, root), "_defaultBuilders", new[] { Builder(new DefaultPresetBuilder(), energy, lines[0]), Builder(new DefaultPresetBuilder(), wall, lines[2]) },
+			"_keyBuilder", Set(Builder(new KeyPresetBuilder(), key, lines[0]), "_tickTable", new[] { new KeyPresetBuilder.SpawnTickTable { KeyCountMin = 0, KeyCountMax = 1000, SpawnTick = 0.1f } }));
 
-		var tutorial = ropeVariant ? Child(root, "Tutorial", Vector3.zero).AddComponent<RopeTutorial>() : (BaseFlyTutorial)Child(root, "Tutorial", Vector3.zero).AddComponent<FlyTutorial>();
-		Host.SetField(tutorial, "_tapPrefab", Host.Prefab(() => new GameObject("Tap", typeof(TapGesture))));
-		Host.SetField(tutorial, "_spawnLines", new List<FlyGameController.RunnerLine>(lines));
-		Host.SetField(tutorial, "_singleObstacle", wall);
-		Host.SetField(tutorial, "_energy", energy);
-		Host.SetField(tutorial, "_inputController", input);
-		Host.SetField(tutorial, "_playerController", playerController);
-		Host.SetField(tutorial, "_player", player);
+		var tutorialNode = Node("Tutorial", 0, 0, root);
+		var tutorial = ropeVariant ? tutorialNode.AddComponent<RopeTutorial>() : (BaseFlyTutorial)tutorialNode.AddComponent<FlyTutorial>();
+		Set(tutorial, "_tapPrefab", Host.Prefab(() => new GameObject("Tap", typeof(TapGesture))), "_spawnLines", new List<FlyGameController.RunnerLine>(lines),
+			"_singleObstacle", wall, "_energy", energy, "_inputController", input, "_playerController", playerController, "_player", player);
 		if (ropeVariant)
 		{
-			Host.SetField(tutorial, "_bonusLines", new List<FlyGameController.RunnerLine> { lines[0], lines[1] });
-			Host.SetField(controller, "_ropeScroll", Scroller(root, "Rope"));
+			Set(tutorial, "_bonusLines", new List<FlyGameController.RunnerLine> { lines[0], lines[1] });
+			Set(controller, "_ropeScroll", Scroller(root, "Rope"));
 		}
-		else Host.SetField(tutorial, "_doubleObstacle", wall);
+		else Set(tutorial, "_doubleObstacle", wall);
 
 		var cups = ScriptableObject.CreateInstance<CupHolder>();
 		cups.Cups = new List<Cup> { new Cup { ValueToOpen = firstCupGoal }, new Cup { ValueToOpen = 2 * firstCupGoal }, new Cup { ValueToOpen = 3 * firstCupGoal } };
-		Host.SetField(controller, "_playerParams.PlayerScr", flyer);
-		Host.SetField(controller, "_playerParams.SideSpeed", 0.2f);
-		Host.SetField(controller, "_globalSpawnParams", new FlyGameController.GlobalSpawnParams { Speed = 3, MaxSpeed = 6, UpdateRate = 10, UpdateValue = 0.5f });
-		Host.SetField(controller, "_gameLines", lines);
-		Host.SetField(controller, "_spawner", spawner);
-		Host.SetField(controller, "_backgroundScroller", Scroller(root, "Background"));
-		Host.SetField(controller, "_tutorial", tutorial);
-		Host.SetField(controller, "_cupHolder", cups);
-		Host.SetField(controller, "_cupProgressBar", bar);
-		Host.SetField(controller, "_metersUpdateRate", 0.1f);
+		Set(controller, "_playerParams.PlayerScr", flyer, "_playerParams.SideSpeed", 0.2f,
+			"_globalSpawnParams", new FlyGameController.GlobalSpawnParams { Speed = 3, MaxSpeed = 6, UpdateRate = 10, UpdateValue = 0.5f },
+			"_gameLines", lines, "_spawner", spawner, "_backgroundScroller", Scroller(root, "Background"), "_tutorial", tutorial, "_cupHolder", cups,
+			"_cupProgressBar", bar, "_metersUpdateRate", 0.1f);
 		root.SetActive(true);
 	}
 
 	private static void BuildRope()
 	{
-		var root = Root();
+		MainCamera();
+		var root = Inactive("Scene");
 		var block = Host.Prefab(() =>
 		{
 			var go = new GameObject("Block");
@@ -119,90 +92,48 @@ public static class MiniGameScene
 			foreach (ItemSide side in new[] { ItemSide.Left, ItemSide.Right })
 			{
 				float x = side == ItemSide.Left ? -1.5f : 1.5f;
-				sides.Add(new RopeBlock.BlockSide { iSide = side, ObstaclePoint = Child(go, side + "Obstacle", new Vector3(x, 0, 0)).transform, BonusPoint = Child(go, side + "Bonus", new Vector3(x, 1, 0)).transform });
+				sides.Add(new RopeBlock.BlockSide { iSide = side, ObstaclePoint = Node(side + "Obstacle", x, 0, go).transform, BonusPoint = Node(side + "Bonus", x, 1, go).transform });
 			}
-			Host.SetField(go.AddComponent<RopeBlock>(), "_sides", sides);
+			Add<RopeBlock>(go, "_sides", sides);
 			return go;
 		});
 
-		var game = Child(root, "Game", Vector3.zero).AddComponent<RopeGameController>();
+		var game = Node("Game", 0, 0, root).AddComponent<RopeGameController>();
 		game.gameParams = new GameParams { ClimbTime = ClimbTime, BlockDelta = new Vector3(0, 3, 0), BlockHeight = 3, ObstacleCreationChance = 100, BonusCreationChance = 100, AddTimeValue = 1 };
-		var blocks = Child(root, "Blocks", Vector3.zero).AddComponent<RopeBlockManager>();
-		var groups = (IList)Activator.CreateInstance(typeof(List<>).MakeGenericType(GroupingType));
-		groups.Add(Grouping(RopeObjectGroup.Obstacle, RopeObjectType.Obstacle));
-		groups.Add(Grouping(RopeObjectGroup.Bonus, RopeObjectType.Key));
-		Host.SetField(blocks, "_blockObject", block);
-		Host.SetField(blocks, "_blockInitPoint", Child(root, "BlockInit", new Vector3(0, -3, 0)).transform);
-		Host.SetField(blocks, "_obstaclePresets", new List<GameObject> { RopeItem(RopeObjectGroup.Obstacle, RopeObjectType.Obstacle), RopeItem(RopeObjectGroup.Bonus, RopeObjectType.Key) });
-		Host.SetField(blocks, "_gameGroups", groups);
+		var blocks = Add<RopeBlockManager>(Node("Blocks", 0, 0, root), "_blockObject", block, "_blockInitPoint", Node("BlockInit", 0, -3, root).transform,
+			"_obstaclePresets", new List<GameObject> { RopeItem(RopeObjectGroup.Obstacle, RopeObjectType.Obstacle), RopeItem(RopeObjectGroup.Bonus, RopeObjectType.Key) });
+		List(blocks, "_gameGroups", new object[] { "objGroup", RopeObjectGroup.Obstacle, "objTypes", new List<RopeObjectType> { RopeObjectType.Obstacle } },
+			new object[] { "objGroup", RopeObjectGroup.Bonus, "objTypes", new List<RopeObjectType> { RopeObjectType.Key } });
 
-		var climber = Child(root, "Player", Vector3.zero, typeof(Animator)).AddComponent<RopeMiniGame.RopePlayer>();
-		Host.SetField(climber, "_playerGO", Child(climber.gameObject, "Body", Vector3.zero));
-		Host.SetField(climber, "_playerAnimator", climber.GetComponent<Animator>());
-		var players = Child(root, "PlayerController", Vector3.zero).AddComponent<RopePlayerController>();
-		Host.SetField(players, "_player", climber);
-		var bg = Child(root, "BG", Vector3.zero).AddComponent<RopeBGController>();
-		Host.SetField(bg, "BG0", Child(root, "BG0", Vector3.zero));
-		Host.SetField(bg, "BG1", Child(root, "BG1", new Vector3(0, 45, 0)));
-		Host.SetField(bg, "delta", new Vector3(0, 3, 0));
-		Host.SetField(bg, "initPos", new Vector3(0, 45, 0));
-		Child(root, "Input", Vector3.zero).AddComponent<RopeInputController>();
+		var player = Node("Player", 0, 0, root, typeof(Animator));
+		var climber = Add<RopeMiniGame.RopePlayer>(player, "_playerGO", Node("Body", 0, 0, player), "_playerAnimator", player.GetComponent<Animator>());
+		var players = Add<RopePlayerController>(Node("PlayerController", 0, 0, root), "_player", climber);
+		var bg = Add<RopeBGController>(Node("BG", 0, 0, root), "BG0", Node("BG0", 0, 0, root), "BG1", Node("BG1", 0, 45, root),
+			"delta", new Vector3(0, 3, 0), "initPos", new Vector3(0, 45, 0));
+		Node("Input", 0, 0, root, typeof(RopeInputController));
 
-		Host.SetField(game, "_blockManager", blocks);
-		Host.SetField(game, "_playerController", players);
-		Host.SetField(game, "_bgController", bg);
-		Host.SetField(game, "_coolDownProgressBar", Child(root, "Timer", Vector3.zero).AddComponent<tk2dUIProgressBar>());
+		Set(game, "_blockManager", blocks, "_playerController", players, "_bgController", bg, "_coolDownProgressBar", Add<tk2dUIProgressBar>(Node("Timer", 0, 0, root)));
 		root.SetActive(true);
 	}
 
 	private static void RegisterPopups()
 	{
-		Host.RegisterPrefab("BlackScreen", () => new GameObject("BlackScreen", typeof(SpriteRenderer)));
+		Popups();
 		Host.RegisterPrefab("Popups/GameOver", () =>
 		{
-			var go = new GameObject("GameOver", typeof(PopupFramework.PopupWindow), typeof(PopupFramework.GameOverShowContainer), typeof(PopupFramework.GameOverHideContainer));
-			var window = Child(go, "Window", Vector3.zero);
-			var show = go.GetComponent<PopupFramework.GameOverShowContainer>();
-			Host.SetField(show, "_state._toShow", new List<Transform>());
-			Host.SetField(show, "_state._anchors", new List<tk2dCameraAnchor>());
-			Host.SetField(show, "_state._popupWindow", window);
-			Host.SetField(show, "_state._energyValue", Child(window, "Energy", Vector3.zero, typeof(tk2dTextMesh)).GetComponent<tk2dTextMesh>());
-			Host.SetField(show, "_state._keyValue", Child(window, "Keys", Vector3.zero, typeof(tk2dTextMesh)).GetComponent<tk2dTextMesh>());
-			var hide = go.GetComponent<PopupFramework.GameOverHideContainer>();
-			Host.SetField(hide, "_state._toHide", new List<Transform>());
-			Host.SetField(hide, "_state._popupWindow", window);
-			Host.SetField(go.GetComponent<PopupFramework.PopupWindow>(), "_showContainer", show);
-			Host.SetField(go.GetComponent<PopupFramework.PopupWindow>(), "_hideContainer", hide);
-			return go;
+			GameObject window;
+			var popup = Popup<GameOverShowContainer, GameOverHideContainer>("GameOver", out window);
+			Add<GameOverShowContainer>(popup, "_state._energyValue", Add<tk2dTextMesh>(Node("Energy", 0, 0, window)), "_state._keyValue", Add<tk2dTextMesh>(Node("Keys", 0, 0, window)));
+			return popup;
 		});
 		Host.RegisterPrefab("Popups/Cup", () =>
 		{
-			var go = new GameObject("Cup", typeof(PopupFramework.PopupWindow), typeof(MiniGameCupPopup));
-			Host.SetField(go.GetComponent<PopupFramework.DefaultShowContainer>(), "_showState", new PopupFramework.PopupDefaultShowState());
-			Host.SetField(go.GetComponent<PopupFramework.PopupWindow>(), "_showContainer", go.GetComponent<PopupFramework.DefaultShowContainer>());
-			Host.SetField(go.GetComponent<PopupFramework.PopupWindow>(), "_hideContainer", go.GetComponent<PopupFramework.DefaultHideContainer>());
-			Host.SetField(go.GetComponent<MiniGameCupPopup>(), "_cupParent", Child(go, "CupParent", Vector3.zero).transform);
-			return go;
+			var popup = Popup("Cup");
+			Add<MiniGameCupPopup>(popup, "_cupParent", Node("CupParent", 0, 0, popup).transform);
+			return popup;
 		});
 		Host.RegisterPrefab("Popups/Cups/FlyCup", () => new GameObject("FlyCup", typeof(tk2dSprite)));
 		Host.RegisterPrefab("Popups/Cups/ShipCup", () => new GameObject("ShipCup", typeof(tk2dSprite)));
-	}
-
-	private static GameObject Root()
-	{
-		new GameObject("Camera", typeof(Camera)) { tag = "MainCamera" }.transform.position = new Vector3(0, 0, -10);
-		var root = new GameObject("Scene");
-		root.SetActive(false);
-		return root;
-	}
-
-	private static GameObject Child(GameObject parent, string name, Vector3 position, params Type[] components)
-	{
-		var child = new GameObject(name);
-		child.transform.SetParent(parent.transform);
-		child.transform.localPosition = position;
-		foreach (var type in components) child.AddComponent(type);
-		return child;
 	}
 
 	private static GameObject Obstacle(FlyObjectType type)
@@ -210,7 +141,7 @@ public static class MiniGameScene
 		return Host.Prefab(() =>
 		{
 			var go = new GameObject(type.ToString(), typeof(BoxCollider2D));
-			Host.SetField(type == FlyObjectType.Destructable ? go.AddComponent<FlyDynamicObstacle>() : go.AddComponent<FlyObstacle>(), "_objType", type);
+			Set(type == FlyObjectType.Destructable ? go.AddComponent<FlyDynamicObstacle>() : go.AddComponent<FlyObstacle>(), "_objType", type);
 			return go;
 		});
 	}
@@ -218,37 +149,16 @@ public static class MiniGameScene
 	// One object at most per preset, on the one lane given, a preset every half second.
 	private static T Builder<T>(T builder, GameObject prefab, FlyGameController.RunnerLine line) where T : AbstractPresetBuilder
 	{
-		Host.SetField(builder, "_prefab", prefab);
-		Host.SetField(builder, "_nextSpawnTime", 0.5f);
-		Host.SetField(builder, "_maxSpawnCount", 1);
-		Host.SetField(builder, "_spawnLines", new List<FlyGameController.RunnerLine> { line });
-		return builder;
+		return Set(builder, "_prefab", prefab, "_nextSpawnTime", 0.5f, "_maxSpawnCount", 1, "_spawnLines", new List<FlyGameController.RunnerLine> { line });
 	}
 
 	private static FlyBackgroundScroller Scroller(GameObject root, string name)
 	{
-		var scroller = Child(root, name + "Scroller", Vector3.zero).AddComponent<FlyBackgroundScroller>();
-		Host.SetField(scroller, "_background", Child(root, name, Vector3.zero));
-		Host.SetField(scroller, "_scrollTo", -20f);
-		return scroller;
+		return Add<FlyBackgroundScroller>(Node(name + "Scroller", 0, 0, root), "_background", Node(name, 0, 0, root), "_scrollTo", -20f);
 	}
 
 	private static GameObject RopeItem(RopeObjectGroup group, RopeObjectType type)
 	{
-		return Host.Prefab(() =>
-		{
-			var item = new GameObject(type.ToString()).AddComponent<RopeObstacle>();
-			Host.SetField(item, "_mGroup", group);
-			Host.SetField(item, "_mType", type);
-			return item.gameObject;
-		});
-	}
-
-	private static object Grouping(RopeObjectGroup group, RopeObjectType type)
-	{
-		var grouping = Activator.CreateInstance(GroupingType);
-		Host.SetField(grouping, "objGroup", group);
-		Host.SetField(grouping, "objTypes", new List<RopeObjectType> { type });
-		return grouping;
+		return Host.Prefab(() => Add<RopeObstacle>(new GameObject(type.ToString()), "_mGroup", group, "_mType", type).gameObject);
 	}
 }

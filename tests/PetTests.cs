@@ -4,26 +4,28 @@ using Xunit;
 
 public class PetTests : GameTest
 {
-	private static void Build()
+	private RoomScene _room;
+
+	private void Build()
 	{
-		TamaTutorialManager.CurrentPhase = TamaTutorialPhase.phaseFreeGame;
-		PetRoom.Load(PetRoom.Room);
+		RoomScene.Launch();
+		_room = RoomScene.Enter();
 		Host.Run(1);
-		PetRoom.Pet.triggers.Clear();
+		_room.Pet.triggers.Clear();
 	}
 
 	[Fact]
 	public void TapsOnHeadBodyAndLegsAndSwipesPlayTheirAnimations()
 	{
 		Build();
-		Click(PetRoom.Head.transform);
-		Click(PetRoom.Head.transform);
-		Click(PetRoom.LeftLeg.transform);
-		PetRoom.Swipe(60);
-		PetRoom.Swipe(-60);
-		Click(PetRoom.Torso.transform);
+		Click(_room.Head.transform);
+		Click(_room.Head.transform);
+		Click(_room.LeftLeg.transform);
+		_room.Swipe(60);
+		_room.Swipe(-60);
+		Click(_room.Torso.transform);
 
-		Assert.Equal(new[] { "HeadTap0", "HeadTap1", "LeftLeg0", "Jump0", "Crouch0", "Stomach0" }, PetRoom.Pet.triggers);
+		Assert.Equal(new[] { "HeadTap0", "HeadTap1", "LeftLeg0", "Jump0", "Crouch0", "Stomach0" }, _room.Pet.triggers);
 		AssertNoExceptions();
 	}
 
@@ -31,18 +33,18 @@ public class PetTests : GameTest
 	public void TapsWaitForANonCancelableAnimationAndWhileTheRoomMoves()
 	{
 		Build();
-		var right = PetRoom.Right.GetComponent<tk2dUIItem>();
-		Click(PetRoom.Torso.transform);
-		Click(PetRoom.Head.transform);
-		Assert.Equal(new[] { "Stomach0" }, PetRoom.Pet.triggers);
+		var right = _room.Right.GetComponent<tk2dUIItem>();
+		Click(_room.Torso.transform);
+		Click(_room.Head.transform);
+		Assert.Equal(new[] { "Stomach0" }, _room.Pet.triggers);
 		Host.Run(1);
-		Click(PetRoom.Head.transform);
+		Click(_room.Head.transform);
 
 		right.SimulateDown();
-		Click(PetRoom.Head.transform);
+		Click(_room.Head.transform);
 		right.SimulateRelease();
-		Click(PetRoom.Head.transform);
-		Assert.Equal(new[] { "Stomach0", "HeadTap0", "MoveRight0", "StopMove0", "HeadTap1" }, PetRoom.Pet.triggers);
+		Click(_room.Head.transform);
+		Assert.Equal(new[] { "Stomach0", "HeadTap0", "MoveRight0", "StopMove0", "HeadTap1" }, _room.Pet.triggers);
 	}
 
 	[Fact]
@@ -52,20 +54,20 @@ public class PetTests : GameTest
 		Build();
 		var mood = TamaCharacterStateController.instance;
 		Assert.Equal(TamaCharacterStateController.CharacterState.Bored, mood.GetCurrentState());
-		Assert.True(PetRoom.Nolik.activeSelf);
+		Assert.True(_room.Nolik.activeSelf);
 
-		PetRoom.Player.ShowSpecialAnimation(1);
-		Assert.Equal(new[] { "Phone" }, PetRoom.Pet.triggers);
+		_room.Player.ShowSpecialAnimation(1);
+		Assert.Equal(new[] { "Phone" }, _room.Pet.triggers);
 		Assert.Equal(120, GlobalValues.Energy);
 		Host.Run(3.1f);
 		Assert.Equal(70, GlobalValues.Energy);
 		Assert.Equal(TamaCharacterStateController.CharacterState.Bolt, mood.GetCurrentState());
-		Assert.True(PetRoom.Bolt.activeSelf);
-		Assert.False(PetRoom.Nolik.activeSelf);
+		Assert.True(_room.Bolt.activeSelf);
+		Assert.False(_room.Nolik.activeSelf);
 
 		GlobalValues.Energy += 1500;
 		Assert.Equal(TamaCharacterStateController.CharacterState.Default, mood.GetCurrentState());
-		Assert.True(PetRoom.Nolik.activeSelf);
-		Assert.False(PetRoom.Bolt.activeSelf);
+		Assert.True(_room.Nolik.activeSelf);
+		Assert.False(_room.Bolt.activeSelf);
 	}
 }

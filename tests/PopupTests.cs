@@ -30,14 +30,12 @@ public class PopupTests : GameTest
 	public void ShowButtonOpensThePopupWhichRefusesASecondAndHidesFromItsButton()
 	{
 		MenuScene.RegisterStorePopup();
-		Host.RegisterScene("MainScene", () =>
+		PopupShowButton showButton = null;
+		Load("MainScene", () =>
 		{
-			MenuScene.Camera();
-			MenuScene.Button<PopupShowButton>("StoreButton", Vector3.zero, ("_showType", PopupType.Store));
+			MainCamera();
+			showButton = Button<PopupShowButton>("StoreButton", 0, 0, null, "_showType", PopupType.Store);
 		});
-		Application.LoadLevel("MainScene");
-		Host.Frame();
-		var showButton = Object.FindObjectOfType<PopupShowButton>();
 
 		Click(showButton);
 		var popup = Object.FindObjectOfType<PopupWindow>();

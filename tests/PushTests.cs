@@ -1,7 +1,6 @@
 using System.Linq;
 using UnityEngine;
 using Xunit;
-using static ServiceScene;
 using static UnityEngine.Host;
 
 public class PushTests : GameTest

@@ -3,12 +3,14 @@ using Xunit;
 
 public class RoomMoveTests : GameTest
 {
-	private static float X { get { return PetRoom.World.transform.position.x; } }
+	private RoomScene _room;
+
+	private float X { get { return _room.World.transform.position.x; } }
 
 	private void Build()
 	{
-		TamaTutorialManager.CurrentPhase = TamaTutorialPhase.phaseFreeGame;
-		PetRoom.Load(PetRoom.Room);
+		RoomScene.Launch();
+		_room = RoomScene.Enter();
 		Host.Run(1);
 	}
 
@@ -16,21 +18,21 @@ public class RoomMoveTests : GameTest
 	public void HoldingAnArrowMovesTheWorldAndReleasingStopsIt()
 	{
 		Build();
-		PetRoom.Down(PetRoom.Right);
+		Press(_room.Right.transform.position);
 		Host.Run(0.5f);
 		Assert.Equal(-3f, X, 3);
-		Assert.NotEqual(Color.white, PetRoom.Right.GetComponent<tk2dSprite>().color);
-		Assert.Equal("MoveRight0", PetRoom.Pet.triggers[^1]);
+		Assert.NotEqual(Color.white, _room.Right.GetComponent<tk2dSprite>().color);
+		Assert.Equal("MoveRight0", _room.Pet.triggers[^1]);
 
-		PetRoom.Up(PetRoom.Right);
+		Release(_room.Right.transform.position);
 		Host.Run(0.5f);
 		Assert.Equal(-3.1f, X, 3);
-		Assert.Equal(Color.white, PetRoom.Right.GetComponent<tk2dSprite>().color);
-		Assert.Equal("StopMove0", PetRoom.Pet.triggers[^1]);
+		Assert.Equal(Color.white, _room.Right.GetComponent<tk2dSprite>().color);
+		Assert.Equal("StopMove0", _room.Pet.triggers[^1]);
 
-		PetRoom.Down(PetRoom.Left);
+		Press(_room.Left.transform.position);
 		Host.Run(0.5f);
-		PetRoom.Up(PetRoom.Left);
+		Release(_room.Left.transform.position);
 		Assert.Equal(0, X, 3);
 		AssertNoExceptions();
 	}
@@ -38,10 +40,10 @@ public class RoomMoveTests : GameTest
 	[Fact]
 	public void ArrowsWaitForTheOpeningBothHeldStopAndASpecialAnimationLocksTheRoom()
 	{
-		TamaTutorialManager.CurrentPhase = TamaTutorialPhase.phaseFreeGame;
-		PetRoom.Load(PetRoom.Room);
-		var left = PetRoom.Left.GetComponent<tk2dUIItem>();
-		var right = PetRoom.Right.GetComponent<tk2dUIItem>();
+		RoomScene.Launch();
+		_room = RoomScene.Enter();
+		var left = _room.Left.GetComponent<tk2dUIItem>();
+		var right = _room.Right.GetComponent<tk2dUIItem>();
 		right.SimulateDown();
 		Host.Run(0.3f);
 		right.SimulateRelease();
@@ -57,7 +59,7 @@ public class RoomMoveTests : GameTest
 		left.SimulateRelease();
 		Assert.Equal(3, X, 3);
 
-		PetRoom.Player.ShowSpecialAnimation(1);
+		_room.Player.ShowSpecialAnimation(1);
 		right.SimulateDown();
 		Host.Run(1);
 		right.SimulateRelease();

@@ -18,23 +18,23 @@ public class RoomTests : GameTest
 
 		Assert.True(Go(gift, "_item").activeSelf);
 		Assert.False(Go(gift, "_contour").activeSelf);
-		Assert.False(room.Fixik.activeSelf);
-		Assert.Equal(Vector3.zero, room.GiftButton.transform.localScale);
+		Assert.False(room.Pet.gameObject.activeSelf);
+		Assert.Equal(Vector3.zero, room.Gift.transform.localScale);
 		Host.Run(6.5f);
 		Assert.Equal(-8f, room.World.transform.position.x, 3);
-		Assert.True(Host.RunUntil(() => room.Fixik.activeSelf, 4f));
+		Assert.True(Host.RunUntil(() => room.Pet.gameObject.activeSelf, 4f));
 		Assert.Equal(TableBabyMonitor, GiftController.ItemData.Detail);
 		Assert.False(Go(gift, "_item").activeSelf);
 		Assert.True(Go(gift, "_contour").activeSelf);
 		Assert.Equal("100", Get<tk2dTextMesh>(gift, "_price").text);
-		Assert.Contains("JumpDown", room.Fixik.GetComponent<Animator>().triggers);
+		Assert.Contains("JumpDown", room.Pet.triggers);
 		Host.Run(2.5f);
-		Assert.Equal(Vector3.one, room.GiftButton.transform.localScale);
+		Assert.Equal(Vector3.one, room.Gift.transform.localScale);
 		Assert.False(PopupManager.IsWindowShowed);
 
 		room = Enter();
 		Host.Frame();
-		Assert.True(room.Fixik.activeSelf);
+		Assert.True(room.Pet.gameObject.activeSelf);
 		Assert.Equal(0f, room.World.transform.position.x);
 		AssertNoExceptions();
 	}

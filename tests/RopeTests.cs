@@ -6,9 +6,7 @@ public class RopeTests : GameTest
 {
 	private static RopeGameController Load()
 	{
-		MiniGameScene.RegisterRope();
-		Application.LoadLevel("RopeMiniGame");
-		Host.Frame();
+		MiniGameScene.LoadRope();
 		return RopeGameController.instance;
 	}
 
@@ -27,7 +25,7 @@ public class RopeTests : GameTest
 	public void AStepMovesTheBlocksAndScoresWhatIsOnThePlayersSide()
 	{
 		var game = Load();
-		var blocks = MiniGameScene.Find<RopeBlockManager>();
+		var blocks = Find<RopeBlockManager>();
 		var next = blocks.GetBlock(1);
 		float y = next.transform.position.y;
 		var keySide = Side(next, RopeObjectGroup.Bonus);
@@ -39,7 +37,7 @@ public class RopeTests : GameTest
 		Assert.NotEqual(keySide.BonusPoint, key.transform.parent);
 		Assert.Equal(y - 3, next.transform.position.y, 3);
 		Assert.Same(next, blocks.GetBlock(0));
-		Assert.Equal(keySide.iSide, MiniGameScene.Find<RopePlayerController>().GetCurrentPlayerSide());
+		Assert.Equal(keySide.iSide, Find<RopePlayerController>().GetCurrentPlayerSide());
 
 		var wallSide = Side(blocks.GetBlock(1), RopeObjectGroup.Obstacle);
 		Step(wallSide.iSide);
@@ -55,7 +53,7 @@ public class RopeTests : GameTest
 	public void TheGameEndsWhenTheTimerRunsOut()
 	{
 		var game = Load();
-		var timer = MiniGameScene.Find<tk2dUIProgressBar>();
+		var timer = Find<tk2dUIProgressBar>();
 		Host.Run(2f);
 		Assert.InRange(timer.Value, 2.9f / 7, 3.1f / 7);
 		Step(ItemSide.Right);
@@ -64,18 +62,18 @@ public class RopeTests : GameTest
 		Assert.Contains("Lose", Host.Logs);
 		Assert.Equal(0f, timer.Value);
 
-		var block = MiniGameScene.Find<RopeBlockManager>().GetBlock(1);
+		var block = Find<RopeBlockManager>().GetBlock(1);
 		float y = block.transform.position.y;
 		Step(ItemSide.Left);
 		Assert.Equal(y, block.transform.position.y);
-		Assert.Equal(ItemSide.Right, MiniGameScene.Find<RopePlayerController>().GetCurrentPlayerSide());
+		Assert.Equal(ItemSide.Right, Find<RopePlayerController>().GetCurrentPlayerSide());
 	}
 
 	[Fact]
 	public void ThreeObstaclesEndTheGameBeforeTheTimer()
 	{
 		var game = Load();
-		var blocks = MiniGameScene.Find<RopeBlockManager>();
+		var blocks = Find<RopeBlockManager>();
 		for (int i = 0; i < 3; i++) Step(Side(blocks.GetBlock(1), RopeObjectGroup.Obstacle).iSide);
 		Assert.Equal(0, GlobalValues.Health);
 		Assert.False(game.IsGameStarted);
@@ -85,9 +83,7 @@ public class RopeTests : GameTest
 	[Fact]
 	public void TheVariantRunsTheRopeTutorialThenAwardsAShipCup()
 	{
-		MiniGameScene.RegisterFly(ropeVariant: true, firstCupGoal: 60);
-		Application.LoadLevel("RopeMiniGame");
-		Host.Frame();
+		MiniGameScene.LoadFly(ropeVariant: true, firstCupGoal: 60);
 		var game = FlyMiniGame.FlyGameController.instance;
 		Assert.IsType<RopeGameControllerNew>(game);
 		foreach (float x in new[] { -4f, 4f })

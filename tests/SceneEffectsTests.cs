@@ -5,7 +5,6 @@ using Rooms;
 using Tamagochi;
 using UnityEngine;
 using Xunit;
-using static ServiceScene;
 using static UnityEngine.Host;
 
 public class SceneEffectsTests : GameTest
@@ -20,17 +19,14 @@ public class SceneEffectsTests : GameTest
 	[Fact]
 	public void PulsesCycleTheirColours()
 	{
-		var glow = Sprite("Glow");
+		var glow = Add<tk2dSprite>(Node("Glow"));
 		var pulse = glow.gameObject.AddComponent<UniPulse>();
 		SetField(pulse, "_initColor", Color.red);
 		SetField(pulse, "_endColor", Blue);
-		var lamp = Sprite("Lamp");
+		var lamp = Add<tk2dSprite>(Node("Lamp"));
 		var anim = lamp.gameObject.AddComponent<LampPulsAnim>();
 		SetField(anim, "_pulsLamp", lamp);
-		var detail = GuiButton<BrokenDetail>("DeviceLamp");
-		foreach (var part in new[] { "_item", "_repairIcon", "_contour" }) SetField(detail, part, new GameObject(part));
-		SetField(detail, "_anims", anim);
-		detail.gameObject.SetActive(true);
+		var detail = Button<BrokenDetail>("DeviceLamp", 0, 0, null, "_item", Node("Item"), "_repairIcon", Node("RepairIcon"), "_contour", Node("Contour"), "_anims", anim);
 		Frame();
 
 		detail.RefreshPartStateWithParams(false, true);
@@ -62,8 +58,8 @@ public class SceneEffectsTests : GameTest
 		{
 			var banner = Inactive("TopBanner");
 			var controller = banner.AddComponent<TopBannerSubstratesColorController>();
-			SetField(controller, "_arrowSprite", arrow = Sprite("Arrow"));
-			SetField(controller, "_bgSprite", back = Sprite("Back"));
+			SetField(controller, "_arrowSprite", arrow = Add<tk2dSprite>(Node("Arrow")));
+			SetField(controller, "_bgSprite", back = Add<tk2dSprite>(Node("Back")));
 			var names = new[] { "_tableColors", "_shipColors", "_deviceColors" };
 			for (int i = 0; i < 3; i++)
 			{
@@ -117,10 +113,10 @@ public class SceneEffectsTests : GameTest
 		decor.SetActive(true);
 
 		var obstacle = Inactive("Obstacle");
-		var main = Sprite("Main");
+		var main = Add<tk2dSprite>(Node("Main"));
 		main.transform.SetParent(obstacle.transform);
 		main.transform.position = new Vector3(2, 1, 0);
-		var shadow = Sprite("Shadow");
+		var shadow = Add<tk2dSprite>(Node("Shadow"));
 		shadow.transform.SetParent(main.transform);
 		var fly = obstacle.AddComponent<FlySpriteChanger>();
 		SetField(fly, "_spriteToUse", new[] { 3, 5 });
@@ -225,7 +221,7 @@ public class SceneEffectsTests : GameTest
 			SetField(shelf, "_level", LevelChangerFramework.LevelID.ShipScene);
 			SetField(shelf, "_cups", slots);
 			shelf.gameObject.SetActive(true);
-			GuiButton<RoomCupSetAll>("SetAll").gameObject.SetActive(true);
+			Button<RoomCupSetAll>("SetAll");
 		});
 		GlobalValues.CupCount_MainScreen = 3;
 		GlobalValues.CupCount_Ship = 2;
@@ -234,7 +230,7 @@ public class SceneEffectsTests : GameTest
 
 		Assert.Equal(new[] { true, true, false }, cups.ConvertAll(c => c.activeSelf));
 		Assert.Null(GameObject.Find("Cap1"));
-		ServiceScene.Click("SetAll");
+		Click("SetAll");
 		Application.LoadLevel("ShipScene");
 		Frame();
 		Assert.Equal(new[] { true, true, true }, cups.ConvertAll(c => c.activeSelf));

@@ -2,7 +2,6 @@ using Assets.Scripts.Com.Services.InApp;
 using LevelChangerFramework;
 using UnityEngine;
 using Xunit;
-using static ServiceScene;
 using static UnityEngine.Host;
 
 public class StoreTests : GameTest
@@ -12,17 +11,10 @@ public class StoreTests : GameTest
 	// The main scene's locked mini-game and room buttons, and the store's connection overlay.
 	private void BuildScene()
 	{
-		var game = Button<MiniGameAvailabilityButton>("Lamps");
-		SetField(game, "_needToUnlock", true);
-		SetField(game, "_prefsName", "LAMPS_LOCK");
-		SetField(game, "_lock", new GameObject("Lock"));
-		var room = Button<RoomsAvailabilityButton>("Device");
-		SetField(room, "_levelToLoad", LevelID.DeviceScene);
-		SetField(room, "_priceLabel", new GameObject("Price").AddComponent<tk2dTextMesh>());
-		SetField(room, "_buttonSprite", Sprite("Sprite"));
-		var store = Inactive("InApp").AddComponent<InAppController>();
-		SetField(store, "_connectionToStore", _connecting = new GameObject("Connecting"));
-		store.gameObject.SetActive(true);
+		Button<MiniGameAvailabilityButton>("Lamps", 0, 0, null, "_needToUnlock", true, "_prefsName", "LAMPS_LOCK", "_lock", Node("Lock"));
+		Button<RoomsAvailabilityButton>("Device", 0, 0, null, "_levelToLoad", LevelID.DeviceScene, "_priceLabel", Add<tk2dTextMesh>(Node("Price")),
+			"_buttonSprite", Add<tk2dSprite>(Node("Sprite")));
+		Add<InAppController>(Inactive("InApp"), "_connectionToStore", _connecting = Node("Connecting")).gameObject.SetActive(true);
 	}
 
 	[Theory]
@@ -36,7 +28,7 @@ public class StoreTests : GameTest
 		Load("MainScene", BuildScene);
 		SetField(Object.FindObjectOfType<MiniGameAvailabilityButton>(), "_priceToUnlock", price);
 
-		ServiceScene.Click(button);
+		Click(button);
 		Assert.Equal(offer, NativeDialog.Message);
 	}
 

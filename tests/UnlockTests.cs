@@ -1,4 +1,3 @@
-using Assets.Scripts.Com.Services.InApp;
 using LevelChangerFramework;
 using UnityEngine;
 using Xunit;
@@ -8,16 +7,17 @@ public class UnlockTests : GameTest
 	private RoomsAvailabilityButton _room;
 	private MiniGameAvailabilityButton _game;
 	private GameObject _lock;
+	private tk2dTextMesh _price;
 
 	private void Build()
 	{
-		TamaTutorialManager.CurrentPhase = TamaTutorialPhase.phaseFreeGame;
-		PetRoom.Load(() =>
+		RoomScene.Launch();
+		RoomScene.Enter(extra: () =>
 		{
-			_room = PetRoom.Button<RoomsAvailabilityButton>("Ship", -3, 0, 0, null, "_levelToLoad", LevelID.ShipScene,
-				"_priceLabel", PetRoom.Add<tk2dTextMesh>(PetRoom.Obj("Price")), "_buttonSprite", PetRoom.Add<tk2dSprite>(PetRoom.Obj("Sprite")), "_lockerState", PetRoom.Obj("RoomLock"));
-			_game = PetRoom.Button<MiniGameAvailabilityButton>("Fly", 3, 0, 0, null, "_levelToLoad", LevelID.FlyMiniGame,
-				"_needToUnlock", true, "_prefsName", "FLY_UNLOCK", "_lock", _lock = PetRoom.Obj("GameLock"));
+			_room = Button<RoomsAvailabilityButton>("Ship", -3, 0, null, "_levelToLoad", LevelID.ShipScene,
+				"_priceLabel", _price = Add<tk2dTextMesh>(Node("Price")), "_buttonSprite", Add<tk2dSprite>(Node("Sprite")), "_lockerState", Node("RoomLock"));
+			_game = Button<MiniGameAvailabilityButton>("Fly", 3, 0, null, "_levelToLoad", LevelID.FlyMiniGame,
+				"_needToUnlock", true, "_prefsName", "FLY_UNLOCK", "_lock", _lock = Node("GameLock"));
 		});
 	}
 
@@ -26,7 +26,7 @@ public class UnlockTests : GameTest
 	{
 		GlobalValues.Key = 130;
 		Build();
-		Assert.Equal("100", PetRoom.Root.GetComponentInChildren<tk2dTextMesh>().text);
+		Assert.Equal("100", _price.text);
 
 		Click(_room.gameObject.transform);
 		Assert.Equal("Вы действительно хотите открыть новую локацию за 100 ключей?", NativeDialog.Message);
@@ -64,7 +64,7 @@ public class UnlockTests : GameTest
 		Application.reachability = NetworkReachability.NotReachable;
 		Build();
 		Click(_room.gameObject.transform);
-		Assert.True(PetRoom.Played("Мало ключей"));
+		Assert.True(RoomScene.Played("Мало ключей"));
 		Assert.Equal("Нет подключения к интернету!", NativeDialog.Title);
 		NativeDialog.Press("OK");
 		Assert.False(NativeDialog.IsShowing);
@@ -85,7 +85,7 @@ public class UnlockTests : GameTest
 		Assert.Equal(title, NativeDialog.Title);
 		Assert.Equal(offer, NativeDialog.Message);
 		NativeDialog.Press("Нет");
-		Assert.True(PetRoom.Played(sound));
+		Assert.True(RoomScene.Played(sound));
 		Assert.False(NativeDialog.IsShowing);
 
 		Click(button.transform);
