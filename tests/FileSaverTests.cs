@@ -11,7 +11,7 @@ public class FileSaverTests : GameTest
 	public FileSaverTests()
 	{
 		// The game reads the data folder's path once per run.
-		MenuScene.Reload(typeof(FileSaver));
+		Reload(typeof(FileSaver));
 	}
 
 	[Theory]
