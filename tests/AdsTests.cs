@@ -62,6 +62,33 @@ public class AdsTests : GameTest
 		Assert.DoesNotContain(Logs, l => l.StartsWith("[exception]"));
 	}
 
+	[Fact]
+	public void AfterAContinueByAdTheGameRunsOnOnceThePausePopupIsClosed()
+	{
+		GlobalValues.NeedLampsTutorial = false;
+		GlobalValues.CupCount_Devices = 3;
+		LampsMiniGame.LampsGameController game = null;
+		StartAds("Lamps", () =>
+		{
+			game = MiniGameScenes.Lamps();
+			RegisterPrefab("Popups/GameOver", BuildGameOver);
+			RegisterPrefab("Popups/Pause", () => Popup<LevelChooseShowContainer, LevelChooseHideContainer>("Pause", out _));
+			Node("BackKey", 0, 0, null, typeof(AndroidBackButton));
+		});
+		Assert.True(RunUntil(() => GameObject.Find("Continue") != null, 30));
+		Run(0.6f);
+
+		Click("Continue");
+		Assert.True(RunUntil(() => GameObject.Find("Pause(Clone)") != null, 2));
+		Assert.Equal(0, Time.timeScale);
+		Assert.Equal(1, GlobalValues.Health);
+		MenuScene.Back();
+		Assert.False(PopupManager.IsWindowShowed);
+		Assert.Equal(1, Time.timeScale);
+		Assert.True(game.IsGameActive);
+		AssertNoExceptions();
+	}
+
 	// The catch game: items fall from one spawn point onto the catcher; its game-over popup offers
 	// the continue-by-ad button.
 	private static void BuildCatch()

@@ -35,6 +35,7 @@ public class GiftAndMapTests : GameTest
 		Assert.Equal(energyAfter, GlobalValues.Energy);
 		bool bought = keysAfter != keys || energyAfter != energy;
 		Assert.Equal(bought, GiftPopupController.IsBought);
+		Assert.Equal(bought, Data(TableBabyMonitor).Unlocked);
 		Host.Run(1f);
 		Assert.Equal(bought ? Vector3.one : Vector3.zero, Go(popup, "_itemGO").transform.localScale);
 		Assert.Equal(bought, Host.RunUntil(() => !PopupManager.IsWindowShowed, 3f));

@@ -41,6 +41,30 @@ public class LampsTests : GameTest
 	}
 
 	[Fact]
+	public void AfterTheCupPopupIsClosedTheLampsGoOnToTheNextCupGoal()
+	{
+		GlobalValues.NeedLampsTutorial = false;
+		Node("BackKey", 0, 0, null, typeof(AndroidBackButton));
+		Lamps();
+		// A cup popup that shows in paused time and closes without loading a level.
+		Host.RegisterPrefab("Popups/Cup", () => Popup<PopupFramework.LevelChooseShowContainer, PopupFramework.LevelChooseHideContainer>("Cup", out _));
+		Tap(NextLamp().transform.position);
+		Tap(NextLamp().transform.position);
+		Assert.Equal(1, GlobalValues.CupCount_Devices);
+		Assert.True(Host.RunUntil(() => !PopupManager.IsAnimating, 1));
+
+		MenuScene.Back();
+		Assert.True(Host.RunUntil(() => !PopupManager.IsWindowShowed, 1));
+		Assert.Equal(1f, Time.timeScale);
+		for (int lamps = 3; lamps <= 5; lamps++)
+		{
+			Tap(NextLamp().transform.position);
+			Assert.Equal(lamps < 5 ? 1 : 2, GlobalValues.CupCount_Devices);
+		}
+		AssertNoExceptions();
+	}
+
+	[Fact]
 	public void FallenLampsAndTappedBombsCostLivesUntilTheGameIsOver()
 	{
 		GlobalValues.NeedLampsTutorial = false;

@@ -70,4 +70,19 @@ public class PetTests : GameTest
 		Assert.True(_room.Nolik.activeSelf);
 		Assert.False(_room.Bolt.activeSelf);
 	}
+
+	[Theory]
+	[InlineData(false)]
+	[InlineData(true)]
+	public void ThePetAsksToPlayUnlessAnItemIsBroken(bool broken)
+	{
+		RoomScene.Launch();
+		RoomScene.Unlock(false, RoomScene.Parts);
+		RoomScene.Data(Rooms.RoomRepairedDetail.TableBabyMonitor).Broken = broken;
+		var room = RoomScene.Enter();
+		Add<TamaPlayer>(Node("TamaPlayer"), "_playerAnimator", room.Pet, "_anmationController", room.Player);
+		Host.Run(2.1f);
+		Assert.Contains("ThumbLeftDown", room.Pet.triggers);
+		Assert.Equal(!broken, RoomScene.Played("Давай играть"));
+	}
 }

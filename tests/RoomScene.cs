@@ -138,16 +138,17 @@ public class RoomScene
 			"_guiObj", t == null ? null : t.GetComponent<GUIElement>(), "_tutorialGestureWp", t == null ? null : t.transform) }).ToArray());
 
 		var scene = Node("Scene", 0, 0, root);
+		CupWps = Enumerable.Range(0, 3).Select(i => Node("CupWp" + i, 0, i * 3, root).transform).ToList();
 		if (oldController)
 		{
-			CupWps = Enumerable.Range(0, 3).Select(i => Node("CupWp" + i, 0, i * 3, root).transform).ToList();
 			Add<SceneContoller>(scene, "_level", LevelID.MainScene, "_fixik", Pet, "_giftButton", Gift, "_mapButton", mapButton,
 				"_guiElements", new List<Transform> { Gift.transform }, "_goToItemButton", GoToRepair, "_roomsWp", CupWps, "_room", World.transform);
 		}
 		else
 		{
 			Add<GiftController>(scene, "_level", LevelID.MainScene, "_giftButton", Gift, "_mapButton", mapButton);
-			Add<TamaSceneController>(scene, "_playerAnimator", Pet, "_anmationController", Player, "_tutor", tutor, "_game", Add<TamaGameManager>(scene),
+			Add<TamaSceneController>(scene, "_playerAnimator", Pet, "_anmationController", Player, "_tutor", tutor,
+				"_game", Add<TamaGameManager>(scene, "_world", World.transform, "_roomsWp", CupWps),
 				"_moveController", move, "_fixik", Pet, "_fixikModels", new List<GameObject> { fixik },
 				"FireworkPrefab", Host.Prefab(() => new GameObject("Firework")), "FireworkSmallPrefab", Host.Prefab(() => new GameObject("FireworkSmall")));
 		}

@@ -60,6 +60,29 @@ public class RoomTests : GameTest
 	}
 
 	[Fact]
+	public void ACupWonInAMiniGameIsRewardedOnceOnEnteringTheRoom()
+	{
+		Launch(true, true, DateTime.Now);
+		GlobalValues.CupToReward_MainScreen = 2;
+		var room = Enter(extra: () =>
+		{
+			var cup = Inactive("Cup2");
+			Add<RoomCup>(cup, "_cap", Node("Cap", 0, 0, cup), "_cup", Node("Cup", 0, 0, cup), "_fireworkWP", cup.transform, "_fireworkId", 2);
+			cup.SetActive(true);
+		});
+		Host.Frame();
+		Assert.Equal(room.CupWps[2].position, room.World.transform.position);
+		Assert.Equal(0, GlobalValues.CupToReward_MainScreen);
+		Assert.True(Host.RunUntil(() => GameObject.Find("Firework(Clone)") != null, 2.5f));
+
+		room = Enter();
+		Host.Run(2.5f);
+		Assert.Equal(Vector3.zero, room.World.transform.position);
+		Assert.Null(GameObject.Find("Firework(Clone)"));
+		AssertNoExceptions();
+	}
+
+	[Fact]
 	public void OlderRoomControllerMovesToThePendingCupAndGivesTheDailyBonus()
 	{
 		Launch(true, true, DateTime.Now.AddDays(-3));
