@@ -55,6 +55,7 @@ public class RoomScene
 		Statics[1].SetValue(null, 0);
 		TamaGameManager.ItemToRepair = none;
 		MapScrollStartManager.LevelToScroll = LevelID.Logo;
+		SpecialMovesService.ChangeParams(LevelID.Logo);
 	}
 
 	/// <summary>Loads MainScene as a room run by TamaSceneController, or by the older SceneContoller, with what extra adds; the scenes it leads to are stand-ins.</summary>
