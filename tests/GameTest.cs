@@ -23,8 +23,9 @@ public abstract class GameTest : IDisposable
 		Application.reachability = NetworkReachability.ReachableViaLocalAreaNetwork;
 		Host.Reset();
 		UnityEngine.Random.InitState(1);
-		// A cup won in an earlier test would wait for this test's room, as it does after a mini-game.
+		// A cup won or a pause left by an earlier test would carry into this one, as they do between scenes.
 		GlobalValues.CupToReward_MainScreen = GlobalValues.CupToReward_Ship = GlobalValues.CupToReward_Devices = 0;
+		TimeService.DefaultTime();
 	}
 
 	public virtual void Dispose()
