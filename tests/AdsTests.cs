@@ -59,7 +59,7 @@ public class AdsTests : GameTest
 		Assert.Equal(1, GlobalValues.Health);
 		Assert.Equal("CatchTheObject", Application.loadedLevelName);
 		Assert.True(RunUntil(() => Object.FindObjectsOfType<Catch_ObjectController>().Any(o => o.IsMoving && o.transform.position.y > 4), 2.5f));
-		Assert.DoesNotContain(Logs, l => l.StartsWith("[exception]"));
+		AssertNoExceptions();
 	}
 
 	[Fact]

@@ -89,7 +89,7 @@ public class VoiceTests : GameTest
 		Run(1.3f);
 		Assert.Equal(2, Logs.Count(l => l.StartsWith("[microphone] recording")));
 		Assert.Equal(Color.black, _circle.color);
-		Assert.DoesNotContain(Logs, l => l.StartsWith("[exception]"));
+		AssertNoExceptions();
 	}
 
 	[Fact]
