@@ -84,6 +84,7 @@ public class AdsTests : GameTest
 		Assert.Equal(1, GlobalValues.Health);
 		MenuScene.Back();
 		Assert.False(PopupManager.IsWindowShowed);
+		Assert.False(PopupManager.IsAnimating);
 		Assert.Equal(1, Time.timeScale);
 		Assert.True(game.IsGameActive);
 		AssertNoExceptions();

@@ -41,8 +41,9 @@ public class FileSaverTests : GameTest
 		var converter = new GameObject("Converter").AddComponent<Catch_dataConverter>();
 		Host.SetField(converter, "PATH_TO_RESOURCE", "CatchTheObject/");
 		Host.SetField(converter, "_spriteCollections", new List<tk2dSpriteCollectionData> { Atlas("ToolsAtlas", "hammer", "bolt"), Atlas("ToysAtlas", "ball") });
-		// The editor runs the converter from its context menu.
-		typeof(Catch_dataConverter).GetMethod("ConvertToTXT", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(converter, null);
+		// The editor runs the converter from its context menu, here twice.
+		for (int run = 0; run < 2; run++)
+			typeof(Catch_dataConverter).GetMethod("ConvertToTXT", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(converter, null);
 
 		var go = new GameObject("CatchData");
 		go.SetActive(false);

@@ -39,7 +39,10 @@ public class LightningTests : GameTest
 			var bolt = bolts.Single(b => b.enabled && b.positions.Last() == target.position);
 			Assert.Equal(points, bolt.positions.Length);
 			Assert.Equal(from.position, bolt.positions[0]);
-			Assert.Equal(1f / (points - 1), Vector3.Distance(from.position, bolt.positions[1]) / Vector3.Distance(from.position, target.position), 3);
+			// Evenly spaced along the bolt, and a zigzag across it.
+			var axis = target.position - from.position;
+			Assert.Equal(1f / (points - 1), Vector3.Dot(bolt.positions[1] - from.position, axis) / axis.sqrMagnitude, 3);
+			Assert.Contains(bolt.positions, p => Vector3.Cross(p - from.position, axis).magnitude > 0.01f);
 		}
 		var line = bolts.First(b => b.enabled);
 		float tint = line.material.GetColor("_TintColor").r;

@@ -100,7 +100,7 @@ public static class MiniGameScene
 
 		var game = Node("Game", 0, 0, root).AddComponent<RopeGameController>();
 		game.gameParams = new GameParams { ClimbTime = ClimbTime, BlockDelta = new Vector3(0, 3, 0), BlockHeight = 3, ObstacleCreationChance = 100, BonusCreationChance = 100, AddTimeValue = 1 };
-		var blocks = Add<RopeBlockManager>(Node("Blocks", 0, 0, root), "_blockObject", block, "_blockInitPoint", Node("BlockInit", 0, -3, root).transform,
+		var blocks = Add<RopeBlockManager>(Node("Blocks", 0, 0, root), "_blockObject", block, "_blockInitPoint", Node("BlockInit", 0, -2, root).transform,
 			"_obstaclePresets", new List<GameObject> { RopeItem(RopeObjectGroup.Obstacle, RopeObjectType.Obstacle), RopeItem(RopeObjectGroup.Bonus, RopeObjectType.Key) });
 		List(blocks, "_gameGroups", new object[] { "objGroup", RopeObjectGroup.Obstacle, "objTypes", new List<RopeObjectType> { RopeObjectType.Obstacle } },
 			new object[] { "objGroup", RopeObjectGroup.Bonus, "objTypes", new List<RopeObjectType> { RopeObjectType.Key } });

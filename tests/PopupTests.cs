@@ -66,4 +66,21 @@ public class PopupTests : GameTest
 		Assert.Equal(0f, Object.FindObjectOfType<SpriteRenderer>().color.a, 3);
 		Assert.DoesNotContain(Host.Logs, l => l.StartsWith("[exception]") || l.StartsWith("[error]"));
 	}
+
+	[Fact]
+	public void ASceneLoadedWhileThePopupBackdropFadesInIsNotLeftDimmed()
+	{
+		MenuScene.RegisterStorePopup();
+		PopupShowButton showButton = null;
+		Load("MainScene", () =>
+		{
+			MainCamera();
+			showButton = Button<PopupShowButton>("StoreButton", 0, 0, null, "_showType", PopupType.Store);
+		});
+		Click(showButton);
+		Host.Run(0.05f);
+		Load("ShipScene", () => MainCamera());
+		Host.Run(0.3f);
+		Assert.Equal(0f, Object.FindObjectOfType<SpriteRenderer>().color.a, 3);
+	}
 }

@@ -30,7 +30,9 @@ public class RopeTests : GameTest
 		float y = next.transform.position.y;
 		var keySide = Side(next, RopeObjectGroup.Bonus);
 		var key = keySide.GetObstacle();
+		float top = blocks.GetBlock(4).transform.position.y;
 		Step(keySide.iSide);
+		Assert.Equal(top, blocks.GetBlock(4).transform.position.y, 3);
 		Assert.Equal(31, GlobalValues.Key);
 		Assert.Equal(3, GlobalValues.Health);
 		Assert.True(keySide.IsFree);

@@ -103,6 +103,8 @@ public class BlackScreenManager : AbstractGameController
 
     _isShowed = false;
 
+    // A Show fade still running would otherwise finish after this one and leave the screen dimmed.
+    LeanTween.cancel(_screenFiller.gameObject);
     LeanTween.value(_screenFiller.gameObject, _showColor, _hideColor, newTime)
       .setUseEstimatedTime(true)
     .setOnUpdate(color => { _screenFiller.color = color; });

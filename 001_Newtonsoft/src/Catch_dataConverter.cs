@@ -19,6 +19,7 @@ public class Catch_dataConverter : MonoBehaviour
 	{
 		// IDs run across all collections: with 3 and 4 sprites the IDs are 0–6.
 		int id = 0;
+		_gameData.Clear();
 		foreach (var atlas in _spriteCollections)
 		{
 			foreach (var sprite in atlas.spriteDefinitions)

@@ -15,7 +15,7 @@ public class DefaultSpriteChanger : MonoBehaviour
 
 	protected virtual void SetNewSprite()
 	{
-		if (_mainSprite != null)
+		if (_mainSprite != null && _presets.Length > 0)
 		{
 			// Integer Random.Range excludes the max, so every preset and index can be picked.
 			var preset = _presets[Random.Range(0,_presets.Length)];

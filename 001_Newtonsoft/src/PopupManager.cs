@@ -101,15 +101,15 @@ public sealed class PopupManager : AbstractGameController
 
   public static void ShowPopup(PopupType type)
   {
-    // CompleteHide reads this to choose the OnPopupHide argument.
-    _cachedPopupType = type;
-
     if (!IsInited)
       CreateManagerObject();
 
     // While a popup is open, another request is dropped, not queued.
     if (_currentPopup == null)
     {
+      // CompleteHide reads this to choose the OnPopupHide argument.
+      _cachedPopupType = type;
+
       if (Tamagochi.TamaInputController.instance != null)
         Tamagochi.TamaInputController.instance.SetControlState(false);
 
@@ -185,10 +185,11 @@ public sealed class PopupManager : AbstractGameController
     {
       BlockCollider.enabled = false;
 
+      // Set before Hide, since a hide state may complete at once.
+      SetAnimatingState(true);
+
       _currentPopup.Hide(CompleteHide);
       BlackScreenManager.Hide();
-
-      SetAnimatingState(true);
     }
   }
 

@@ -343,8 +343,8 @@ public class CytaVanSdk_Android : ICytaVanSdk
             if (appOpenedWithPush)
             {
                 string message = mIntent.Call<string>("getStringExtra", apMessageKey);
-                string ss = "\"waking\":\"{0}\", \"message\":\"{1}\"";
-                ss = string.Format(ss, appOpenedWithPush.ToString(), message);
+                string ss = "\"waking\":\"{0}\", \"message\":{1}";
+                ss = string.Format(ss, appOpenedWithPush.ToString(), Newtonsoft.Json.JsonConvert.ToString(message));
                 ss = "{" + ss + "}";
                 pushServiceListener.didReceiveRemoteNotification(ss);
             }

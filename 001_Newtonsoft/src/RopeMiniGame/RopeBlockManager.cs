@@ -180,9 +180,8 @@ namespace RopeMiniGame
             yield return new WaitForSeconds(_gameController.gameParams.ClimbTime);
 
             CleanZeroBlock();
-            // The new block goes where the old top block sat, found from BlockDelta alone with no
-            // offset from _blockInitPoint.
-            CreateBlock(_gameController.gameParams.BlockDelta * (_blockCount - 2));
+            // The new block goes where the old top block sat before the move.
+            CreateBlock(_blockInitPoint.position + _gameController.gameParams.BlockDelta * (_blockCount - 1));
         }
         
         private void CleanZeroBlock() 

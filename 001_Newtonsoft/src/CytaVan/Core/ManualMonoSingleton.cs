@@ -40,8 +40,9 @@ namespace CytaVan.Core
         
         private void OnDestroy()
         {
-            // Cleared before the release hook runs, so ManualInstance is null inside
-            // OnReleaseResource.
+            // A destroyed duplicate leaves the instance alone. The instance is cleared before the
+            // release hook runs, so ManualInstance is null inside OnReleaseResource.
+            if (_instance != this) return;
             _instance = null;
             OnReleaseResource();
         }

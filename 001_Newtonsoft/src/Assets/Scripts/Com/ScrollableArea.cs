@@ -91,6 +91,7 @@ namespace Assets.Scripts.Com
                             TouchStart();
                             break;
                         case TouchPhase.Ended:
+                        case TouchPhase.Canceled:
                             TouchEnd();
                             break;
                         default:

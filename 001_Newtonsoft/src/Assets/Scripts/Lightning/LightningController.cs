@@ -147,8 +147,8 @@ namespace Assets.Scripts.Lightning
                     }
 
 
-                    // Straightens the points onto the current From–To line so the bolt follows
-                    // moving ends.
+                    // Moves the points with the current From–To line so the bolt follows moving
+                    // ends and keeps its zigzag.
                     UpdateBoltsPositions(bolt.Segments, bolt.From, bolt.To, _zigZagValue);
                     for (int i = 0; i < bolt.Segments.Length; i++)
                     {
@@ -228,11 +228,11 @@ namespace Assets.Scripts.Lightning
             bolt.Count--;
             bolt.RebuildCoeff = Random.value;
             bolt.LineRenderer.material.mainTextureOffset = new Vector2(Random.value, 0f);
-            bolt.LineRenderer.material.mainTextureScale = new Vector2(_segmentCount * 0.25f, 1f);
 
             // Points scale with distance: 5 units at step 1 gives 6 points. The result is clamped
             // to 3..32, so distance 0 still gives 3.
             _segmentCount = (int)Mathf.Clamp(Vector3.Distance(bolt.From.position, bolt.To.position) / _stepLength + 1f, 3, 32);
+            bolt.LineRenderer.material.mainTextureScale = new Vector2(_segmentCount * 0.25f, 1f);
             _segments = new Vector3[_segmentCount];
             bolt.Segments = _segments;
 
@@ -284,15 +284,18 @@ namespace Assets.Scripts.Lightning
         }
 
         /// <summary>
-        /// Straight-line points only. The zigzag argument is not used.
+        /// Each point keeps its offset from the line between the bolt's old ends. The zigzag
+        /// argument is not used.
         /// </summary>
         private void UpdateBoltsPositions(Vector3[] segments, Transform from, Transform to, float zigzag)
         {
             var stepDirection = (to.position - from.position) / (segments.Length - 1);
             Quaternion stepRotation = Quaternion.FromToRotation(Vector3.forward, stepDirection);
+            var oldFrom = segments[0];
+            var oldStepDirection = (segments[segments.Length - 1] - oldFrom) / (segments.Length - 1);
             for (int i = 0; i < segments.Length; ++i)
             {
-                segments[i] = from.position + ((stepDirection * i));
+                segments[i] = from.position + ((stepDirection * i)) + (segments[i] - oldFrom - oldStepDirection * i);
             }
         }
 

@@ -36,6 +36,8 @@ namespace MiniGames.CatchTheObject.Views
 
         public void ShowReward(CatchObjectType objectType)
         {
+            StopAllCoroutines();
+            LeanTween.cancel(gameObject);
             StartCoroutine(ShowRewardCoroutine(objectType));
         }
 

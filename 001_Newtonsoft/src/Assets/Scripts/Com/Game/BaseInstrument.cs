@@ -119,6 +119,8 @@ namespace Assets.Scripts.Com.Game {
 				var broknParts = GetAllHitBrokenPart();
 				if(broknParts.Count>0)
 					OnDragInstrumentAction(broknParts);
+				else
+					_brokenPartsFocusTime.Clear();
 			}
 		}
 
@@ -193,7 +195,10 @@ namespace Assets.Scripts.Com.Game {
 					_brokenPartsFocusTime.Clear();
 				}
 			}
-			else SetAnimatorState(1);
+			else {
+				SetAnimatorState(1);
+				_brokenPartsFocusTime.Clear();
+			}
 		}
 
 		private Vector3 GetTouchPos () {

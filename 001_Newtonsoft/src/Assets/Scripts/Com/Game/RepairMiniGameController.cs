@@ -26,6 +26,8 @@ namespace Assets.Scripts.Com.Game {
 		
 		protected override void Init () {
 			Instance = this;
+			if (_isForcedItem)
+				Item = _forcedItem;
 
 			// An item with no data gets the first entry's prefabs.
 			_itemData = _itemsDataStorage.GetItemPrefabData(Item);
