@@ -103,4 +103,23 @@ public class RoomTests : GameTest
 		Assert.Equal(1, RoomRepairedDetailDictionary.Items.Count(a => a.Broken && a.Unlocked));
 		AssertNoExceptions();
 	}
+
+	[Theory]
+	[InlineData(false)]
+	[InlineData(true)]
+	public void ARoomWithoutAMoodControllerStillGreetsAndGivesTheDailyBonus(bool oldController)
+	{
+		Launch(true, true, DateTime.Now.AddDays(-3));
+		RegisterDailyBonus(DailyBonus.keys);
+		Enter(oldController, () =>
+		{
+			UnityEngine.Object.DestroyImmediate(Find<Tamagochi.TamaCharacterStateController>());
+			SetStatic(typeof(Tamagochi.TamaCharacterStateController), "instance", null);
+		});
+		Host.Run(0.7f);
+		Assert.True(Played("Привет"));
+		Host.Run(1f);
+		Assert.True(PopupManager.IsWindowShowed && Find<DailyBonusButton>() != null);
+		AssertNoExceptions();
+	}
 }

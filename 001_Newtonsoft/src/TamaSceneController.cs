@@ -238,8 +238,8 @@ public class TamaSceneController : MonoBehaviour
             Tamagochi.TamaCharacterStateController.instance.Activate();
         }
 
-        // This runs even when instance is null, so a missing controller throws here.
-        if (Tamagochi.TamaCharacterStateController.instance.GetCurrentState() ==
+        // Without a controller instance the pet greets as in its default mood.
+        if (Tamagochi.TamaCharacterStateController.instance != null && Tamagochi.TamaCharacterStateController.instance.GetCurrentState() ==
             Tamagochi.TamaCharacterStateController.CharacterState.Bolt)
         {
             SceneSoundManager.SoundPlayRandom("Нехватает энергии", 0.2f, false);

@@ -144,9 +144,8 @@ namespace Rooms
                 TamaCharacterStateController.instance.Activate();
             }
 
-            // This line has no null guard, unlike the Activate call above, so it needs a
-            // controller instance to be present.
-            if (TamaCharacterStateController.instance.GetCurrentState() == TamaCharacterStateController.CharacterState.Bolt)
+            // Without a controller instance the pet greets as in its default mood.
+            if (TamaCharacterStateController.instance != null && TamaCharacterStateController.instance.GetCurrentState() == TamaCharacterStateController.CharacterState.Bolt)
             {
                 SceneSoundManager.SoundPlayRandom("Нехватает энергии", 0.2f);
             }
