@@ -46,7 +46,7 @@ public class RoomTutorialTests : GameTest
 
 		Click(room.Details[RoomRepairedDetail.TableBabyMonitor]);
 		Assert.True(Host.RunUntil(() => Application.loadedLevelName == "RepairMiniGame" && !LevelManager.IsLoading, 5));
-		Assert.Equal(TamaTutorialPhase.phaseGoToItem, Phase);
+		Assert.Equal(TamaTutorialPhase.phaseFreeGame, Phase);
 
 		Click(GameObject.Find("Back").transform);
 		Assert.True(Host.RunUntil(() => Application.loadedLevelName == "MainScene" && !LevelManager.IsLoading, 5));

@@ -103,9 +103,9 @@ public class TamaTutorialManager : AbstractSceneState
         }
         _currentPhaseData.TutorAction.SetComplete();
         TutorialGestureHide();
-        // Stops advancing at 6. The next step starts only if the new phase is not the free-game
-        // phase.
-        if (_currentPhase < 6)
+        // Stops advancing at the free-game phase (7). The next step starts only if the new phase
+        // is not the free-game phase.
+        if (_currentPhase < 7)
         {
             _currentPhase ++;
             if (!IsTutorialComplete)
