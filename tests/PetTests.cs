@@ -85,4 +85,21 @@ public class PetTests : GameTest
 		Assert.Contains("ThumbLeftDown", room.Pet.triggers);
 		Assert.Equal(!broken, RoomScene.Played("Давай играть"));
 	}
+
+	[Fact]
+	public void APlayerSwitchedOffAndOnTakesEachTapOnceAndAnimatesAgain()
+	{
+		Build();
+		var player = _room.Player.gameObject;
+		var right = _room.Right.GetComponent<tk2dUIItem>();
+		Click(_room.Torso.transform);
+		player.SetActive(false);
+		right.SimulateDown();
+		player.SetActive(true);
+		right.SimulateRelease();
+		Click(_room.Head.transform);
+		player.SetActive(false);
+		Click(_room.Head.transform);
+		Assert.Equal(new[] { "Stomach0", "StopMove0", "HeadTap0" }, _room.Pet.triggers);
+	}
 }

@@ -44,6 +44,8 @@ namespace Tamagochi
             Rooms.RoomMoveController.MoveToLeft -= MoveLeftHandler;
             Rooms.RoomMoveController.MoveToRight -= MoveRightHandler;
             Rooms.RoomMoveController.Stop -= StopHandler;
+            // A wait coroutine that would end a lock stops with the object.
+            _canAnimate = true;
         }
 
         /// <summary>
@@ -125,8 +127,7 @@ namespace Tamagochi
         private void MoveLeftHandler()
         {
             TamaPlayer.ResetLetsPlayAnimWaitTimer();
-            // Input stays unsubscribed while the room moves and is restored by StopHandler. A Stop
-            // with no move before it subscribes a second time.
+            // Input stays unsubscribed while the room moves and is restored by StopHandler.
             TamaInputController.OnSwipe -= OnSwipeHandler;
             TamaInputController.OnClick -= OnClickBodyHandler;
             UseController(_leftMoveController);
@@ -143,6 +144,8 @@ namespace Tamagochi
         private void StopHandler()
         {
             TamaPlayer.ResetLetsPlayAnimWaitTimer();
+            TamaInputController.OnSwipe -= OnSwipeHandler;
+            TamaInputController.OnClick -= OnClickBodyHandler;
             TamaInputController.OnSwipe += OnSwipeHandler;
             TamaInputController.OnClick += OnClickBodyHandler;
             UseController(_stopStateController);
