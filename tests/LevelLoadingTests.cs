@@ -42,6 +42,36 @@ public class LevelLoadingTests : GameTest
 		Assert.DoesNotContain(Host.Logs, l => l.StartsWith("[exception]") || l.StartsWith("[error]"));
 	}
 
+	// A scene's loader button: its level loads once the doors close.
+	private static LevelLoader Loader(string name, float x, string level)
+	{
+		var go = Inactive(name, x, 0, null, typeof(BoxCollider), typeof(tk2dUIItem));
+		var loader = Add<LevelLoader>(go, "LevelToLoad", level, "_selfUIItem", go.GetComponent<tk2dUIItem>());
+		go.SetActive(true);
+		return loader;
+	}
+
+	[Fact]
+	public void ALoaderButtonLoadsItsOwnLevelOnlyAndOneDoorsControllerStays()
+	{
+		LevelLoader toShip = null;
+		Assert.True(MenuScene.StartGame(() =>
+		{
+			MainCamera();
+			new GameObject("Doors", typeof(DoorsController));
+			toShip = Loader("ToShip", 0, "ShipScene");
+			Loader("ToFly", 3, "Fly");
+		}));
+		Host.RegisterScene("Fly", () => new GameObject("Fly"));
+
+		Click(toShip);
+		Assert.True(Host.RunUntil(() => Application.loadedLevelName != "MainScene", 3f));
+		Host.Run(1f);
+		Assert.Equal("ShipScene", Application.loadedLevelName);
+		Assert.Single(UnityEngine.Object.FindObjectsOfType<DoorsController>());
+		Assert.False(DoorsController.IsClosed);
+	}
+
 	// The ads start on a scene load once the tutorial is done (this needs the machine's network).
 	private static void StartWithAds(bool showAd)
 	{

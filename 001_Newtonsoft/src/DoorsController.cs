@@ -16,7 +16,7 @@ public class DoorsController : AbstractGameController
 
 	protected override void Init()
 	{
-		if (instance != null) UnityEngine.Object.Destroy(gameObject);
+		if (instance != null) { UnityEngine.Object.Destroy(gameObject); return; }
 		instance = this;
 		UnityEngine.Object.DontDestroyOnLoad(gameObject);
 	}

@@ -9,6 +9,8 @@ public class LevelLoader : MonoBehaviour
   [SerializeField]
   private tk2dUIItem _selfUIItem;
 
+  private bool _isLoadStarted;
+
   private void OnEnable()
   {
     _selfUIItem.OnClick += LoadLevel;
@@ -25,14 +27,15 @@ public class LevelLoader : MonoBehaviour
   {
     // Turning the collider off blocks repeat taps while the doors close.
     GetComponent<Collider>().enabled = false;
+    _isLoadStarted = true;
     DoorsController.CloseGate();
   }
 
   /// <summary>
-  /// Runs on any door close while this component is enabled.
+  /// Runs on any door close while this component is enabled; loads only after its own click.
   /// </summary>
   private void DoorsCloseHandler()
   {
-    Application.LoadLevel(LevelToLoad);
+    if (_isLoadStarted) Application.LoadLevel(LevelToLoad);
   }
 }

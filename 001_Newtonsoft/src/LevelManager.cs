@@ -48,7 +48,7 @@ public class LevelManager : AbstractGameController
 
   protected override void Init()
   {
-    if (instance != null) Destroy(gameObject);
+    if (instance != null) { Destroy(gameObject); return; }
 
     instance = this;
 
