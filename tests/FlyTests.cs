@@ -104,4 +104,22 @@ public class FlyTests : GameTest
 		Host.Run(0.3f);
 		Assert.Equal(0f, player.transform.position.x, 3);
 	}
+
+	// A pause that lands in the frame where a repeating hint's wait ends.
+	private class PauseAt : MonoBehaviour
+	{
+		public float At;
+		private void Update() { if (Time.time >= At) { TimeService.PauseGame(); enabled = false; } }
+	}
+
+	[Fact]
+	public void AHintRepeatingWhenTheGamePausesWaitsForTimeToRunAgain()
+	{
+		Load(tutorialDone: false);
+		Assert.True(Host.RunUntil(() => Time.timeScale < 0.01f, 5f));
+		new GameObject("Pause").AddComponent<PauseAt>().At = Time.time + 1f * Time.timeScale;
+		Host.Run(2f);
+		Assert.Equal(0f, Time.timeScale);
+		Assert.Equal(2, UnityEngine.Object.FindObjectsOfType<TutorialFramework.Gestures.TapGesture>().Length);
+	}
 }

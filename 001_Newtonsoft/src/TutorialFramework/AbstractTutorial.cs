@@ -71,8 +71,9 @@ namespace TutorialFramework
                 }
                 // The wait is multiplied by timeScale. Example: delay 1 at timeScale 0.001 waits
                 // 0.001 scaled seconds, which is about one real second, so hints keep repeating
-                // while time is nearly frozen.
-                yield return new WaitForSeconds(delay * Time.timeScale);
+                // while time is nearly frozen. While paused (timeScale 0) the next hint waits for
+                // time to run again.
+                yield return new WaitForSeconds(Time.timeScale > 0 ? delay * Time.timeScale : delay);
             }
         }
 
