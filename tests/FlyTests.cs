@@ -1,3 +1,4 @@
+using System.Linq;
 using FlyMiniGame;
 using UnityEngine;
 using Xunit;
@@ -103,5 +104,33 @@ public class FlyTests : GameTest
 		Click(LeftButton);
 		Host.Run(0.3f);
 		Assert.Equal(0f, player.transform.position.x, 3);
+	}
+
+	[Fact]
+	public void RareKeysShareTheRowsOnlyWhereALaneIsFree()
+	{
+		Load();
+		var spawner = Find<ObstacleSpawner>();
+		Set(Get<KeyPresetBuilder>(spawner, "_keyBuilder"), "IsRareElement", true);
+		Click(LeftButton);
+		Assert.True(Host.RunUntil(() => GlobalValues.Key >= 33, 10f));
+		AssertNoExceptions();
+	}
+
+	[Fact]
+	public void ASpawnerStoppedAndStartedAgainSpawnsOneRowAtATime()
+	{
+		Load();
+		var spawner = Find<ObstacleSpawner>();
+		Host.Run(1.25f);
+		spawner.StopSpawn();
+		spawner.StartSpawn(3);
+		Host.Run(4f);
+		// Rows leave every half second at speed 3, so the moving obstacles are at least 1.5 apart.
+		var at = Object.FindObjectsOfType<FlyObstacle>().ToDictionary(o => o, o => o.transform.position.y);
+		Host.Frame();
+		var ys = at.Where(p => p.Key.transform.position.y != p.Value).Select(p => p.Value).OrderBy(y => y).ToList();
+		Assert.True(ys.Count > 2);
+		Assert.All(ys.Skip(1).Zip(ys, (a, b) => a - b), d => Assert.True(d > 1.4f, d.ToString()));
 	}
 }

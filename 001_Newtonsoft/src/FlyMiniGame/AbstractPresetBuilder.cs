@@ -47,8 +47,7 @@ namespace FlyMiniGame
 
         public IEnumerator BuildPreset()
         {
-            // Checked only after each wait, so one more preset may be queued after the spawner
-            // stops.
+            // StopSpawn stops this loop along with the spawner's own.
             while (_spawner.IsRunning)
             {
                 yield return new WaitForSeconds(SpawnTick);

@@ -51,7 +51,7 @@ namespace FlyMiniGame
         public void StopSpawn()
         {
             IsRunning = false;
-            StopCoroutine(SpawnCicle());
+            StopAllCoroutines();
 
             StopBuilders();
         }
@@ -99,7 +99,7 @@ namespace FlyMiniGame
 
                         // A rare object shares the row only when a lane is still free after the
                         // common objects.
-                        if ((tempLines != null) && _rareQueue.Count > 0)
+                        if ((tempLines.Count > 0) && _rareQueue.Count > 0)
                         {
                             SpawnPreset rareElem = _rareQueue.Dequeue();
                             CreateFromQueue(rareElem, ref tempLines);
