@@ -133,4 +133,23 @@ public class FlyTests : GameTest
 		Assert.True(ys.Count > 2);
 		Assert.All(ys.Skip(1).Zip(ys, (a, b) => a - b), d => Assert.True(d > 1.4f, d.ToString()));
 	}
+	[Fact]
+	public void ABeatSwingsTheHandUpAndBackThenThePlayerFliesOn()
+	{
+		var player = Load();
+		var hand = Node("Hand", 0, -0.5f, player.gameObject, typeof(BoxCollider2D));
+		var touch = hand.GetComponent<Collider2D>();
+		touch.enabled = false;
+		Set(player, "_beatState._handPrefab", hand);
+		player.Beat();
+		Assert.True(touch.enabled);
+		Assert.False(player.CanMove);
+		Host.Run(0.25f);
+		Assert.Equal(0.4f, hand.transform.localPosition.y, 2);
+		Host.Run(0.3f);
+		Assert.Equal(-0.5f, hand.transform.localPosition.y, 2);
+		Assert.False(touch.enabled);
+		Assert.True(player.CanMove);
+		AssertNoExceptions();
+	}
 }

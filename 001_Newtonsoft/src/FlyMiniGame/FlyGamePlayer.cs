@@ -18,6 +18,7 @@ namespace FlyMiniGame
         private FlyGamePlayerFlyState _flyState = new FlyGamePlayerFlyState();
         [SerializeField] private FlyGamePlayerSlideState _slideState = new FlyGamePlayerSlideState();
         [SerializeField] private FlyGamePlayerJumpState _jumpState = new FlyGamePlayerJumpState();
+        [SerializeField] private FlyGamePlayerBeatState _beatState = new FlyGamePlayerBeatState();
         private FiniteStateMachine<FlyGamePlayer, States> _FSM;
 
         [SerializeField] private GameObject _playerObj;
@@ -72,6 +73,7 @@ namespace FlyMiniGame
             _FSM.RegisterState(_flyState);
             _FSM.RegisterState(_slideState);
             _FSM.RegisterState(_jumpState);
+            _FSM.RegisterState(_beatState);
             _FSM.ChangeState(_flyState.StateID);
 
             gameManager = FlyGameController.instance;
@@ -226,12 +228,12 @@ namespace FlyMiniGame
         }
 
         /// <summary>
-        /// Each pickup starts its own coroutine, so an earlier one can end invulnerability before a
-        /// later ten seconds are over.
+        /// Each pickup restarts the timer, so invulnerability lasts ten seconds from the latest one.
         /// </summary>
         private void SetInvulnerability()
         {
-            StartCoroutine(InvulnerabilityTime());
+            StopCoroutine("InvulnerabilityTime");
+            StartCoroutine("InvulnerabilityTime");
         }
 
         private IEnumerator InvulnerabilityTime()
