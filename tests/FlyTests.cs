@@ -152,4 +152,40 @@ public class FlyTests : GameTest
 		Assert.True(player.CanMove);
 		AssertNoExceptions();
 	}
+	[Fact]
+	public void HeartsShownAfterAHitShowTheHeartWonBack()
+	{
+		Load();
+		FlyGameController.instance.AddHealth(-1);
+		var hearts = new[] { Node("H0"), Node("H1"), Node("H2") };
+		var panel = Inactive("Hearts", 0, 0, null, typeof(FlyMiniGame_heartIndicator));
+		Add<FlyMiniGame_heartIndicator>(panel, "_hearts", hearts);
+		panel.SetActive(true);
+		Host.Frame();
+		Assert.False(hearts[2].activeSelf);
+		FlyGameController.instance.AddHealth(1);
+		Host.Run(0.6f);
+		Assert.True(hearts[2].activeSelf);
+		Assert.Equal(Vector3.one, hearts[2].transform.localScale);
+	}
+
+	[Fact]
+	public void LabelsHiddenAndShownKeepCounting()
+	{
+		Load();
+		var gui = GameObject.Find("GUI");
+		Add<FlyMiniGame.GUI.FlyEnergyMultiplierLabel>(gui, "_valueMesh", Add<tk2dTextMesh>(Node("Multiplier", 0, 0, gui)), "_shadowMesh", Add<tk2dTextMesh>(Node("MultiplierShadow", 0, 0, gui)));
+		// Hidden once before the new label starts and once after.
+		for (int i = 0; i < 2; i++)
+		{
+			gui.SetActive(false);
+			Host.Frame();
+			gui.SetActive(true);
+			Host.Frame();
+		}
+		Assert.True(Host.RunUntil(() => FlyGameController.instance.EnergyMultiplier == 2, 15f));
+		Assert.Equal("x2", GameObject.Find("Multiplier").GetComponent<tk2dTextMesh>().text);
+		Assert.Equal("Meters:" + FlyGameController.instance.Meters, GameObject.Find("Meters").GetComponent<tk2dTextMesh>().text);
+		AssertNoExceptions();
+	}
 }

@@ -45,7 +45,7 @@ namespace FlyMiniGame
             GlobalValues.OnValuesChanged += UpdateValuesHandler;
         }
 
-        void OnDisable()
+        void OnDestroy()
         {
             GlobalValues.OnValuesChanged -= UpdateValuesHandler;
         }
@@ -72,6 +72,7 @@ namespace FlyMiniGame
             {
                 var heart = _inactiveHearts.Pop();
                 _activeHearts.Push(heart);
+                heart.SetActive(true);
                 // Estimated time keeps the animation running while the game is paused through time
                 // scale.
                 LeanTween.scale(heart, Vector3.one, animateTime).setEase(LeanTweenType.easeOutBack).setUseEstimatedTime(true);

@@ -14,9 +14,9 @@ namespace FlyMiniGame.GUI
             _gameController.OnEnergyMultiplierUpdated += Handler;
         }
 
-        private void OnDisable()
+        private void OnDestroy()
         {
-            _gameController.OnEnergyMultiplierUpdated -= Handler;
+            if (_gameController != null) _gameController.OnEnergyMultiplierUpdated -= Handler;
         }
 
         protected override void Handler ()

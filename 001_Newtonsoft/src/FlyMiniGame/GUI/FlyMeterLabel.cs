@@ -13,9 +13,9 @@ namespace FlyMiniGame.GUI
             _gameController.OnMetersIncreased += Handler;
         }
 
-        private void OnDisable()
+        private void OnDestroy()
         {
-            _gameController.OnMetersIncreased -= Handler;
+            if (_gameController != null) _gameController.OnMetersIncreased -= Handler;
         }
 
 
