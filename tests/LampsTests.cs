@@ -14,6 +14,17 @@ public class LampsTests : GameTest
 		return lamp;
 	}
 
+	// The player saves the lamps low on their way down until the tesla shows.
+	static void SaveLampsUntilTheTesla(Collider tesla, float seconds)
+	{
+		for (float end = Time.unscaledTime + seconds; !tesla.enabled && Time.unscaledTime < end;)
+		{
+			var low = Object.FindObjectsOfType<LampObject>().FirstOrDefault(l => l.GetComponent<Collider>().enabled && l.transform.position.y < -4 && l.GetComponent<Rigidbody>().velocity.y < 0);
+			if (low != null) Tap(low.transform.position);
+			else Host.Frame();
+		}
+	}
+
 	[Fact]
 	public void TappedLampsLightAndCountUntilTheCupGoal()
 	{
@@ -93,13 +104,7 @@ public class LampsTests : GameTest
 		GlobalValues.CupCount_Devices = 3;
 		var game = Lamps();
 		var tesla = Object.FindObjectOfType<LampTesla>().GetComponent<Collider>();
-		// The player saves the lamps low on their way down until the tesla shows.
-		while (!tesla.enabled && Time.unscaledTime < 40)
-		{
-			var low = Object.FindObjectsOfType<LampObject>().FirstOrDefault(l => l.GetComponent<Collider>().enabled && l.transform.position.y < -4 && l.GetComponent<Rigidbody>().velocity.y < 0);
-			if (low != null) Tap(low.transform.position);
-			else Host.Frame();
-		}
+		SaveLampsUntilTheTesla(tesla, 40);
 		Assert.True(game.IsGameActive && tesla.enabled);
 
 		var inAir = Object.FindObjectsOfType<LampObject>().Where(l => l.GetComponent<Collider>().enabled).ToList();
@@ -109,6 +114,40 @@ public class LampsTests : GameTest
 		Assert.Equal(lit + inAir.Count, game.SwitchedLampCount);
 		Assert.All(inAir, l => Assert.False(l.GetComponent<Collider>().enabled));
 		Assert.False(tesla.enabled);
+	}
+
+	[Fact]
+	public void TheTeslaComesAgainAfterAContinueByAd()
+	{
+		GlobalValues.NeedLampsTutorial = false;
+		GlobalValues.CupCount_Devices = 3;
+		TamaTutorialManager.CurrentPhase = TamaTutorialPhase.phaseFreeGame;
+		new GameObject("Ads").AddComponent<AdvertismentController>();
+		LampsGameController game = null;
+		Load("Lamps", () =>
+		{
+			game = Lamps();
+			Host.RegisterPrefab("Popups/Pause", () => Popup<PopupFramework.LevelChooseShowContainer, PopupFramework.LevelChooseHideContainer>("Pause", out _));
+			Host.RegisterPrefab("Popups/GameOver", () =>
+			{
+				var popup = Popup<PopupFramework.GameOverShowContainer, PopupFramework.GameOverHideContainer>("GameOver", out var frame);
+				Button<MiniGameContinueByAdButton>("Continue", 0, 0, frame, "_replayButton", Inactive("Replay", 0, 0, frame));
+				return popup;
+			});
+			Node("BackKey", 0, 0, null, typeof(AndroidBackButton));
+		});
+		var tesla = Object.FindObjectOfType<LampTesla>().GetComponent<Collider>();
+		// The lamps fall until the game is over; the player stays on the game-over popup a while, then goes on by an ad.
+		Assert.True(Host.RunUntil(() => !game.IsGameActive, 30));
+		Host.Run(30);
+		Click("Continue");
+		Assert.True(Host.RunUntil(() => GameObject.Find("Pause(Clone)") != null, 2));
+		MenuScene.Back();
+		Assert.True(game.IsGameActive);
+
+		SaveLampsUntilTheTesla(tesla, 40);
+		Assert.True(game.IsGameActive && tesla.enabled);
+		AssertNoExceptions();
 	}
 
 	[Fact]

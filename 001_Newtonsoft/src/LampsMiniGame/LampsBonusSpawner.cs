@@ -152,11 +152,9 @@ namespace LampsMiniGame {
             if(_isGameActive)
             {
                 _tesla.Show();
-
-				// Only rescheduled while active; once the game is inactive the tesla loop ends for
-				// good.
-				Invoke ("SpawnTesla", UnityEngine.Random.Range(10.0f, 30.0f));
             }
+			// Rescheduled even while inactive, so the tesla comes back once the state turns on.
+			Invoke ("SpawnTesla", UnityEngine.Random.Range(10.0f, 30.0f));
         }
 
         [Serializable]

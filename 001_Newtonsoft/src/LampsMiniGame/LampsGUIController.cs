@@ -18,12 +18,12 @@ namespace LampsMiniGame
 
         void Start()
         {
-            // Subscribes in Start and not in OnEnable, so after a disable and re-enable the
-            // handler is not added back.
+            // Subscribes once in Start and unsubscribes at destroy, so a disabled and re-enabled
+            // GUI still shows the game-over popup.
             LampsGameController._instance.OnGameStateChange += ShowDeadWindow;
         }
 
-        private void OnDisable()
+        private void OnDestroy()
         {
 			LampsGameController._instance.OnGameStateChange -= ShowDeadWindow;
         }

@@ -97,7 +97,7 @@ namespace LampsMiniGame
 
             BombObject.OnBombPickUp += BombPickUp;
            	AdvertismentController.onRewardAdContinueGame += ResetGame;
-			_tutorial.OnTutorialComplete += HandleOnTutorialComplete;
+			if (_tutorial != null) _tutorial.OnTutorialComplete += HandleOnTutorialComplete;
         }
 
 		private void HandleOnTutorialComplete()
@@ -115,7 +115,7 @@ namespace LampsMiniGame
             BombObject.OnBombPickUp -= BombPickUp;
 
             AdvertismentController.onRewardAdContinueGame -= ResetGame;
-			_tutorial.OnTutorialComplete -= HandleOnTutorialComplete;
+			if (_tutorial != null) _tutorial.OnTutorialComplete -= HandleOnTutorialComplete;
         }
 
         protected override void StartGame()

@@ -45,6 +45,11 @@ namespace TutorialFramework.FlyMiniGame
             DoorsController.OnDoorsStartClose -= SetDefaultTime;
         }
 
+        private void OnDestroy()
+        {
+            LampTesla.OnTeslaClick -= TeslaClicked;
+        }
+
         private void InitPool()
         {
             _lampsPool = new GenericPool<LampObject>(_lampPrefab, 7);
