@@ -1,3 +1,4 @@
+using System.Linq;
 using FlyMiniGame;
 using UnityEngine;
 using Xunit;
@@ -121,5 +122,90 @@ public class FlyTests : GameTest
 		Host.Run(2f);
 		Assert.Equal(0f, Time.timeScale);
 		Assert.Equal(2, UnityEngine.Object.FindObjectsOfType<TutorialFramework.Gestures.TapGesture>().Length);
+	}
+
+	[Fact]
+	public void RareKeysShareTheRowsOnlyWhereALaneIsFree()
+	{
+		Load();
+		var spawner = Find<ObstacleSpawner>();
+		Set(Get<KeyPresetBuilder>(spawner, "_keyBuilder"), "IsRareElement", true);
+		Click(LeftButton);
+		Assert.True(Host.RunUntil(() => GlobalValues.Key >= 33, 10f));
+		AssertNoExceptions();
+	}
+
+	[Fact]
+	public void ASpawnerStoppedAndStartedAgainSpawnsOneRowAtATime()
+	{
+		Load();
+		var spawner = Find<ObstacleSpawner>();
+		Host.Run(1.25f);
+		spawner.StopSpawn();
+		spawner.StartSpawn(3);
+		Host.Run(4f);
+		// Rows leave every half second at speed 3, so the moving obstacles are at least 1.5 apart.
+		var at = Object.FindObjectsOfType<FlyObstacle>().ToDictionary(o => o, o => o.transform.position.y);
+		Host.Frame();
+		var ys = at.Where(p => p.Key.transform.position.y != p.Value).Select(p => p.Value).OrderBy(y => y).ToList();
+		Assert.True(ys.Count > 2);
+		Assert.All(ys.Skip(1).Zip(ys, (a, b) => a - b), d => Assert.True(d > 1.4f, d.ToString()));
+	}
+
+	[Fact]
+	public void ABeatSwingsTheHandUpAndBackThenThePlayerFliesOn()
+	{
+		var player = Load();
+		var hand = Node("Hand", 0, -0.5f, player.gameObject, typeof(BoxCollider2D));
+		var touch = hand.GetComponent<Collider2D>();
+		touch.enabled = false;
+		Set(player, "_beatState._handPrefab", hand);
+		player.Beat();
+		Assert.True(touch.enabled);
+		Assert.False(player.CanMove);
+		Host.Run(0.25f);
+		Assert.Equal(0.4f, hand.transform.localPosition.y, 2);
+		Host.Run(0.3f);
+		Assert.Equal(-0.5f, hand.transform.localPosition.y, 2);
+		Assert.False(touch.enabled);
+		Assert.True(player.CanMove);
+		AssertNoExceptions();
+	}
+
+	[Fact]
+	public void HeartsShownAfterAHitShowTheHeartWonBack()
+	{
+		Load();
+		FlyGameController.instance.AddHealth(-1);
+		var hearts = new[] { Node("H0"), Node("H1"), Node("H2") };
+		var panel = Inactive("Hearts", 0, 0, null, typeof(FlyMiniGame_heartIndicator));
+		Add<FlyMiniGame_heartIndicator>(panel, "_hearts", hearts);
+		panel.SetActive(true);
+		Host.Frame();
+		Assert.False(hearts[2].activeSelf);
+		FlyGameController.instance.AddHealth(1);
+		Host.Run(0.6f);
+		Assert.True(hearts[2].activeSelf);
+		Assert.Equal(Vector3.one, hearts[2].transform.localScale);
+	}
+
+	[Fact]
+	public void LabelsHiddenAndShownKeepCounting()
+	{
+		Load();
+		var gui = GameObject.Find("GUI");
+		Add<FlyMiniGame.GUI.FlyEnergyMultiplierLabel>(gui, "_valueMesh", Add<tk2dTextMesh>(Node("Multiplier", 0, 0, gui)), "_shadowMesh", Add<tk2dTextMesh>(Node("MultiplierShadow", 0, 0, gui)));
+		// Hidden once before the new label starts and once after.
+		for (int i = 0; i < 2; i++)
+		{
+			gui.SetActive(false);
+			Host.Frame();
+			gui.SetActive(true);
+			Host.Frame();
+		}
+		Assert.True(Host.RunUntil(() => FlyGameController.instance.EnergyMultiplier == 2, 15f));
+		Assert.Equal("x2", GameObject.Find("Multiplier").GetComponent<tk2dTextMesh>().text);
+		Assert.Equal("Meters:" + FlyGameController.instance.Meters, GameObject.Find("Meters").GetComponent<tk2dTextMesh>().text);
+		AssertNoExceptions();
 	}
 }
