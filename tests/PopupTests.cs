@@ -26,8 +26,8 @@ public class PopupTests : GameTest
 		base.Dispose();
 	}
 
-	[Fact]
-	public void ShowButtonOpensThePopupWhichRefusesASecondAndHidesFromItsButton()
+	// A scene with the store popup's show button.
+	private static PopupShowButton StoreScene()
 	{
 		MenuScene.RegisterStorePopup();
 		PopupShowButton showButton = null;
@@ -36,6 +36,13 @@ public class PopupTests : GameTest
 			MainCamera();
 			showButton = Button<PopupShowButton>("StoreButton", 0, 0, null, "_showType", PopupType.Store);
 		});
+		return showButton;
+	}
+
+	[Fact]
+	public void ShowButtonOpensThePopupWhichRefusesASecondAndHidesFromItsButton()
+	{
+		var showButton = StoreScene();
 
 		Click(showButton);
 		var popup = Object.FindObjectOfType<PopupWindow>();
@@ -70,13 +77,7 @@ public class PopupTests : GameTest
 	[Fact]
 	public void ASceneLoadedWhileThePopupBackdropFadesInIsNotLeftDimmed()
 	{
-		MenuScene.RegisterStorePopup();
-		PopupShowButton showButton = null;
-		Load("MainScene", () =>
-		{
-			MainCamera();
-			showButton = Button<PopupShowButton>("StoreButton", 0, 0, null, "_showType", PopupType.Store);
-		});
+		var showButton = StoreScene();
 		Click(showButton);
 		Host.Run(0.05f);
 		Load("ShipScene", () => MainCamera());
