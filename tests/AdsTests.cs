@@ -11,7 +11,7 @@ using static UnityEngine.Host;
 public class AdsTests : GameTest
 {
 	// The ads start on a scene load once the tutorial is over; a fetched ad is ready a frame later.
-	private void StartAds(string scene, System.Action build)
+	internal static void StartAds(string scene, System.Action build)
 	{
 		TamaTutorialManager.CurrentPhase = TamaTutorialPhase.phaseFreeGame;
 		new GameObject("Ads").AddComponent<AdvertismentController>();
@@ -135,7 +135,7 @@ public class AdsTests : GameTest
 		SetField(new GameObject("GUI").AddComponent<MIniGamesGUIController>(), "_GUI", new List<Transform>());
 	}
 
-	private static GameObject BuildGameOver()
+	internal static GameObject BuildGameOver()
 	{
 		GameObject frame;
 		var popup = Popup<GameOverShowContainer, GameOverHideContainer>("GameOver", out frame);

@@ -121,19 +121,12 @@ public class LampsTests : GameTest
 	{
 		GlobalValues.NeedLampsTutorial = false;
 		GlobalValues.CupCount_Devices = 3;
-		TamaTutorialManager.CurrentPhase = TamaTutorialPhase.phaseFreeGame;
-		new GameObject("Ads").AddComponent<AdvertismentController>();
 		LampsGameController game = null;
-		Load("Lamps", () =>
+		AdsTests.StartAds("Lamps", () =>
 		{
 			game = Lamps();
 			Host.RegisterPrefab("Popups/Pause", () => Popup<PopupFramework.LevelChooseShowContainer, PopupFramework.LevelChooseHideContainer>("Pause", out _));
-			Host.RegisterPrefab("Popups/GameOver", () =>
-			{
-				var popup = Popup<PopupFramework.GameOverShowContainer, PopupFramework.GameOverHideContainer>("GameOver", out var frame);
-				Button<MiniGameContinueByAdButton>("Continue", 0, 0, frame, "_replayButton", Inactive("Replay", 0, 0, frame));
-				return popup;
-			});
+			Host.RegisterPrefab("Popups/GameOver", AdsTests.BuildGameOver);
 			Node("BackKey", 0, 0, null, typeof(AndroidBackButton));
 		});
 		var tesla = Object.FindObjectOfType<LampTesla>().GetComponent<Collider>();
