@@ -11,8 +11,7 @@ public abstract class AbstractInputController : AbstractGameController
     /// </summary>
     protected Ray CastedRay(Vector3 input)
     {
-        Ray ray = Camera.main.ScreenPointToRay(input);
-        return ray;
+        return Camera.main.ScreenPointToRay(input);
     }
 
     protected virtual void KeyboardInput()
