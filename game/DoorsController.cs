@@ -23,7 +23,7 @@ public class DoorsController : AbstractGameController
 
 	private static void InitGameObject()
 	{
-		var go = new UnityEngine.GameObject("~DoorsController", typeof(DoorsController));
+		new UnityEngine.GameObject("~DoorsController", typeof(DoorsController));
 	}
 	
 	public static void OpenGate()
