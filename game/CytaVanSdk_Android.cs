@@ -92,9 +92,7 @@ public class CytaVanSdk_Android : ICytaVanSdk
 	{
         if (Application.platform != RuntimePlatform.Android) return "null";
         
-		string sdkVersion = mSDKClass.CallStatic<string>("getSdkVersion");
-        
-        return sdkVersion;
+		return mSDKClass.CallStatic<string>("getSdkVersion");
 	}
 
 	
@@ -112,8 +110,7 @@ public class CytaVanSdk_Android : ICytaVanSdk
 	{
         if (Application.platform == RuntimePlatform.Android)
         {
-            NetworkReachability networkReachability = Application.internetReachability;
-            if (networkReachability == NetworkReachability.NotReachable)
+            if (Application.internetReachability == NetworkReachability.NotReachable)
             {
                 return false; 
             } 
@@ -466,8 +463,7 @@ public class CytaVanSdk_Android : ICytaVanSdk
     {
         if (Application.platform != RuntimePlatform.Android) return false;
 
-        bool isShowing = mRichmedia.Call<bool>("isShowing");
-        return isShowing;
+        return mRichmedia.Call<bool>("isShowing");
     }
 
     /// <summary>
