@@ -189,9 +189,9 @@ public class CytaVanSdkBinding {
     /// </summary>
     /// <param name="appId">App identifier</param>
     /// <param name="key">Key</param>
-	public void AMPushServiceStartSession(int appId, string key, string androidServerId=""){
+	public void AMPushServiceStartSession(int appId, string key, string androidSenderId=""){
         Debug.Log("PushService");
-        cytaVanSdk.AMPushServiceStartSession(appId, key, androidServerId);
+        cytaVanSdk.AMPushServiceStartSession(appId, key, androidSenderId);
 	}
     /// <summary>
     /// Makes AMPushservice Call with custom options
@@ -199,11 +199,11 @@ public class CytaVanSdkBinding {
     /// <param name="manualMode">True: to Start Manual mode, False: to start automatic Mode.</param>
     /// <param name="testMode">True: activates test notifications from cytavan, False: disables test notifications.</param>
     /// <param name="language">Language.</param>
-    /// <param name='androidServerId'>
+    /// <param name='androidSenderId'>
     /// If you want to update your sender id. make sure you pass this parameter. Apple will prompt a delete instance if this is already in place
     /// </param>
-	public void AMPushServiceStartSessionWithOptions(bool manualMode, bool testMode, string language, string androidServerId=""){
-        cytaVanSdk.AMPushServiceStartSessionWithOptions(manualMode, testMode, language, androidServerId);
+	public void AMPushServiceStartSessionWithOptions(bool manualMode, bool testMode, string language, string androidSenderId=""){
+        cytaVanSdk.AMPushServiceStartSessionWithOptions(manualMode, testMode, language, androidSenderId);
 	}
     /// <summary>
     /// Configures the sdk with with manual/automatic option and with custom application identifier/ Key
@@ -213,11 +213,11 @@ public class CytaVanSdkBinding {
     /// <param name="manualMode"> True: to Start Manual mode, False: to start automatic Mode</param>
     /// <param name="testMode"> True: activates test notifications from cytavan, False: disables test notifications</param>
     /// <param name="language">Language</param>
-    /// <param name="androidServerId">
+    /// <param name="androidSenderId">
     /// If you want to update your sender id. make sure you pass this parameter. Apple will prompt a delete instance if this is already in place
     /// </param>
-	public void AMPushServiceStartSessionWithOptions(int appId, string key, bool manualMode, bool testMode, string language, string androidServerId=""){
-        cytaVanSdk.AMPushServiceStartSessionWithOptions(appId, key, manualMode, testMode, language, androidServerId);
+	public void AMPushServiceStartSessionWithOptions(int appId, string key, bool manualMode, bool testMode, string language, string androidSenderId=""){
+        cytaVanSdk.AMPushServiceStartSessionWithOptions(appId, key, manualMode, testMode, language, androidSenderId);
 	}
 	
 	/// <summary>
