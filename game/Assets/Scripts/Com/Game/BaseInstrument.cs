@@ -102,7 +102,7 @@ namespace Assets.Scripts.Com.Game {
 			// This is also reached from the hold path in Update, where drag was still on.
 			DragEnabled = false;
 			yield return new WaitForSeconds(0.2f);
-			SetAnimatorState (2);
+			SetAnimatorState (ActionState);
 			brokenPart.Action();
 			// New parts fade their sprites to transparent over 0.2 s.
 			if (_isNewPart)
@@ -196,7 +196,7 @@ namespace Assets.Scripts.Com.Game {
 				}
 			}
 			else {
-				SetAnimatorState(1);
+				SetAnimatorState(DragState);
 				_brokenPartsFocusTime.Clear();
 			}
 		}
