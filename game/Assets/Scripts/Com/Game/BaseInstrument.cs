@@ -129,19 +129,19 @@ namespace Assets.Scripts.Com.Game {
 				_checkTargetPoint = transform;
 			// Hits from the target point come first. With _isSelfTransformCast, hits from the
 			// tool's own position are added without duplicates.
-			var selfTransformResult = GetHitBrokenPartPerTransform(_checkTargetPoint);
+			var targetPointResults = GetHitBrokenPartPerTransform(_checkTargetPoint);
 
 			if (_isSelfTransformCast) {
 				var selfTransfCastResults = GetHitBrokenPartPerTransform(transform);
 
 				foreach (var a in selfTransfCastResults) {
-					if (selfTransformResult.Find (b => b==a)==null)
-						selfTransformResult.Add(a);
+					if (targetPointResults.Find (b => b==a)==null)
+						targetPointResults.Add(a);
 				}
 
 			}
 
-			return selfTransformResult;
+			return targetPointResults;
 
 		}
 
