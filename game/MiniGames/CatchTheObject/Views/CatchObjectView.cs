@@ -17,8 +17,8 @@ namespace MiniGames.CatchTheObject.Views
 		/// </summary>
 		public void SetSprite(ItemData data)
 		{
-			var wItemData =  Resources.Load<tk2dSpriteCollectionData>(data.AtlasName);
-			_spriteView.SetSprite(wItemData, data.SpriteName);
+			var wCollectionData =  Resources.Load<tk2dSpriteCollectionData>(data.AtlasName);
+			_spriteView.SetSprite(wCollectionData, data.SpriteName);
 		}
 	}
 }
