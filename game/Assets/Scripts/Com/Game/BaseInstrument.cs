@@ -102,7 +102,7 @@ namespace Assets.Scripts.Com.Game {
 			// This is also reached from the hold path in Update, where drag was still on.
 			DragEnabled = false;
 			yield return new WaitForSeconds(0.2f);
-			SetAnimatorState (2);
+			SetAnimatorState (ActionState);
 			brokenPart.Action();
 			// New parts fade their sprites to transparent over 0.2 s.
 			if (_isNewPart)
@@ -129,19 +129,19 @@ namespace Assets.Scripts.Com.Game {
 				_checkTargetPoint = transform;
 			// Hits from the target point come first. With _isSelfTransformCast, hits from the
 			// tool's own position are added without duplicates.
-			var selfTransformResult = GetHitBrokenPartPerTransform(_checkTargetPoint);
+			var targetPointResults = GetHitBrokenPartPerTransform(_checkTargetPoint);
 
 			if (_isSelfTransformCast) {
 				var selfTransfCastResults = GetHitBrokenPartPerTransform(transform);
 
 				foreach (var a in selfTransfCastResults) {
-					if (selfTransformResult.Find (b => b==a)==null)
-						selfTransformResult.Add(a);
+					if (targetPointResults.Find (b => b==a)==null)
+						targetPointResults.Add(a);
 				}
 
 			}
 
-			return selfTransformResult;
+			return targetPointResults;
 
 		}
 
@@ -196,7 +196,7 @@ namespace Assets.Scripts.Com.Game {
 				}
 			}
 			else {
-				SetAnimatorState(1);
+				SetAnimatorState(DragState);
 				_brokenPartsFocusTime.Clear();
 			}
 		}
