@@ -42,8 +42,7 @@ namespace FlyMiniGame
         {
             // Ratio in the range 0 to 1 when health stays within max, e.g. 3 of 5 gives 0.6;
             // MaxHealth must be nonzero.
-            float val = ((float)GlobalValues.Health / (float)GlobalValues.MaxHealth);
-            _progressBar.Value = val;
+            _progressBar.Value = (float)GlobalValues.Health / GlobalValues.MaxHealth;
         }
     }
 }
