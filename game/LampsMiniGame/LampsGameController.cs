@@ -296,7 +296,7 @@ namespace LampsMiniGame
 		private void UpdateCupProgressBar()
 		{
 			// Progress counts from zero, not from the previous cup's goal.
-			float progress = (float)SwitchedLampCount / (float)_currentCupLampValue;
+			float progress = (float)SwitchedLampCount / _currentCupLampValue;
 			_cupProgressBar.SetProgress(progress);
 		}
 		// cups logic end-------------------------------------
