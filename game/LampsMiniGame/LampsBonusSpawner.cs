@@ -136,7 +136,7 @@ namespace LampsMiniGame {
         {
             // Bonuses fly across from one edge (x ±4.5) to the opposite one at a random height
             // from -2 to 4.
-            SpawnSide side = (SpawnSide)(UnityEngine.Random.Range(0, 2) == 0 ? SpawnSide.left : SpawnSide.right);
+            SpawnSide side = UnityEngine.Random.Range(0, 2) == 0 ? SpawnSide.left : SpawnSide.right;
 
             GameObject bonusGO = GameObject.Instantiate(bonusPrefab) as GameObject;
             bonusGO.transform.position = new Vector3(side == SpawnSide.left ? -4.5f : 4.5f, UnityEngine.Random.Range(-2f, 4f), 0f);
