@@ -24,7 +24,7 @@ namespace LampsMiniGame
         /// </summary>
         protected override void OnPickUp()
         {
-            GameObject explode = Instantiate(_explosionPrefab) as GameObject;
+            GameObject explode = Instantiate(_explosionPrefab);
             explode.transform.position = transform.position;
 
             if(OnBombPickUp != null)

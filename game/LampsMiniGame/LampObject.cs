@@ -46,7 +46,7 @@ namespace LampsMiniGame {
 
             // A fresh random visual each launch; FreeSelf destroys it, so it never outlives one
             // flight.
-            _currentLamp = Instantiate(_lamps[UnityEngine.Random.Range(0, _lamps.Count)]) as GameObject;
+            _currentLamp = Instantiate(_lamps[UnityEngine.Random.Range(0, _lamps.Count)]);
             _currentLamp.transform.parent = transform;
             _currentLamp.transform.localPosition = Vector3.zero;
 

@@ -138,7 +138,7 @@ namespace LampsMiniGame {
             // from -2 to 4.
             SpawnSide side = UnityEngine.Random.Range(0, 2) == 0 ? SpawnSide.left : SpawnSide.right;
 
-            GameObject bonusGO = GameObject.Instantiate(bonusPrefab) as GameObject;
+            GameObject bonusGO = GameObject.Instantiate(bonusPrefab);
             bonusGO.transform.position = new Vector3(side == SpawnSide.left ? -4.5f : 4.5f, UnityEngine.Random.Range(-2f, 4f), 0f);
             LeanTween.move(bonusGO,
                            new Vector3(side == SpawnSide.left ? 4.5f : -4.5f, UnityEngine.Random.Range(-2f, 4f), 0f),
