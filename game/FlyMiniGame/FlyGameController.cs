@@ -227,7 +227,7 @@ namespace FlyMiniGame
         {
             // _isCupEarmed is never cleared here, so each run awards at most one trophy, and only
             // while fewer than three are held.
-            if (_currentCup < 3 && !_isCupEarmed && (Meters >= _currentCupGoal))
+            if (_currentCup < GlobalValues.MaxCups && !_isCupEarmed && (Meters >= _currentCupGoal))
             {
                 _isCupEarmed = true;
                 TimeService.PauseGame();
@@ -243,7 +243,7 @@ namespace FlyMiniGame
         {
             // Goals come from _cupHolder indexed by the count already held; past three a huge goal
             // disables further checks and hides the bar.
-            if (_currentCup < 3)
+            if (_currentCup < GlobalValues.MaxCups)
             {
                 _currentCupGoal = _cupHolder.Cups[_currentCup].ValueToOpen;
             }
