@@ -264,7 +264,7 @@ namespace LampsMiniGame
 		{
 			// There are three cups; once all are won the goal becomes unreachable and the progress
 			// bar is hidden.
-			if(_currentCup < 3)
+			if(_currentCup < GlobalValues.MaxCups)
 			{
 				_currentCupLampValue = _cupHolder.Cups[_currentCup].ValueToOpen;
 			}
@@ -278,7 +278,7 @@ namespace LampsMiniGame
 
 		private void CheckCup()
 		{
-			if(_currentCup < 3)
+			if(_currentCup < GlobalValues.MaxCups)
 			{
 				// Only one cup can be awarded per lamp, even when the count passes several goals.
 				if(SwitchedLampCount >= _currentCupLampValue)
