@@ -56,7 +56,7 @@ namespace FlyMiniGame
 
         protected override void Init()
         {
-            // One health is added at every Init, on top of whatever the global health already
+            // Health is raised by 100 at every Init, on top of whatever the global health already
             // holds.
             BrokeItemController.StartMiniGame();
             
