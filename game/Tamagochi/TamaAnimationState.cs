@@ -30,14 +30,14 @@ namespace Tamagochi
 
         public string GetTriggerName()
         {
-            var l = PlayerState.ToString() + currentState.ToString();
+            var triggerName = PlayerState.ToString() + currentState.ToString();
             currentState++;
             // A StateCount of 0 or 1 always yields index 0.
             if (currentState >= StateCount)
             {
                 currentState = 0;
             }
-            return l;
+            return triggerName;
         }
 
     }
