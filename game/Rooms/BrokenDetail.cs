@@ -183,9 +183,9 @@ namespace Rooms {
 
         private void FireworkShow() {
             var playFxR = SceneSoundManager.SoundPlayRandom("Опять чтото сломалось", 0.2f, false);
-            var firwork1 = (GameObject)Instantiate(TamaSceneController.Instance.FireworkPrefab);
-            firwork1.transform.parent = _fireworkWP;
-            firwork1.transform.localPosition = Vector3.zero;
+            var firework = (GameObject)Instantiate(TamaSceneController.Instance.FireworkPrefab);
+            firework.transform.parent = _fireworkWP;
+            firework.transform.localPosition = Vector3.zero;
         }
 
 
