@@ -265,10 +265,10 @@ namespace Rooms {
         }
 
         private static float GetCoordXToMove(RoomRepairedDetail item) {
-            var temp = _instance._brokenItemsWps.Find(a => a.Item == item);
+            var itemWp = _instance._brokenItemsWps.Find(a => a.Item == item);
             // Find returns a default struct with a null Wp when there is no match, which leads to
             // the error log and a return of 0.
-            if (temp.Wp != null) return temp.Wp.position.x;
+            if (itemWp.Wp != null) return itemWp.Wp.position.x;
             Debug.LogException(new System.Exception("Missing Broken Items Wp for item: " + item.ToString()));
             return 0;
         }
