@@ -258,9 +258,9 @@ namespace Rooms
             // Each break removes its item from the pool, so no item is picked twice.
             for (int i = 0; i < brokenCount; i++)
             {
-                int item = UnityEngine.Random.Range(0, items_uncoloced.Count);
-                items_uncoloced[item].Broken = true;
-                items_uncoloced.RemoveAt(item);
+                int index = UnityEngine.Random.Range(0, items_uncoloced.Count);
+                items_uncoloced[index].Broken = true;
+                items_uncoloced.RemoveAt(index);
             }
         }
 
