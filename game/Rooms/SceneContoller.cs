@@ -254,13 +254,13 @@ namespace Rooms
             // Tops the broken count up to half of the unlocked items, clamped to the range 0–15.
             // For example, 10 unlocked with 2 broken gives 5-2=3 new breaks.
             int brokenCount = Mathf.Clamp((RoomRepairedDetailDictionary.Items.Where(a => a.Unlocked).Count() / 2) - RoomRepairedDetailDictionary.Items.Where(a => a.Unlocked && a.Broken).Count(),0,15);
-            var items_uncoloced = RoomRepairedDetailDictionary.Items.Where(a => a.Unlocked && !a.Broken).ToList();
+            var unbrokenItems = RoomRepairedDetailDictionary.Items.Where(a => a.Unlocked && !a.Broken).ToList();
             // Each break removes its item from the pool, so no item is picked twice.
             for (int i = 0; i < brokenCount; i++)
             {
-                int index = UnityEngine.Random.Range(0, items_uncoloced.Count);
-                items_uncoloced[index].Broken = true;
-                items_uncoloced.RemoveAt(index);
+                int index = UnityEngine.Random.Range(0, unbrokenItems.Count);
+                unbrokenItems[index].Broken = true;
+                unbrokenItems.RemoveAt(index);
             }
         }
 
