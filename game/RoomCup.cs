@@ -41,8 +41,8 @@ public class RoomCup : MonoBehaviour {
     }
 
     public void FireworkShow() {
-            var firwork1 = (GameObject)Instantiate(TamaSceneController.Instance.FireworkPrefab);
-            firwork1.transform.parent = _fireworkWP;
-            firwork1.transform.localPosition = Vector3.zero;
+            var firework = (GameObject)Instantiate(TamaSceneController.Instance.FireworkPrefab);
+            firework.transform.parent = _fireworkWP;
+            firework.transform.localPosition = Vector3.zero;
     }
 }
