@@ -20,7 +20,7 @@ public class LevelManager : AbstractGameController
   {
     get
     {
-      if (((MonoBehaviour)instance) != (MonoBehaviour)null)
+      if (instance != null)
       {
         return true;
       }

@@ -22,7 +22,7 @@ public sealed class PopupManager : AbstractGameController
   {
     get
     {
-      if (((MonoBehaviour)instance) != (MonoBehaviour)null)
+      if (instance != null)
       {
         return true;
       }
