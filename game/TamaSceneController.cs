@@ -94,14 +94,14 @@ public class TamaSceneController : MonoBehaviour
     IEnumerator LevelPresentation()
     {
         IsLevelPresentation = true;
-        _brokenItems.ForEach(new System.Action<BrokenDetail>((a) =>
+        _brokenItems.ForEach(a =>
         {
             a.RefreshPartStateWithParams(false, true);
-        }));
-        _roomCups.ForEach(new System.Action<RoomCup>((a) =>
+        });
+        _roomCups.ForEach(a =>
         {
             a.SetState(true);
-        }));
+        });
 
         RoomGUIController.SetGUIState(false, false);
         _fixik.gameObject.SetActive(false);
@@ -117,10 +117,10 @@ public class TamaSceneController : MonoBehaviour
         yield return new WaitForSeconds(0.8f);
 
         RefreshBrokenItems();
-        _roomCups.ForEach(new System.Action<RoomCup>((a) =>
+        _roomCups.ForEach(a =>
         {
             a.SetState(false);
-        }));
+        });
 
         if (OnCupRefresh != null) OnCupRefresh();
         GiftController.NewGift(true);
@@ -181,10 +181,10 @@ public class TamaSceneController : MonoBehaviour
 
     public static void HideFixik()
     {
-        Instance._fixikModels.ForEach(new System.Action<GameObject>((a) =>
+        Instance._fixikModels.ForEach(a =>
         {
             a.SetActive(false);
-        }));
+        });
     }
 
     public static void RewardCup(float moveDownDelay)
@@ -225,10 +225,10 @@ public class TamaSceneController : MonoBehaviour
 
     public static void RefreshBrokenItems()
     {
-        Instance._brokenItems.ForEach(new System.Action<BrokenDetail>((a) =>
+        Instance._brokenItems.ForEach(a =>
         {
             a.RefreshPartState();
-        }));
+        });
     }
 
     public static void ActivateTamaCharacterStateController()
