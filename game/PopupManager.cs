@@ -170,9 +170,7 @@ public sealed class PopupManager : AbstractGameController
     GameObject popupObj =
       (GameObject)Instantiate(prefab);
     
-    PopupWindow popup = popupObj.GetComponent<PopupWindow>();
-    
-    return popup;
+    return popupObj.GetComponent<PopupWindow>();
   }
 
   public static void HidePopup()
