@@ -13,7 +13,7 @@ public class LogoController : MonoBehaviour
   private IEnumerator Start()
   {
     // -1 is Unity's NeverSleep value, so the screen stays on.
-    Screen.sleepTimeout = -1;
+    Screen.sleepTimeout = SleepTimeout.NeverSleep;
     StatisticController.CheckFirstStart();
 
     yield return new WaitForSeconds(1F);
