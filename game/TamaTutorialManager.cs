@@ -105,7 +105,7 @@ public class TamaTutorialManager : AbstractSceneState
         TutorialGestureHide();
         // Stops advancing at the free-game phase (7). The next step starts only if the new phase
         // is not the free-game phase.
-        if (_currentPhase < 7)
+        if (_currentPhase < (int)TamaTutorialPhase.phaseFreeGame)
         {
             _currentPhase ++;
             if (!IsTutorialComplete)
