@@ -9,8 +9,8 @@ public class RoomCupSetAll : AbstractGUIButton {
     /// Fills every room's cup count to 3, the highest value MiniGameCupPopup handles.
     /// </summary>
     protected override void OnClickHandler() {
-        GlobalValues.CupCount_MainScreen = 3;
-        GlobalValues.CupCount_Ship = 3;
-        GlobalValues.CupCount_Devices = 3;
+        GlobalValues.CupCount_MainScreen = GlobalValues.MaxCups;
+        GlobalValues.CupCount_Ship = GlobalValues.MaxCups;
+        GlobalValues.CupCount_Devices = GlobalValues.MaxCups;
     }
 }
