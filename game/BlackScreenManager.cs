@@ -56,7 +56,7 @@ public class BlackScreenManager : AbstractGameController
     GameObject t_obj = new GameObject("~BlackScreenManager", typeof(BlackScreenManager));
     
     GameObject t_objScreenFiller = (GameObject)Resources.Load("BlackScreen");
-    t_objScreenFiller = (GameObject)Instantiate(t_objScreenFiller);
+    t_objScreenFiller = Instantiate(t_objScreenFiller);
     t_objScreenFiller.transform.SetParent(t_obj.transform);
 
     _screenFiller = t_objScreenFiller.GetComponent<SpriteRenderer>();

@@ -150,7 +150,7 @@ public class MapPopupButton : ScrollableAreaButton {
     /// Spawns a small firework every second, indefinitely, under the gift object.
     /// </summary>
     private IEnumerator FireworkAnim() {
-        var firework = (GameObject)Instantiate(TamaSceneController.Instance.FireworkSmallPrefab);
+        var firework = Instantiate(TamaSceneController.Instance.FireworkSmallPrefab);
         firework.transform.parent = _giftGO.transform;
         firework.transform.localPosition = Vector3.zero;
         yield return new WaitForSeconds(1);

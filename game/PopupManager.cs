@@ -168,7 +168,7 @@ public sealed class PopupManager : AbstractGameController
     GameObject prefab =
       (GameObject)Resources.Load(popupPath);
     GameObject popupObj =
-      (GameObject)Instantiate(prefab);
+      Instantiate(prefab);
     
     return popupObj.GetComponent<PopupWindow>();
   }

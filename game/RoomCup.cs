@@ -41,7 +41,7 @@ public class RoomCup : MonoBehaviour {
     }
 
     public void FireworkShow() {
-            var firework = (GameObject)Instantiate(TamaSceneController.Instance.FireworkPrefab);
+            var firework = Instantiate(TamaSceneController.Instance.FireworkPrefab);
             firework.transform.parent = _fireworkWP;
             firework.transform.localPosition = Vector3.zero;
     }

@@ -183,7 +183,7 @@ namespace Rooms {
 
         private void FireworkShow() {
             var playFxR = SceneSoundManager.SoundPlayRandom("Опять чтото сломалось", 0.2f, false);
-            var firework = (GameObject)Instantiate(TamaSceneController.Instance.FireworkPrefab);
+            var firework = Instantiate(TamaSceneController.Instance.FireworkPrefab);
             firework.transform.parent = _fireworkWP;
             firework.transform.localPosition = Vector3.zero;
         }

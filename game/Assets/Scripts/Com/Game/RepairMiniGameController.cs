@@ -36,10 +36,10 @@ namespace Assets.Scripts.Com.Game {
 
 			_tamaLevel = LevelToBack;
 
-			var go = Instantiate(_itemData.ItemPrefab) as GameObject;
+			var go = Instantiate(_itemData.ItemPrefab);
 			go.transform.parent = _itemParent;
 			
-			go = Instantiate(_itemData.InstrumentsPrefab) as GameObject;
+			go = Instantiate(_itemData.InstrumentsPrefab);
 			go.transform.parent = _instrumentsParent;
 			go.transform.localPosition = Vector3.zero;
 			
