@@ -72,7 +72,7 @@ public class AdvertismentController : SingletonMonoBehaviour<AdvertismentControl
         {
             _isRequestStarted = true;
 
-            InternetConnection.CheckConnection(new Action(InternetSuccesses), new Action(InternetFailed),
+            InternetConnection.CheckConnection(InternetSuccesses, InternetFailed,
             InternetConnection.ConnectionLostMessage.none);
         }
 
