@@ -123,8 +123,7 @@ public class GlobalValues
     {
         get
         {
-            int i = LoadIntPrefs(tutorial_flyPrefsName, 0);
-            return i == 0 ? true : false;
+            return LoadIntPrefs(tutorial_flyPrefsName, 0) == 0;
         }
         // Setting true does nothing; once marked done, a tutorial cannot be re-enabled through
         // this setter.
@@ -135,8 +134,7 @@ public class GlobalValues
     {
         get
         {
-            int i = LoadIntPrefs(tutorial_ropePrefsName, 0);
-            return i == 0 ? true : false;
+            return LoadIntPrefs(tutorial_ropePrefsName, 0) == 0;
         }
         set { if (!value) SaveIntPrefs(tutorial_ropePrefsName, 1); }
     }
@@ -145,8 +143,7 @@ public class GlobalValues
     {
         get
         {
-            int i = LoadIntPrefs(tutorial_lampsPrefsName, 0);
-            return i == 0 ? true : false;
+            return LoadIntPrefs(tutorial_lampsPrefsName, 0) == 0;
         }
         set { if (!value) SaveIntPrefs(tutorial_lampsPrefsName, 1); }
     }
@@ -155,8 +152,7 @@ public class GlobalValues
     {
         get
         {
-            int i = LoadIntPrefs(tutorial_catchTheObjectPrefsName, 0);
-            return i == 0 ? true : false;
+            return LoadIntPrefs(tutorial_catchTheObjectPrefsName, 0) == 0;
         }
         set { if (!value) SaveIntPrefs(tutorial_catchTheObjectPrefsName, 1); }
     }
