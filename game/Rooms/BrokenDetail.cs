@@ -182,7 +182,7 @@ namespace Rooms {
         }
 
         private void FireworkShow() {
-            var playFxR = SceneSoundManager.SoundPlayRandom("Опять чтото сломалось", 0.2f, false);
+            SceneSoundManager.SoundPlayRandom("Опять чтото сломалось", 0.2f, false);
             var firework = Instantiate(TamaSceneController.Instance.FireworkPrefab);
             firework.transform.parent = _fireworkWP;
             firework.transform.localPosition = Vector3.zero;
