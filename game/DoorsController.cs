@@ -48,7 +48,7 @@ public class DoorsController : AbstractGameController
 	{
 		var gateObj = UnityEngine.Resources.Load("Com/GateCamera") as UnityEngine.GameObject; 
 		
-		_gate = (UnityEngine.GameObject)UnityEngine.Object.Instantiate(gateObj);
+		_gate = UnityEngine.Object.Instantiate(gateObj);
 		// The gate outlives scene loads, so it is built only once while _gate stays alive.
 		UnityEngine.Object.DontDestroyOnLoad(_gate);
 		_cachedGateScript = _gate.GetComponent<Doors>();
